@@ -1,0 +1,51 @@
+using Assets.Achievements.Classes;
+
+namespace Assets.Achievements.Implementations
+{
+    /// <summary>
+    /// Unlocks automatically after the first mission completed with Eve; any count of one or more
+    /// qualifies.
+    /// </summary>
+    internal class PatienceOfASaintAchievement : Achievement
+    {
+        #region Overrides of Achievement
+
+        public override string Name
+        {
+            get
+            {
+                return "Patience Of A Saint";
+            }
+        }
+
+        public override string Description
+        {
+            get
+            {
+                return "Complete a mission with Eve";
+            }
+        }
+
+        public override int Score
+        {
+            get
+            {
+                return 100;
+            }
+        }
+
+        /// <summary>
+        /// Reads the current player's count on each access; zero keeps it locked, and progress
+        /// stays at the saved-unlock value.
+        /// </summary>
+        public override bool CanAutomaticallyUnlock
+        {
+            get
+            {
+                return Player.Current.NumberOfMissionsCompletedWithEve >= 1;
+            }
+        }
+
+        #endregion Overrides of Achievement
+    }
+}

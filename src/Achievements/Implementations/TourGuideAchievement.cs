@@ -1,0 +1,72 @@
+using Assets.Achievements.Classes;
+
+namespace Assets.Achievements.Implementations
+{
+    /// <summary>
+    /// Tracks progress toward mission level 10 as a fraction, and unlocks automatically once level
+    /// 10 is reached.
+    /// </summary>
+    internal class TourGuideAchievement : Achievement
+    {
+        #region Constructor
+
+        /// <summary>
+        /// Unlock saves the flag and shows a notification, so restoring an unlocked achievement
+        /// notifies again.
+        /// </summary>
+        public TourGuideAchievement(bool unlocked, float progressionsAmount)
+        {
+            if (unlocked) Unlock();
+            Progress = progressionsAmount;
+        }
+
+        /// <summary>
+        /// The mission-level value always overwrites the unlocked value of 1. Example: level 4
+        /// gives 4 / 10 = 0.4; level 12 gives 1.2, since nothing caps it.
+        /// </summary>
+        public TourGuideAchievement()
+        {
+            if (HasUnlocked) Progress = 1;
+            float missionLevel = Player.Current.MissionLevel;
+            Progress = missionLevel / 10f;
+        }
+
+        #endregion Constructor
+
+        #region Override of Achievement
+
+        public override string Description
+        {
+            get
+            {
+                return "Complete 10 missions";
+            }
+        }
+
+        public override string Name
+        {
+            get
+            {
+                return "Tour Guide";
+            }
+        }
+
+        public override int Score
+        {
+            get
+            {
+                return 30;
+            }
+        }
+
+        /// <summary>
+        /// Uses the same 10 as the progress divisor; keep both in step.
+        /// </summary>
+        public override bool CanAutomaticallyUnlock
+        {
+            get { return Player.Current.MissionLevel >= 10; }
+        }
+
+        #endregion Override of Achievement
+    }
+}

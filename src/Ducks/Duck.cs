@@ -1,0 +1,50 @@
+using Assets.Achievements.Classes;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Assets.Ducks
+{
+    /// <summary>
+    /// A hidden duck found by scene object name; its quote is shown when tapped.
+    /// </summary>
+    public class Duck
+    {
+        private GameObject m_Model;
+
+        public bool IsSelected { get; private set; }
+
+        public string Name;
+        public string Quote;
+
+        public Duck(string name, string quote)
+        {
+            // Expects a scene object named the duck's name plus "Duck", e.g. "PipDuck"; if none
+            // exists the model stays null.
+            m_Model = GameObject.Find($"{name}Duck");
+            Name = name;
+            Quote = quote;
+        }
+
+        public void Update(GameObject selectedGameObject)
+        {
+            // Every call with this model counts again, so the player's duck total rises once per
+            // tap, not once per duck.
+            if (selectedGameObject == m_Model)
+            {
+                IsSelected = true;
+                Player.Current.NumberOfDucksSelected++;
+                var listOfPara = new Dictionary<string, object>()
+                {
+                    { "NumberOfDucksSelected", Player.Current.NumberOfDucksSelected}
+                };
+                AchievementManager.Current.RaiseAchievementEvent("Duck", listOfPara);
+            }
+            else
+            {
+                IsSelected = false;
+            }
+        }
+
+        public Vector3 Position => m_Model.transform.position;
+    }
+}

@@ -1,0 +1,53 @@
+using System.Linq;
+using Assets.RoadSegments;
+
+namespace Assets.MenuItems
+{
+  public class TurnUpMenuItem : TurnChildMenuItem
+  {
+    #region Properties
+
+    public override string Text
+    {
+      get { return "Up"; }
+    }
+
+    public override void Execute()
+    {
+      base.Execute();
+      // base.Execute runs first, then the turn is applied.
+      MakeTurn(Direction.Up);
+    }
+
+    public override bool ShouldShow
+    {
+      get
+      {
+        // Shown only when the selected car's next traffic flow allows going up; false when no car
+        // is selected.
+        if (RoadManager.SelectedCar != null)
+          return RoadManager.SelectedCar.NextTrafficFlowDirections.Any(d => d == Direction.Up);
+
+        return false;
+      }
+    }
+
+    public override bool ShouldHighlight
+    {
+      // Lit only when the player, not the game, set the choice and it is Up.
+      get { return RoadManager.SelectedCar != null && RoadManager.SelectedCar.HasUserSetChosenDirection && RoadManager.SelectedCar.PlayersChosenDirection == Direction.Up; }
+    }
+
+    public override string IconName
+    {
+      get
+      {
+        // Gold icons are used during the tutorial even when the player has no gold turns.
+        return Player.Current.HasGoldTurns || RoadManager.IsPlayingTutorial ? "GoldUpArrow" : "UpArrow";
+      }
+    }
+
+    #endregion
+
+  }
+}
