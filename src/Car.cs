@@ -1147,7 +1147,7 @@ namespace Assets
 
             Vector3 pointFromDesintation;
 
-            if (Player.Current.SideOfRoad == Player.RoadSideType.LeftSide)
+            if (Player.Current.SideOfRoad == SideOfRoad.Left)
             {
                 pointFromDesintation = IsOvertaking == true ? (GetPositionToRightOfCar(WidthOfCarrigeWay)) : (GetPositionToLeftOfCar(WidthOfCarrigeWay));
             }
@@ -1191,7 +1191,7 @@ namespace Assets
                 RoadSegments.CourseInformation newCourse = new RoadSegments.CourseInformation(RoadSegments.RoadSegment.GetOpositeDirection(Direction), RoadSegments.RoadSegment.GetOpositeDirection(DirectionEnteringSegment), nextSegment, m_CurrentRoadSegment,IsOvertaking);
                 newCourse.IsUTurnCourse = true;
 
-                if (Player.Current.SideOfRoad == Player.RoadSideType.LeftSide)
+                if (Player.Current.SideOfRoad == SideOfRoad.Left)
                 {
                     // The U-turn also begins with a one-carriageway sideways step, this time into
                     // the opposite lane.
@@ -1570,7 +1570,7 @@ namespace Assets
             {
                 float size = CarRenderer.bounds.size.x / 2;
 
-                if (Player.Current.SideOfRoad == Player.RoadSideType.LeftSide)
+                if (Player.Current.SideOfRoad == SideOfRoad.Left)
                 {
                     return m_Model.transform.position - m_Model.transform.right * size;
                 }

@@ -10,12 +10,10 @@ using Assets.MenuItems.NewUI.ButtonMenu;
 using Assets.PointsOfInterest;
 using Assets.RoadSegments;
 using Assets.Utilities;
-using I2.Loc;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using UnityStandardAssets.ImageEffects;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
 
@@ -25,7 +23,7 @@ namespace Assets.Camera
     /// Drives the main camera: timed glides to a target, gamepad and touch panning, pinch zoom and
     /// tap raycasts. The last added controller decides who moves the camera each frame.
     /// </summary>
-    public class MobileCamera : NotifierBase,IControlCamera
+    public class MobileCamera : NotifierBehaviour,IControlCamera
     {
 
         #region Fields

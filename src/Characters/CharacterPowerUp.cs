@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Assets.Achievements.Classes;
-using Assets.Interfaces;
 using Assets.RoadSegments;
 
 namespace Assets.Characters

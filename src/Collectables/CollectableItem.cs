@@ -1,5 +1,4 @@
 using Assets.Characters;
-using Assets.Game.Missions.Missions.Archive;
 using Assets.MenuItems.NewUI.ButtonMenu;
 using Assets.RoadSegments;
 using System;

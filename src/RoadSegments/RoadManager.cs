@@ -2,18 +2,13 @@ using Assets.Achievements.Classes;
 using Assets.Achievements.Implementations;
 using Assets.Camera;
 using Assets.Characters;
-using Assets.Characters.Animations;
 using Assets.Collectables;
-using Assets.Crossings;
 using Assets.Ducks;
 using Assets.Helicopter;
 using Assets.Instructions;
-using Assets.LevelScene;
 using Assets.Levels.SceneLogic;
 using Assets.Levels.SceneScripts;
-using Assets.NewAssets.Scripts.AI;
 using Assets.PointsOfInterest;
-using Assets.RandomEvents;
 using Assets.TimeTrials;
 using Assets.Utilities;
 using DG.Tweening;
@@ -22,7 +17,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using Logger = Assets.Utilities.Logger;
 using Object = UnityEngine.Object;
 using Random = System.Random;
 
@@ -850,7 +844,7 @@ namespace Assets.RoadSegments
 
             Assets.Instructions.InformationMessageManager.ClearAllMessages();
 
-            if (Character.SelectedCar.CarType == CarTypes.Police)
+            if (Character.SelectedCar.CarType == CarType.CarPolicePrefab)
             {
                 Player.Current.HasCompleteLevelInBackOfPoliceCar = 1;
             }
@@ -1188,7 +1182,7 @@ namespace Assets.RoadSegments
                     {
                         for (int i = 0; i < Collectables.Count(); i++)
                         {
-                            Collectables.ElementAt(i).UpdateCollectable(Character.SelectedCar);
+                            Collectables.ElementAt(i).UpdateCollectable(Character.SelectedCar, false);
                             Collectables.ElementAt(i).UpdateCollectable(Character);
                         }
                     }
@@ -1500,10 +1494,10 @@ namespace Assets.RoadSegments
 
             var trainCarriage = GameObject.Find("TrainCarriage");
                 
-            var trainPointOfInterest = PointOfInterestManager.Current.AddMovingPointOfInterest<MovingPointOfInterest>(trainCarriage, new Vector3(1f, 2.5f, 8.6f));
+            PointOfInterestManager.Current.AddMovingPointOfInterest<MovingPointOfInterest>(trainCarriage, new Vector3(1f, 2.5f, 8.6f));
 
             var trainCarriage1 = GameObject.Find("TrainCarriage (1)");
-            var trainPointOfInterest1 = PointOfInterestManager.Current.AddMovingPointOfInterest<MovingPointOfInterest>(trainCarriage1, new Vector3(1f, 2.5f, 8.6f));
+            PointOfInterestManager.Current.AddMovingPointOfInterest<MovingPointOfInterest>(trainCarriage1, new Vector3(1f, 2.5f, 8.6f));
 
             
 

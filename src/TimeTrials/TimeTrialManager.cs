@@ -64,7 +64,7 @@ namespace Assets.TimeTrials
 
             if (TimeTrialGrade == Assets.TimeTrials.TimeTrialGrade.A)
             {
-                Player.Current.HasAchievedAGradeWithTimeTrial = true;
+                Player.Current.HasAchievedAGradeWithTimeTrial = 1;
             }
         }
 

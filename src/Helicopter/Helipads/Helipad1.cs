@@ -52,9 +52,9 @@ namespace Assets.Helicopter.Helipads
             get { return true; }
         }
 
-        public override RoadSegments.SideOfRoad BuildingAccessSideOfRoad
+        public override SideOfRoad BuildingAccessSideOfRoad
         {
-            get { return RoadSegments.SideOfRoad.Left; }
+            get { return SideOfRoad.Left; }
         }
 
         public override RoadSegments.RoadSegment PlayersStartingRoadSegment

@@ -2,7 +2,6 @@ using Assets.Instructions;
 using Assets.MenuItems;
 using Assets.MenuItems.NewUI;
 using Assets.MenuItems.NewUI.ButtonMenu;
-using Assets.MenuItems.NewUI.Intro;
 using Assets.ObserverPattern;
 using Assets.Camera;
 using Assets.Levels.SceneScripts;

@@ -2,7 +2,6 @@ namespace Assets.Levels.SceneScripts
 {
     using MenuItems.NewUI;
     using SceneLogic;
-    using UI;
     using UnityEngine;
 
     /// <summary>

@@ -13,7 +13,6 @@ namespace Assets.Levels.SceneScripts
     using RoadSegments;
     using Store;
     using Trains;
-    using UI.Achievements;
     using UnityEngine;
     using UnityEngine.SceneManagement;
     using Utilities;

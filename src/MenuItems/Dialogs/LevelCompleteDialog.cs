@@ -35,7 +35,7 @@ namespace Assets.MenuItems.Dialogs {
 			m_LevelUpRewardCoins = 0;
 
 			if (RoadManager.ChallengeManager.HasActiveChallenge) {
-				if (RoadManager.ChallengeManager.RewardType == ChallengeManager.ChallengeRewardType.Coins) {
+				if (RoadManager.ChallengeManager.RewardType == Challanges.Implementations.RewardType.Coin) {
 					m_NumberOfCoinsToAward += RoadManager.ChallengeManager.CurrentChallange.Reward.AmountToAward;
 				} else {
 					m_ScoreFromLevel += RoadManager.ChallengeManager.CurrentChallange.Reward.AmountToAward;

@@ -2,7 +2,6 @@ namespace Assets.MenuItems.Dialogs
 {
     using System;
     using NewUI;
-    using UI;
     using UnityEngine;
     using Utilities;
 

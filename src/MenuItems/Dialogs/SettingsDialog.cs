@@ -1,7 +1,6 @@
 namespace Assets.MenuItems.Dialogs
 {
     using System;
-    using UI;
 
     /// <summary>
     /// Defines the <see cref="SettingsDialog" />

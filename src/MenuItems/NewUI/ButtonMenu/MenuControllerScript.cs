@@ -10,7 +10,6 @@ namespace Assets.MenuItems.NewUI.ButtonMenu
     using Assets.MenuItems.PersonalityUI;
     using Assets.MusicAndSound;
     using Assets.ObserverPattern;
-    using Assets.Profile;
     using Assets.RoadSegments;
     using Assets.Utilities;
 
@@ -20,7 +19,7 @@ namespace Assets.MenuItems.NewUI.ButtonMenu
     /// <summary>
     /// This class is in charge of making sure the the UI is showing the correct level of data. 
     /// </summary>
-    public class MenuControllerScript : NotifierBase
+    public class MenuControllerScript : NotifierBehaviour
     {
         public GameObject MenuPanel;
         public GameObject HudPanel;

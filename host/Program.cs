@@ -1,0 +1,151 @@
+// The host: does the engine's part for the game's scripts. It builds the scenes (Scenes.cs), runs
+// frames, and reads the player's commands from standard input, one a line; after each command it
+// prints what changed on screen and the log.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+namespace Host
+{
+    public static class Program
+    {
+        static List<string> s_Screen = new List<string>();
+
+        public static int Main(string[] args)
+        {
+            Start();
+            Flush(false);
+            string line;
+            while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
+            {
+                line = line.Trim();
+                if (line.Length == 0 || line.StartsWith("#")) continue;
+                Console.WriteLine("> " + line);
+                if (line == "quit") break;
+                try { Run(line); }
+                catch (Exception e) { Console.WriteLine("error: " + (e.InnerException ?? e).Message); }
+                Flush(line == "screen");
+            }
+            if (Engine.QuitRequested) Console.WriteLine("The game quit.");
+            return 0;
+        }
+
+        /// <summary>Starts the game as the engine would: scene 0, then its first frame.</summary>
+        public static void Start()
+        {
+            Engine.Reset();
+            Engine.SceneBuilder = Scenes.Build;
+            Engine.LoadScene(0);
+            Frame();
+        }
+
+        public static void Frame()
+        {
+            Engine.Step();
+            Input.EndFrame();
+        }
+
+        public static void Wait(float seconds)
+        {
+            for (int i = 0, n = (int)Math.Ceiling(seconds / Engine.FrameTime); i < n && !Engine.QuitRequested; i++) Frame();
+        }
+
+        public static void Run(string line)
+        {
+            var parts = line.Split(' ', 2);
+            var arg = parts.Length > 1 ? parts[1].Trim() : "";
+            switch (parts[0])
+            {
+                case "wait": Wait(float.Parse(arg, CultureInfo.InvariantCulture)); return;
+                case "key":
+                case "button": Input.Press(arg); Frame(); return;
+                case "axis":
+                    var axis = arg.Split(' ');
+                    Input.SetAxis(axis[0], float.Parse(axis[1], CultureInfo.InvariantCulture)); Frame(); return;
+                case "gamepad": Input.GamepadConnected = arg == "on"; Frame(); return;
+                case "objects": foreach (var o in WorldObjects(arg)) Console.WriteLine(o); return;
+                case "tap":
+                    Physics.PointerTarget = FindWorldObject(arg) ?? throw new ArgumentException("no object " + arg);
+                    Input.Press("mouse0"); Frame(); Physics.PointerTarget = null; return;
+                case "click":
+                case "set":
+                    Call(parts[0] == "set", arg); Frame(); return;
+                case "screen": return;
+                default: throw new ArgumentException("unknown command " + parts[0]);
+            }
+        }
+
+        /// <summary>
+        /// click TYPE.METHOD [LABEL]: calls the public method on the active instance of TYPE (the
+        /// one showing LABEL in one of its Texts, when given); set TYPE.METHOD VALUE calls it with VALUE.
+        /// </summary>
+        static void Call(bool withValue, string arg)
+        {
+            var words = arg.Split(' ', 2);
+            var dot = words[0].LastIndexOf('.');
+            var typeName = words[0].Substring(0, dot);
+            var methodName = words[0].Substring(dot + 1);
+            var rest = words.Length > 1 ? words[1] : null;
+            var targets = Object.FindObjectsOfType<MonoBehaviour>().Where(m => m.GetType().Name == typeName || m.GetType().FullName == typeName).ToList();
+            if (!withValue && rest != null)
+                targets = targets.Where(t => t.GetComponentsInChildren<Text>().Any(x => x.text != null && x.text.Trim() == rest.Trim())).ToList();
+            var target = targets.FirstOrDefault() ?? throw new ArgumentException($"no active {typeName}{(rest != null && !withValue ? " showing " + rest : "")}");
+            var method = target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+                .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == (withValue ? 1 : 0))
+                ?? throw new ArgumentException($"no method {methodName} on {typeName}");
+            object[] values = null;
+            if (withValue)
+            {
+                var type = method.GetParameters()[0].ParameterType;
+                values = new[] { type == typeof(string) ? rest : type.IsEnum ? Enum.Parse(type, rest) : Convert.ChangeType(rest == "on" ? "true" : rest == "off" ? "false" : rest, type, CultureInfo.InvariantCulture) };
+            }
+            try { method.Invoke(target, values); }
+            catch (TargetInvocationException e) { Engine.ReportException(e.InnerException); }
+        }
+
+        static bool IsUi(GameObject go)
+        {
+            for (var t = go.transform; t != null; t = t.parent)
+                if (t.GetComponents<Canvas>().Length > 0 || t.GetComponents<Graphic>().Length > 0) return true;
+            return false;
+        }
+
+        public static IEnumerable<GameObject> WorldGameObjects(string name) =>
+            Object.FindObjectsOfType<GameObject>().Where(g => !IsUi(g) && (name == "" || g.name == name));
+
+        static IEnumerable<string> WorldObjects(string name) =>
+            WorldGameObjects(name).Select(g => $"{g.name} {g.transform.position}");
+
+        static GameObject FindWorldObject(string name) => WorldGameObjects(name).FirstOrDefault();
+
+        /// <summary>Every active Text with text, under the game script that owns it.</summary>
+        public static List<string> Screen()
+        {
+            var lines = new List<string>();
+            foreach (var text in Object.FindObjectsOfType<Text>())
+            {
+                if (string.IsNullOrWhiteSpace(text.text)) continue;
+                MonoBehaviour owner = null;
+                for (var t = text.transform; t != null && owner == null; t = t.parent)
+                    owner = t.GetComponents<MonoBehaviour>().FirstOrDefault(m => m.GetType().Assembly != typeof(Text).Assembly && m.GetType().Assembly.GetName().Name != "Plugins");
+                lines.Add($"[{owner?.GetType().Name ?? "-"}] {text.text.Replace("\n", " / ")}");
+            }
+            return lines;
+        }
+
+        static void Flush(bool all)
+        {
+            var screen = Screen();
+            foreach (var l in all ? screen : screen.Except(s_Screen)) Console.WriteLine((all ? "  " : "+ ") + l);
+            if (!all) foreach (var l in s_Screen.Except(screen)) Console.WriteLine("- " + l);
+            s_Screen = screen;
+            foreach (var l in Engine.Log) Console.WriteLine("log: " + l);
+            Engine.Log.Clear();
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Assets.Challenges
+{
+    /// <summary>
+    /// Challenge difficulty; its number scales the reward.
+    /// </summary>
+    public enum ChallengeDifficulty
+    {
+        Easy,
+        Medium,
+        Hard,
+        Extreme
+    }
+}

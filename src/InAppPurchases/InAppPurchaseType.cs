@@ -1,0 +1,10 @@
+namespace Assets.InAppPurchases
+{
+    /// <summary>
+    /// Kind of purchase.
+    /// </summary>
+    public enum InAppPurchaseType
+    {
+        Consumable
+    }
+}
