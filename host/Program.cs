@@ -144,7 +144,7 @@ namespace Host
             foreach (var l in all ? screen : screen.Except(s_Screen)) Console.WriteLine((all ? "  " : "+ ") + l);
             if (!all) foreach (var l in s_Screen.Except(screen)) Console.WriteLine("- " + l);
             s_Screen = screen;
-            foreach (var l in Engine.Log) Console.WriteLine("log: " + l);
+            foreach (var g in Engine.Log.GroupBy(l => l)) Console.WriteLine("log: " + g.Key + (g.Count() > 1 ? $" (x{g.Count()})" : ""));
             Engine.Log.Clear();
         }
     }

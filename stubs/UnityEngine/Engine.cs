@@ -163,7 +163,8 @@ namespace UnityEngine
 
         public static void ReportException(Exception e)
         {
-            Log.Add($"Exception: {e.GetType().Name}: {e.Message}\n{e.StackTrace}");
+            var at = (e.StackTrace ?? "").Split('\n').FirstOrDefault()?.Trim();
+            Log.Add($"Exception: {e.GetType().Name}: {e.Message} {at}");
         }
 
         // ---- the frame ----

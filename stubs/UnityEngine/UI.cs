@@ -72,7 +72,7 @@ namespace UnityEngine.UI
         public Navigation navigation { get; set; } = new Navigation { mode = Navigation.Mode.Automatic };
         public Graphic targetGraphic { get; set; }
         /// <summary>The target graphic as an Image; unset, the Image on the same object.</summary>
-        public Image image { get => targetGraphic as Image ?? GetComponent<Image>(); set => targetGraphic = value; }
+        public Image image { get => targetGraphic as Image ?? GetComponent<Image>() ?? gameObject.AddComponent<Image>(); set => targetGraphic = value; }
     }
 
     public class Button : Selectable
