@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
@@ -71,7 +72,7 @@ namespace Host
                 case "objects": foreach (var o in WorldObjects(arg)) Console.WriteLine(o); return;
                 case "tap":
                     Physics.PointerTarget = FindWorldObject(arg) ?? throw new ArgumentException("no object " + arg);
-                    Input.Press("mouse0"); Frame(); Physics.PointerTarget = null; return;
+                    Input.Press("mouse0"); Frame(); Input.Release("mouse0"); Frame(); Physics.PointerTarget = null; return;
                 case "click":
                 case "set":
                     Call(parts[0] == "set", arg); Frame(); return;
@@ -91,9 +92,10 @@ namespace Host
             var typeName = words[0].Substring(0, dot);
             var methodName = words[0].Substring(dot + 1);
             var rest = words.Length > 1 ? words[1] : null;
-            var targets = Object.FindObjectsOfType<MonoBehaviour>().Where(m => m.GetType().Name == typeName || m.GetType().FullName == typeName).ToList();
+            var targets = Object.FindObjectsOfType<MonoBehaviour>().Where(m => (m.GetType().Name == typeName || m.GetType().FullName == typeName) && !OffScreen(m)).ToList();
             if (!withValue && rest != null)
-                targets = targets.Where(t => t.GetComponentsInChildren<Text>().Any(x => x.text != null && x.text.Trim() == rest.Trim())).ToList();
+                targets = targets.Where(t => t.GetComponentsInChildren<Text>().Any(x => x.text != null && x.text.Trim() == rest.Trim())
+                    || t.GetComponentsInChildren<Image>().Any(i => Owner(i) == t && Icon(i) == rest.Trim())).ToList();
             var target = targets.FirstOrDefault() ?? throw new ArgumentException($"no active {typeName}{(rest != null && !withValue ? " showing " + rest : "")}");
             var method = target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
                 .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == (withValue ? 1 : 0))
@@ -103,15 +105,43 @@ namespace Host
             {
                 var type = method.GetParameters()[0].ParameterType;
                 values = new[] { type == typeof(string) ? rest : type.IsEnum ? Enum.Parse(type, rest) : Convert.ChangeType(rest == "on" ? "true" : rest == "off" ? "false" : rest, type, CultureInfo.InvariantCulture) };
+                SetControl(target, methodName, values[0]);
             }
             try { method.Invoke(target, values); }
             catch (TargetInvocationException e) { Engine.ReportException(e.InnerException); }
         }
 
+        /// <summary>
+        /// The control the player changes takes the value before it calls METHOD, as in the engine
+        /// (the game may read it back): the target's one control of the value's kind, or the one
+        /// named like the method (VolumeSlider for VolumeChanged). One the player cannot use
+        /// (not interactable) takes nothing, and nothing is called.
+        /// </summary>
+        static void SetControl(MonoBehaviour target, string method, object value)
+        {
+            var kind = value is bool ? typeof(Toggle) : value is float ? typeof(Slider) : value is int ? typeof(Dropdown) : value is string ? typeof(InputField) : null;
+            var controls = target.GetType().GetFields().Where(f => f.FieldType == kind && f.GetValue(target) != null).ToList();
+            var field = controls.Count == 1 ? controls[0] : controls.FirstOrDefault(f => method.Contains(f.Name.Replace(kind.Name, "")));
+            var control = (Selectable)field?.GetValue(target);
+            if (control != null && !control.interactable) throw new ArgumentException($"{field.Name} cannot be changed now");
+            if (control is Toggle toggle) toggle.isOn = (bool)value;
+            else if (control is Slider slider) slider.value = (float)value;
+            else if (control is Dropdown dropdown) dropdown.value = (int)value;
+            else if (control is InputField input) input.text = (string)value;
+        }
+
+        /// <summary>
+        /// A dialog or a message slides off screen when the game sets its animator's IsShowing to
+        /// false (a message is off screen until it is first shown); its objects stay in the scene.
+        /// </summary>
+        static bool OffScreen(MonoBehaviour owner) =>
+            owner is Assets.MenuItems.Dialogs.DialogScript dialog ? !dialog.DialogAnimator.GetBool("IsShowing")
+            : owner is Assets.Instructions.InformationMessageScript message && !message.InformationMessageAnimator.GetBool("IsShowing");
+
         static bool IsUi(GameObject go)
         {
             for (var t = go.transform; t != null; t = t.parent)
-                if (t.GetComponents<Canvas>().Length > 0 || t.GetComponents<Graphic>().Length > 0) return true;
+                if (t is RectTransform || t.GetComponents<Canvas>().Length > 0 || t.GetComponents<Graphic>().Length > 0) return true;
             return false;
         }
 
@@ -121,7 +151,12 @@ namespace Host
         static IEnumerable<string> WorldObjects(string name) =>
             WorldGameObjects(name).Select(g => $"{g.name} {g.transform.position}");
 
-        static GameObject FindWorldObject(string name) => WorldGameObjects(name).FirstOrDefault();
+        /// <summary>
+        /// The object of that name, or the one a line of `objects` names (name and position); a *
+        /// in the name stands for any text (Car*Prefab(Clone): the first car, whatever its kind).
+        /// </summary>
+        static GameObject FindWorldObject(string name) => WorldGameObjects("").FirstOrDefault(g => g.name == name || $"{g.name} {g.transform.position}" == name
+            || name.Contains('*') && Regex.IsMatch(g.name, "^" + Regex.Escape(name).Replace("\\*", ".*") + "$"));
 
         /// <summary>Every active Text with text, under the game script that owns it.</summary>
         public static List<string> Screen()
@@ -133,10 +168,32 @@ namespace Host
                 MonoBehaviour owner = null;
                 for (var t = text.transform; t != null && owner == null; t = t.parent)
                     owner = t.GetComponents<MonoBehaviour>().FirstOrDefault(m => m.GetType().Assembly != typeof(Text).Assembly && m.GetType().Assembly.GetName().Name != "Plugins");
+                var hidden = false; // a dialog's rows are under their own script (a leaderboard's entries)
+                for (var t = text.transform; t != null; t = t.parent) hidden |= t.GetComponents<MonoBehaviour>().Any(OffScreen);
+                if (hidden) continue;
                 lines.Add($"[{owner?.GetType().Name ?? "-"}] {text.text.Replace("\n", " / ")}");
+            }
+            // A button that shows only an icon (a child menu item, a HUD button) shows its icon's name.
+            foreach (var image in Object.FindObjectsOfType<Image>())
+            {
+                var owner = Owner(image);
+                if (image.sprite != null && owner != null && !OffScreen(owner) && !owner.GetComponentsInChildren<Text>().Any(x => !string.IsNullOrWhiteSpace(x.text)))
+                    lines.Add($"[{owner.GetType().Name}] {Icon(image)}");
             }
             return lines;
         }
+
+        /// <summary>The game script an object on screen belongs to: the nearest one up its parents.</summary>
+        static MonoBehaviour Owner(Component c)
+        {
+            for (var t = c.transform; t != null; t = t.parent)
+                foreach (var m in t.GetComponents<MonoBehaviour>())
+                    if (m.GetType().Assembly != typeof(Text).Assembly && m.GetType().Assembly.GetName().Name != "Plugins") return m;
+            return null;
+        }
+
+        /// <summary>An icon as the player sees it: its sprite's name in brackets, "(UpArrow)".</summary>
+        static string Icon(Image image) => "(" + image.sprite?.name.Replace("(Clone)", "") + ")";
 
         static void Flush(bool all)
         {

@@ -699,7 +699,7 @@ namespace Assets
 
         public bool HasRoadCrossesRemaining
         {
-            get { return RoadManager.IsPlayingTutorial || HasGoldCrossRoad || NumberOfRoadCrossesRemaining > 0; }
+            get { return RoadManager.IsPlayingTutorial || HasGoldCrossRoad || CharacterPowerUp.Current.HasGoldRoadCrosses || NumberOfRoadCrossesRemaining > 0; }
         }
 
         public void PlayerUsedAWalkAcrossTheRoad()
@@ -1501,6 +1501,7 @@ namespace Assets
 
             int sideoofRoad = GetInt("SideOfRoad");
             SideOfRoad = sideoofRoad == 0 ? 0 : (SideOfRoad)1;
+            m_SideOfRoad = SideOfRoad;
         }
 
         private int GetInt(string propertyName)

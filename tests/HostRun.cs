@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
+using System.Linq;
 using System.IO;
 
 namespace Game.Tests
@@ -12,6 +15,9 @@ namespace Game.Tests
     {
         public string PrefsPath { get; } = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N") + ".prefs");
 
+        /// <summary>Settings for the host's process, beside the prefs file (e.g. HTTP_PROXY).</summary>
+        public Dictionary<string, string> Environment { get; } = new Dictionary<string, string>();
+
         public string Play(params string[] commands)
         {
             var info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Host.dll"))
@@ -21,12 +27,25 @@ namespace Game.Tests
                 WorkingDirectory = AppContext.BaseDirectory,
             };
             info.Environment["FILEBASEDPREFS_PATH"] = PrefsPath;
+            foreach (var setting in Environment) info.Environment[setting.Key] = setting.Value;
             using var process = Process.Start(info);
             var output = process.StandardOutput.ReadToEndAsync();
             foreach (var command in commands) process.StandardInput.WriteLine(command);
             process.StandardInput.Close();
             if (!process.WaitForExit(120000)) { process.Kill(); throw new TimeoutException(output.Result); }
             return output.Result;
+        }
+
+        /// <summary>
+        /// Starts from a saved profile, as a returning player: the values go into the prefs file as
+        /// the game saves them (ints, floats and strings).
+        /// </summary>
+        public void Profile(params (string key, object value)[] values)
+        {
+            var sections = new[] { typeof(int), typeof(float), typeof(string) }.Select(t =>
+                string.Join(",", values.Where(v => v.value.GetType() == t)
+                    .Select(v => $"\"{v.key}\":{(t == typeof(string) ? "\"" + v.value + "\"" : Convert.ToString(v.value, CultureInfo.InvariantCulture))}"))).ToArray();
+            File.WriteAllText(PrefsPath, $"{{\"Ints\":{{{sections[0]}}},\"Floats\":{{{sections[1]}}},\"Strings\":{{{sections[2]}}}}}");
         }
 
         public string Prefs => File.Exists(PrefsPath) ? File.ReadAllText(PrefsPath) : "";

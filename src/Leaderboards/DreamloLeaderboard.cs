@@ -179,8 +179,8 @@ namespace Assets.Leaderboards
                 scoresArray[i] = score;
             }
 
-            // Ascending order, so the lowest score comes first.
-            m_ScoreList = scoresArray.OrderBy(x => x.score).ToList();
+            // Descending order, so the best score comes first.
+            m_ScoreList = scoresArray.OrderByDescending(x => x.score).ToList();
         }
         public string[] ToStringArray()
         {

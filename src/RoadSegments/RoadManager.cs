@@ -1358,13 +1358,14 @@ namespace Assets.RoadSegments
                 // A time trial carries on the same clock. Each delivery adds 30 s to both the
                 // trial and the total instead of resetting them.
                 m_TotalNumberOfSecondsForlevel = m_TotalNumberOfSecondsForlevel + 30;
+                GameTimer.ExtendInterval(30);
             }
             else
             {
                 m_TotalNumberOfSecondsForlevel = GetTimeForCurrentLevel();
+                SetupTimer(m_TotalNumberOfSecondsForlevel);
             }
             
-            SetupTimer(m_TotalNumberOfSecondsForlevel);
             Assets.MenuItems.NewUI.ButtonMenu.MenuControllerScript.SupressChildren = true;
             // The timer starts only once the camera has arrived. If the game was paused in the
             // meantime, it stays stopped.

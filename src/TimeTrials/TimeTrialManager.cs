@@ -174,9 +174,8 @@ namespace Assets.TimeTrials
             {
                 var roadSegmentSelection = possibleRoadSegmentsForCollectables.Where(r => r.MazeSegment == mazeSegment);
 
-                // The loop bound is inclusive, so each of the four segments gets 20 / 4 + 1 = 6
-                // collectables, 24 in total rather than 20.
-                for (int i = 0; i <= NumberOfCollectables / mazeSegments.Count(); i++)
+                // Each of the four segments gets 20 / 4 = 5 collectables, 20 in total.
+                for (int i = 0; i < NumberOfCollectables / mazeSegments.Count(); i++)
                 {
                     // Random.Next's upper bound is exclusive, so the index stays within the
                     // selection. If a segment has no usable road, Next(0, 0) returns 0 and

@@ -1,7 +1,8 @@
 // Stands in for Enviro (the sky, time-of-day and weather package): EnviroSky.instance keeps the
 // game time (following the system clock, simulated with given day and night lengths, or stopped)
 // and the weather (its presets, the current one, the wetness it brings), and holds the lighting
-// and audio settings the game sets. Nothing is drawn or played.
+// and audio settings the game sets. Nothing is drawn or played: a change of weather is printed to
+// the log instead.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -146,6 +147,7 @@ public class EnviroSky : MonoBehaviour
             Debug.LogWarning($"Enviro: no weather preset named {weatherName}");
             return;
         }
+        if (preset != Weather.currentActiveWeatherPrefab.weatherPreset) Debug.Log($"Enviro: the weather changes to {preset.name}");
         Weather.currentActiveWeatherPrefab = new EnviroWeatherPrefab { weatherPreset = preset };
     }
 }

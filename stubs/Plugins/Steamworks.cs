@@ -1,6 +1,7 @@
 // Stands in for Steamworks.NET (namespace Steamworks) and its SteamManager script: a signed-in
 // Steam client. The persona name is the machine's user name, the Steam id is made from it, and
-// achievements set and stored are kept for the run (in memory).
+// achievements set and stored are kept for the run (in memory); the overlay's "achievement
+// unlocked" notice is printed to the log.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -70,10 +71,12 @@ namespace Steamworks
             return true;
         }
 
-        /// <summary>Sends the achievements set so far to the "server": they are now stored.</summary>
+        /// <summary>Sends the achievements set so far to the "server": they are now stored, and the
+        /// overlay announces each one stored for the first time.</summary>
         public static bool StoreStats()
         {
             if (!SteamManager.Initialized) return false;
+            foreach (var name in s_Achieved) if (!s_Stored.Contains(name)) Debug.Log("Steam: achievement unlocked: " + name);
             s_Stored.Clear();
             s_Stored.UnionWith(s_Achieved);
             return true;

@@ -23,6 +23,7 @@ namespace UnityEngine
         static readonly Dictionary<string, Object> s_Assets = new Dictionary<string, Object>();
         static int s_Loading;
         static int s_FillDepth;
+        static readonly HashSet<(Component, string)> s_Unassigned = new HashSet<(Component, string)>();
         internal static bool BuildingAsset;
         static int? s_PendingScene;
 
@@ -38,7 +39,7 @@ namespace UnityEngine
         public static void Reset()
         {
             SceneObjects.Clear(); s_Awoken.Clear(); s_Started.Clear(); s_Enabled.Clear();
-            s_Coroutines.Clear(); s_Invokes.Clear(); s_Destroys.Clear(); s_Assets.Clear();
+            s_Coroutines.Clear(); s_Invokes.Clear(); s_Destroys.Clear(); s_Assets.Clear(); s_Unassigned.Clear();
             s_Loading = 0; s_PendingScene = null; QuitRequested = false; Log.Clear();
             Time.time = 0; Time.frameCount = 0; Time.timeScale = 1; Time.deltaTime = 0;
         }
@@ -335,6 +336,7 @@ namespace UnityEngine
             GameObject Make(GameObject src, Transform newParent)
             {
                 var dst = new GameObject(src.name) { tag = src.tag, m_Active = src.m_Active, m_FromResources = src.m_FromResources };
+                if (src.transform is RectTransform) AddComponent(dst, typeof(RectTransform));
                 map[src] = dst;
                 map[src.transform] = dst.transform;
                 dst.transform.localPosition = src.transform.localPosition;
@@ -390,6 +392,9 @@ namespace UnityEngine
         }
 
         // ---- serialized fields ----
+        /// <summary>A reference the scene leaves empty in the inspector: it stays null.</summary>
+        public static void LeaveUnassigned(Component component, string field) => s_Unassigned.Add((component, field));
+
         /// <summary>
         /// What the scene would have given a component: a null public or [SerializeField] field of a
         /// UnityEngine.Object type gets, for a game type, the scene's object of that type (else a
@@ -403,7 +408,7 @@ namespace UnityEngine
             {
                 foreach (var f in AllFields(component.GetType()))
                 {
-                    if (f.IsInitOnly || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)) continue;
+                    if (f.IsInitOnly || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) || (component is Component c && s_Unassigned.Contains((c, f.Name)))) continue;
                     var type = f.FieldType;
                     if (!typeof(Object).IsAssignableFrom(type) || type.IsAbstract || !(f.GetValue(component) is null)) continue;
                     f.SetValue(component, Placeholder(type, f.Name, owner));
@@ -441,7 +446,9 @@ namespace UnityEngine
         // ---- Resources ----
         internal static Object LoadAsset(string path, Type type)
         {
-            if (!s_Assets.TryGetValue(path, out var asset))
+            // A prefab and a blank asset of another type (a sprite, a clip) may share a name.
+            var key = typeof(GameObject) == type || typeof(Component).IsAssignableFrom(type) ? path : path + ":" + type.FullName;
+            if (!s_Assets.TryGetValue(key, out var asset))
             {
                 var file = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", path + ".prefab");
                 if (System.IO.File.Exists(file) || typeof(GameObject) == type || typeof(Component).IsAssignableFrom(type))
@@ -462,7 +469,7 @@ namespace UnityEngine
                     asset = (Object)Activator.CreateInstance(type, true);
                     asset.name = System.IO.Path.GetFileName(path);
                 }
-                s_Assets[path] = asset;
+                s_Assets[key] = asset;
             }
             if (asset is GameObject g && typeof(Component).IsAssignableFrom(type)) return g.GetComponent(type);
             return type.IsInstanceOfType(asset) ? asset : null;

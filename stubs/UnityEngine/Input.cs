@@ -1,7 +1,9 @@
 // Stand-in for UnityEngine.Input, KeyCode, Touch and TouchPhase. Input answers from what the host
 // set for the current frame: Press(name) makes a key, button or mouse button ("mouse0", "mouse1")
-// pressed for the next frame (down, held and released in it), SetAxis(name, value) sets an axis for
-// the next frame, and EndFrame(), called by the host after each Engine.Step(), clears them.
+// pressed for the next frame (down and held in it; a key or button is also released in it),
+// Release(name) lets a mouse button go up in the next frame (a click is a press, then a release),
+// SetAxis(name, value) sets an axis for the next frame, and EndFrame(), called by the host after
+// each Engine.Step(), clears them.
 // Names are case-insensitive.
 using System;
 using System.Collections.Generic;
@@ -35,15 +37,18 @@ namespace UnityEngine
     public static class Input
     {
         static readonly HashSet<string> s_Pressed = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+        static readonly HashSet<string> s_Released = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>(StringComparer.OrdinalIgnoreCase);
 
         // ---- set by the host ----
         /// <summary>Presses a key (a KeyCode name), a button ("A", "StartButton", ...) or "mouse0"/"mouse1" for the next frame.</summary>
         public static void Press(string keyOrButton) => s_Pressed.Add(keyOrButton);
+        /// <summary>Lets a mouse button ("mouse0") go up in the next frame.</summary>
+        public static void Release(string mouseButton) => s_Released.Add(mouseButton);
         /// <summary>Sets an axis ("Horizontal", "RightStickX", ...) for the next frame.</summary>
         public static void SetAxis(string name, float value) => s_Axes[name] = value;
         /// <summary>Clears this frame's presses and axes; the host calls it after each Engine.Step().</summary>
-        public static void EndFrame() { s_Pressed.Clear(); s_Axes.Clear(); }
+        public static void EndFrame() { s_Pressed.Clear(); s_Released.Clear(); s_Axes.Clear(); }
         /// <summary>Whether a game controller is plugged in (GetJoystickNames names one).</summary>
         public static bool GamepadConnected { get; set; }
         public static Vector3 mousePosition { get; set; }
@@ -60,7 +65,7 @@ namespace UnityEngine
 
         public static bool GetMouseButtonDown(int button) => s_Pressed.Contains("mouse" + button);
         public static bool GetMouseButton(int button) => GetMouseButtonDown(button);
-        public static bool GetMouseButtonUp(int button) => GetMouseButtonDown(button);
+        public static bool GetMouseButtonUp(int button) => s_Released.Contains("mouse" + button);
         public static bool mousePresent => true;
         public static Vector2 mouseScrollDelta => Vector2.zero;
 

@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.WWW: a real HTTP GET, started when it is made, through one shared
 // HttpClient (its default handler honours the HTTP_PROXY / HTTPS_PROXY settings). A coroutine that
-// yields it waits until the answer has come.
+// yields it waits until the answer has come: the frame that checks it waits for the answer (up to
+// 10 s of real time), as frames here take no real time.
 using System;
 using System.Net;
 using System.Net.Http;
@@ -13,8 +14,9 @@ namespace UnityEngine
     {
         static readonly HttpClient s_Client = new HttpClient();
         volatile bool m_IsDone;
+        readonly Task m_Fetch;
 
-        public WWW(string url) { _ = Fetch(url); }
+        public WWW(string url) { m_Fetch = Fetch(url); }
 
         async Task Fetch(string url)
         {
@@ -35,7 +37,7 @@ namespace UnityEngine
         }
 
         public bool isDone => m_IsDone;
-        public override bool keepWaiting => !m_IsDone;
+        public override bool keepWaiting => !m_Fetch.Wait(TimeSpan.FromSeconds(10));
         /// <summary>The answer's body; null until done.</summary>
         public byte[] bytes { get; private set; }
         public string text => bytes == null ? "" : Encoding.UTF8.GetString(bytes);

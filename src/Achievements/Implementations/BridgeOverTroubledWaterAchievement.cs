@@ -26,8 +26,9 @@ namespace Assets.Achievements.Implementations
 
         public override bool CanAutomaticallyUnlock
         {
-            // Unlocks at player level 20 or higher.
-            get { return Player.Current.PlayerLevel >= 20; }
+            // Unlocks at player level 15 or higher, where the south city (CentralParkExpansion)
+            // opens.
+            get { return Player.Current.PlayerLevel >= 15; }
         }
 
         #endregion

@@ -3,8 +3,8 @@ using Assets.Achievements.Classes;
 namespace Assets.Achievements.Implementations
 {
     /// <summary>
-    /// Unlocks automatically on reaching player level 30; the check uses the level only, not any
-    /// visit.
+    /// Unlocks automatically on reaching player level 20, where OldTownExpansion opens; the check
+    /// uses the level only, not any visit.
     /// </summary>
     internal class OldButNewAchievement : Achievement
     {
@@ -35,13 +35,13 @@ namespace Assets.Achievements.Implementations
         }
 
         /// <summary>
-        /// Reads the current player's level on each access; any level of 30 or more qualifies.
+        /// Reads the current player's level on each access; any level of 20 or more qualifies.
         /// </summary>
         public override bool CanAutomaticallyUnlock
         {
             get
             {
-                return Player.Current.PlayerLevel >= 30;
+                return Player.Current.PlayerLevel >= 20;
             }
         }
 

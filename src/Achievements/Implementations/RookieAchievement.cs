@@ -3,7 +3,7 @@ using Assets.Achievements.Classes;
 namespace Assets.Achievements.Implementations
 {
     /// <summary>
-    /// Unlocks automatically once the mission level reaches 1.
+    /// Unlocks automatically once the first mission is completed.
     /// </summary>
     internal class RookieAchievement : Achievement
     {
@@ -56,11 +56,12 @@ namespace Assets.Achievements.Implementations
         }
 
         /// <summary>
-        /// Mission level 0 keeps it locked; any level of 1 or more unlocks it.
+        /// No completed mission keeps it locked; one or more unlocks it. The mission level starts
+        /// at 1, so it cannot tell.
         /// </summary>
         public override bool CanAutomaticallyUnlock
         {
-            get { return Player.Current.MissionLevel >= 1; }
+            get { return Player.Current.NumberOfMissionsCompleted >= 1; }
         }
 
         #endregion Override of Achievement

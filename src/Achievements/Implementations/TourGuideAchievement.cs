@@ -3,8 +3,8 @@ using Assets.Achievements.Classes;
 namespace Assets.Achievements.Implementations
 {
     /// <summary>
-    /// Tracks progress toward mission level 10 as a fraction, and unlocks automatically once level
-    /// 10 is reached.
+    /// Tracks progress toward 10 completed missions as a fraction, and unlocks automatically once 10
+    /// are completed.
     /// </summary>
     internal class TourGuideAchievement : Achievement
     {
@@ -21,14 +21,14 @@ namespace Assets.Achievements.Implementations
         }
 
         /// <summary>
-        /// The mission-level value always overwrites the unlocked value of 1. Example: level 4
-        /// gives 4 / 10 = 0.4; level 12 gives 1.2, since nothing caps it.
+        /// The mission count always overwrites the unlocked value of 1. Example: 4 missions give
+        /// 4 / 10 = 0.4; 12 give 1.2, since nothing caps it.
         /// </summary>
         public TourGuideAchievement()
         {
             if (HasUnlocked) Progress = 1;
-            float missionLevel = Player.Current.MissionLevel;
-            Progress = missionLevel / 10f;
+            float missionsCompleted = Player.Current.NumberOfMissionsCompleted;
+            Progress = missionsCompleted / 10f;
         }
 
         #endregion Constructor
@@ -64,7 +64,7 @@ namespace Assets.Achievements.Implementations
         /// </summary>
         public override bool CanAutomaticallyUnlock
         {
-            get { return Player.Current.MissionLevel >= 10; }
+            get { return Player.Current.NumberOfMissionsCompleted >= 10; }
         }
 
         #endregion Override of Achievement

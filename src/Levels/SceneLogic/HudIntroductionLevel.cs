@@ -94,7 +94,7 @@ namespace Assets.Levels.SceneLogic
                                                                             // Only Go To Character is available at first; the
                                                                             // destination and selected-car entries are added in
                                                                             // Notify as the steps progress.
-                                                                            m_NavigationMenuitem.AddChild(new GoToCharacterMenuItem());
+                                                                            m_NavigationMenuitem.AddChild(new GoToCharacterMenuItem(), true);
 
                 InformationMessageManager.AddMessageUserCantOverride("Select navigate and navigate to the character");
                 MobileCamera.Current.HideCarSelector();
@@ -148,7 +148,7 @@ namespace Assets.Levels.SceneLogic
                 InformationMessageManager.AddMessageUserCantOverride("Now you know where the destination is use the navigation menu to go back to the selected car");
 
                 GoToSelectedCarMenuItem goToSelectedCarMenuItem = new GoToSelectedCarMenuItem();
-                m_NavigationMenuitem.AddChild(goToSelectedCarMenuItem);
+                m_NavigationMenuitem.AddChild(goToSelectedCarMenuItem, true);
             }          
             else if (action == NotificationAction.PlayerGotIntoCar && !m_UserHasGotInCar)
             {
@@ -170,7 +170,7 @@ namespace Assets.Levels.SceneLogic
 
 
                 GoToDestinationMenuItem goToDestinationMenuItem = new GoToDestinationMenuItem();
-                m_NavigationMenuitem.AddChild(goToDestinationMenuItem);
+                m_NavigationMenuitem.AddChild(goToDestinationMenuItem, true);
             }
             else
             {

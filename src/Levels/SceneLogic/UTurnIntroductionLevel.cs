@@ -101,13 +101,13 @@ namespace Assets.Levels.SceneLogic
         }
 
         /// <summary>
-        /// Resets the step flags so Reset replays the tutorial from the start;
-        /// m_HasUserChosenToGetInCar is left as it stands.
+        /// Resets the step flags so Reset replays the tutorial from the start.
         /// </summary>
         private void SetLocalVariables()
         {
             m_HasUserSelectedCar = false;
             m_HasCarTurnedAround = false;
+            m_HasUserChosenToGetInCar = false;
             m_HasUserGotInCar = false;
         }
 

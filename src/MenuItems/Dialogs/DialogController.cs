@@ -53,8 +53,7 @@ namespace Assets.MenuItems.Dialogs {
 			if (m_DialogsHiding == null) {
 				m_DialogsHiding = new List<Dialog>();
 			}
-			// m_Dialogs is not null-checked here, so this throws if no dialog was ever added.
-			for (int i = 0; i < m_Dialogs.Count; i++ ) {
+			for (int i = 0; i < Dialogs.Count; i++ ) {
 				Dialog dialog = m_Dialogs[i];
 				dialog.HideDialog();
 				m_DialogsHiding.Add(dialog);

@@ -1,0 +1,120 @@
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Achievements, credits, sign-up, profile links, what's new, pause and quit, weather and time.</summary>
+    public class AchievementsAndMenusTests
+    {
+        const string Unlocked = "log: Steam: achievement unlocked: ";
+
+        [Fact]
+        public void ReadingTheCreditsUnlocksAppreciationAndTheDialogListsAllFifty()
+        {
+            using var run = new HostRun();
+            var output = run.Play("wait 1", "click ScrollingMenuPanelScript.ShowScrollView",
+                "click DialogScript.OkButtonClicked Credits", "click ScrollingMenuPanelScript.ShowAchievements");
+
+            Assert.Contains(Unlocked + "Appreciation", output);
+            Assert.DoesNotContain(Unlocked + "Rookie", output);
+            Assert.Equal(50, Regex.Matches(output, @"\+ \[AchievementPrefabUIScript\] .+ - \(\d+\)").Count);
+            Assert.Contains("+ [AchievementPrefabUIScript] Appreciation - (20)", output);
+        }
+
+        [Theory]
+        [InlineData("MissionLevel", 10, "", "Rookie TourGuide")] // mission 10 under way: 9 done
+        [InlineData("NumberOfMissionsCompleted", 1, "Rookie", "TourGuide")]
+        [InlineData("NumberOfMissionsCompleted", 10, "TourGuide", "")]
+        [InlineData("PlayerLevel", 15f, "BridgeOverTroubledWater", "OldButNew")] // the south city opens
+        [InlineData("PlayerLevel", 20f, "OldButNew", "")] // the old town opens
+        [InlineData("NumberOfMissionsCompleteInRain", 2, "SingingInTheRain", "")]
+        [InlineData("NumberOfDucksSelected", 2, "WhatTheDuck", "")]
+        public void AnAchievementUnlocksWhenWhatItSaysHolds(string key, object value, string unlocked, string locked)
+        {
+            using var run = new HostRun();
+            run.Profile(("HasPlayedBefore", 1), (key, value));
+            var output = run.Play("wait 1", "click ScrollingMenuPanelScript.ShowScrollView");
+
+            foreach (var name in unlocked.Split(' ', System.StringSplitOptions.RemoveEmptyEntries)) Assert.Contains(Unlocked + name + "\n", output);
+            foreach (var name in locked.Split(' ', System.StringSplitOptions.RemoveEmptyEntries)) Assert.DoesNotContain(Unlocked + name + "\n", output);
+        }
+
+        [Fact]
+        public void CreditsSignUpProfileLinksAndTheThreePagesOfWhatsNew()
+        {
+            using var run = new HostRun();
+            var output = run.Play("wait 1", "click ScrollingMenuPanelScript.ShowScrollView", "click ScrollingMenuPanelScript.ShowSignUp",
+                "click SignUpDialogScript.SignUpButtonClicked", "click ProfileMenuScript.ShowOtherGames", "click ProfileMenuScript.ShowTwitter",
+                "click ProfileMenuScript.ShowFacebook", "click ProfileMenuScript.ShowWebsite", "click WhatsNewButtonScript.ShowWhatsNew",
+                "wait 1.5", "click WhatsNewMessageScript.HideMessage", "wait 1.5", "click WhatsNewMessageScript.HideMessage");
+
+            Assert.Contains("+ [DialogScript] Credits", output);
+            Assert.Contains(" / Developed by / ", output);
+            Assert.Contains("+ [SignUpDialogScript] Free Book", output);
+            Assert.Equal(5, Regex.Matches(output, "log: OpenURL: http").Count);
+            var pages = output.Split("\n> ").Where(s => s.StartsWith("click Whats")).ToArray();
+            Assert.Equal(new[] { "Day/Night Cycle", "Character Selection", "New UI" },
+                pages.Select(p => Regex.Match(p, @"\+ \[WhatsNewMessageScript\] (.+)").Groups[1].Value.Trim()));
+        }
+
+        /// <summary>The mission timer's seconds as each `screen` showed them.</summary>
+        static int[] Timers(string output) => Regex.Matches(output, @"^  \[MenuControllerScript\] (\d+):(\d\d)$", RegexOptions.Multiline)
+            .Select(m => int.Parse(m.Groups[1].Value) * 60 + int.Parse(m.Groups[2].Value)).ToArray();
+
+        static readonly string[] StartMission = { "wait 1", "click MenuItemScript.ButtonClicked Play Game", "wait 1", "click CarouselUIScript.SelectButtonClicked", "wait 1" };
+
+        [Fact]
+        public void PauseStopsTheTimerRestartAndQuitToTheMainMenu()
+        {
+            using var run = new HostRun();
+            run.Profile(("HasPlayedBefore", 1));
+            var output = run.Play(StartMission.Concat(new[] { "wait 3", "key Escape", "screen", "wait 3", "screen", "button StartButton", "wait 3", "screen",
+                "button B", "click PauseMenuScript.ResetGame", "click DialogScript.OkButtonClicked Restart Mission", "wait 1", "screen",
+                "button BackButton", "click PauseMenuScript.LoadMainMenu", "click DialogScript.OkButtonClicked Quit Game", "wait 2" }).ToArray());
+
+            var timers = Timers(output);
+            Assert.Equal(timers[0], timers[1]);
+            Assert.True(timers[2] < timers[1], "the timer runs again");
+            Assert.True(timers[3] > timers[0], "the restarted mission has its full time again, running");
+            Assert.Contains("+ [MenuItemScript] Play Game", output.Split("> click DialogScript.OkButtonClicked Quit Game")[1]);
+            Assert.Contains("\"MissionLevel\"", run.Prefs);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        [Fact]
+        public void UnpluggingTheControllerPausesUntilTheDialogIsClosed()
+        {
+            using var run = new HostRun();
+            run.Profile(("HasPlayedBefore", 1));
+            var output = run.Play(StartMission.Concat(new[] { "gamepad on", "wait 1", "gamepad off", "screen", "wait 2", "screen",
+                "click DialogScript.OkButtonClicked Controller disconnected", "wait 2", "screen" }).ToArray());
+
+            Assert.Contains("+ [DialogScript] Controller disconnected", output);
+            var timers = Timers(output);
+            Assert.Equal(timers[0], timers[1]);
+            Assert.NotEqual(timers[1], timers[2]);
+        }
+
+        [Fact]
+        public void TheWeatherCyclesThroughThePresets()
+        {
+            using var run = new HostRun();
+            var output = run.Play("wait 10");
+
+            var weathers = Regex.Matches(output, "Enviro: the weather changes to ([^(\n]+)").Select(m => m.Groups[1].Value.Trim()).Distinct();
+            Assert.True(weathers.Count() >= 3, string.Join(", ", weathers));
+        }
+
+        [Theory]
+        [InlineData("click MainLevelScript.SwitchToSimulated", true)] // a day and a night take half a minute each
+        [InlineData("click MainLevelScript.SwitchToNone", false)] // the clock stops at noon
+        public void PlayAtMidnightIsRecordedWhenGameTimeReachesIt(string mode, bool midnight)
+        {
+            using var run = new HostRun();
+            var output = run.Play("wait 1", "click MainLevelScript.SwitchToSimulated", mode, "wait 31", "click ScrollingMenuPanelScript.ShowScrollView");
+
+            Assert.Equal(midnight, output.Contains(Unlocked + "BurningTheMidnightOil"));
+        }
+    }
+}

@@ -1,0 +1,73 @@
+using System.Linq;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>First play into the tutorial, and the tutorial levels (scene 1).</summary>
+    public class TutorialTests
+    {
+        static string[] PickTutorial(string level, params string[] commands) =>
+            new[] { "wait 1", "click ScrollingMenuPanelScript.ToggleMenu", "click ScrollingMenuPanelScript.LoadTutorials", "click TurotialLevelSelectDialogScript." + level, "wait 2" }.Concat(commands).ToArray();
+
+        static string Next(string message) => "click InformationMessageScript.HideMessage " + message;
+
+        /// <summary>Dismissing "Welcome" keeps the tutorial for the next "Play Game"; OK starts it.</summary>
+        [Fact]
+        public void FirstPlayAsksWelcomeAndOkStartsTheTutorial()
+        {
+            using var run = new HostRun();
+            var output = run.Play("wait 1", "click MenuItemScript.ButtonClicked Play Game", "key Escape",
+                "click MenuItemScript.ButtonClicked Play Game", "click DialogScript.OkButtonClicked", "wait 1", "objects");
+
+            var afterEscape = output.Split("> key Escape")[1];
+            Assert.Contains("- [DialogScript] Welcome", afterEscape.Split("> click DialogScript.OkButtonClicked")[0]);
+            Assert.Contains("+ [DialogScript] Welcome", afterEscape);
+            Assert.Contains("+ [InformationMessageScript] Welcome to hitchhiker", output.Split("> wait 1").Last());
+            Assert.Contains("DestinationRoadSegment(Clone) (12.0, 0.0, 6.0)", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        /// <summary>The boost level, picked from the settings panel's list, played to its end: OK loads the U-turn level.</summary>
+        [Fact]
+        public void ALevelPickedFromTheTutorialListPlaysToItsEndAndTheNextOneStarts()
+        {
+            using var run = new HostRun();
+            run.Profile(("HasPlayedBefore", 1));
+            var boosts = Enumerable.Repeat(new[] { "click MenuItemScript.ButtonClicked Boost", "wait 5" }, 14).SelectMany(c => c);
+            var output = run.Play(PickTutorial("LoadBoostTutorialLevel",
+                new[] { Next("To help move things along a little quicker we can use some power ups"), "wait 1", "tap Car*Prefab(Clone)", "wait 2",
+                    Next("The boost power up increases the speed of the selected car for a short time"), "wait 2",
+                    Next("In the main game there will be a limit on the number of times you can use a power up"),
+                    "click MenuItemScript.ButtonClicked Get In" }.Concat(boosts).Concat(new[] { "click DialogScript.OkButtonClicked", "wait 1" }).ToArray()));
+
+            Assert.Contains("+ [MenuItemScript] Boosting", output);
+            Assert.Contains("+ [DialogScript] Congratulations", output);
+            Assert.Contains("+ [DialogScript] You made it to the destination", output);
+            Assert.Contains("+ [InformationMessageScript] You will find that cars are not always on your side of the road",
+                output.Split("> click DialogScript.OkButtonClicked").Last());
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        /// <summary>After a restart of the U-turn level, hailing the turned car hides its "Get In" prompt again.</summary>
+        [Fact]
+        public void ARestartedUTurnLevelHidesTheGetInPromptAgain()
+        {
+            var steps = new[]
+            {
+                Next("You will find that cars are not always on your side of the road"), "wait 2",
+                Next("If a car is on the opposite side of the road you will not be able to get in when it drives past"),
+                "tap Car*Prefab(Clone)", "wait 2", Next("You can either chose to make the car do a 'U Turn'"),
+                "click MenuItemScript.ButtonClicked U Turn", "click MenuItemScript.ButtonClicked Get In",
+            };
+            using var run = new HostRun();
+            run.Profile(("HasPlayedBefore", 1));
+            var output = run.Play(PickTutorial("LoadUTurnTutorialLevel", steps.Concat(new[] { "key Escape", "click PauseMenuScript.ResetGame",
+                "click DialogScript.OkButtonClicked", "wait 2" }).Concat(steps).ToArray()));
+
+            var hailings = output.Split("> click MenuItemScript.ButtonClicked Get In").Skip(1).ToArray();
+            Assert.Equal(2, hailings.Length);
+            Assert.All(hailings, h => Assert.Contains("- [InformationMessageScript] Now your character and the car are on the same side of the road you can 'Get In'", h));
+            Assert.DoesNotContain("Exception", output);
+        }
+    }
+}
