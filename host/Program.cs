@@ -83,7 +83,8 @@ namespace Host
 
         /// <summary>
         /// click TYPE.METHOD [LABEL]: calls the public method on the active instance of TYPE (the
-        /// one showing LABEL in one of its Texts, when given); set TYPE.METHOD VALUE calls it with VALUE.
+        /// one showing LABEL in one of its Texts, or as its icon, "(IconName)", when given); set
+        /// TYPE.METHOD VALUE calls it with VALUE.
         /// </summary>
         static void Call(bool withValue, string arg)
         {
@@ -158,7 +159,7 @@ namespace Host
         static GameObject FindWorldObject(string name) => WorldGameObjects("").FirstOrDefault(g => g.name == name || $"{g.name} {g.transform.position}" == name
             || name.Contains('*') && Regex.IsMatch(g.name, "^" + Regex.Escape(name).Replace("\\*", ".*") + "$"));
 
-        /// <summary>Every active Text with text, under the game script that owns it.</summary>
+        /// <summary>Every active Text with text, and every icon-only button's icon, under the game script that owns it.</summary>
         public static List<string> Screen()
         {
             var lines = new List<string>();

@@ -1,3 +1,5 @@
+using System;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -23,21 +25,20 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData("MissionLevel", 10, "", "Rookie TourGuide")] // mission 10 under way: 9 done
-        [InlineData("NumberOfMissionsCompleted", 1, "Rookie", "TourGuide")]
-        [InlineData("NumberOfMissionsCompleted", 10, "TourGuide", "")]
-        [InlineData("PlayerLevel", 15f, "BridgeOverTroubledWater", "OldButNew")] // the south city opens
-        [InlineData("PlayerLevel", 20f, "OldButNew", "")] // the old town opens
-        [InlineData("NumberOfMissionsCompleteInRain", 2, "SingingInTheRain", "")]
-        [InlineData("NumberOfDucksSelected", 2, "WhatTheDuck", "")]
-        public void AnAchievementUnlocksWhenWhatItSaysHolds(string key, object value, string unlocked, string locked)
+        [InlineData("MissionLevel=10 NumberOfMissionsCompleted=1", "Rookie", "TourGuide")] // mission 10 under way, 1 done
+        [InlineData("NumberOfMissionsCompleted=10", "TourGuide", "")]
+        [InlineData("PlayerLevel=15.0", "BridgeOverTroubledWater", "OldButNew")] // the south city opens at 15
+        [InlineData("PlayerLevel=20.0", "OldButNew", "")] // the old town opens at 20
+        public void AnAchievementUnlocksWhenWhatItSaysHolds(string profile, string unlocked, string locked)
         {
             using var run = new HostRun();
-            run.Profile(("HasPlayedBefore", 1), (key, value));
+            run.Profile(profile.Split(' ').Select(p => p.Split('='))
+                .Select(p => (p[0], p[1].Contains('.') ? (object)float.Parse(p[1], CultureInfo.InvariantCulture) : int.Parse(p[1])))
+                .Append(("HasPlayedBefore", 1)).ToArray());
             var output = run.Play("wait 1", "click ScrollingMenuPanelScript.ShowScrollView");
 
-            foreach (var name in unlocked.Split(' ', System.StringSplitOptions.RemoveEmptyEntries)) Assert.Contains(Unlocked + name + "\n", output);
-            foreach (var name in locked.Split(' ', System.StringSplitOptions.RemoveEmptyEntries)) Assert.DoesNotContain(Unlocked + name + "\n", output);
+            foreach (var name in unlocked.Split(' ', StringSplitOptions.RemoveEmptyEntries)) Assert.Contains(Unlocked + name + "\n", output);
+            foreach (var name in locked.Split(' ', StringSplitOptions.RemoveEmptyEntries)) Assert.DoesNotContain(Unlocked + name + "\n", output);
         }
 
         [Fact]

@@ -18,7 +18,7 @@ namespace Game.Tests
         /// <summary>Settings for the host's process, beside the prefs file (e.g. HTTP_PROXY).</summary>
         public Dictionary<string, string> Environment { get; } = new Dictionary<string, string>();
 
-        public string Play(params string[] commands)
+        Process Start()
         {
             var info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Host.dll"))
             {
@@ -28,7 +28,12 @@ namespace Game.Tests
             };
             info.Environment["FILEBASEDPREFS_PATH"] = PrefsPath;
             foreach (var setting in Environment) info.Environment[setting.Key] = setting.Value;
-            using var process = Process.Start(info);
+            return Process.Start(info);
+        }
+
+        public string Play(params string[] commands)
+        {
+            using var process = Start();
             var output = process.StandardOutput.ReadToEndAsync();
             foreach (var command in commands) process.StandardInput.WriteLine(command);
             process.StandardInput.Close();
@@ -48,8 +53,27 @@ namespace Game.Tests
             File.WriteAllText(PrefsPath, $"{{\"Ints\":{{{sections[0]}}},\"Floats\":{{{sections[1]}}},\"Strings\":{{{sections[2]}}}}}");
         }
 
+        Process m_Session;
+
+        /// <summary>
+        /// Plays a step at a time, as a player who watches the screen before the next move: types
+        /// the commands into one running game and returns what it printed for them.
+        /// </summary>
+        public string Send(params string[] commands)
+        {
+            m_Session ??= Start();
+            foreach (var command in commands.Append("objects -")) m_Session.StandardInput.WriteLine(command);
+            var output = new System.Text.StringBuilder();
+            for (string line; (line = m_Session.StandardOutput.ReadLine()) != null && line != "> objects -";) output.AppendLine(line);
+            return output.ToString();
+        }
+
         public string Prefs => File.Exists(PrefsPath) ? File.ReadAllText(PrefsPath) : "";
 
-        public void Dispose() => File.Delete(PrefsPath);
+        public void Dispose()
+        {
+            if (m_Session != null) { m_Session.StandardInput.Close(); if (!m_Session.WaitForExit(10000)) m_Session.Kill(); m_Session.Dispose(); }
+            File.Delete(PrefsPath);
+        }
     }
 }

@@ -8,7 +8,7 @@ namespace Game.Tests
 {
     public class LeaderboardTests
     {
-        const string Missions = "MISSIONS_COMPLETED", Levels = "PLAYER_LEVEL";
+        const string Missions = "MISSIONS_COMPLETED";
 
         [Fact]
         public void TheSettingsPanelShowsEachBoardBestFirstAndPagesBetweenThem()
@@ -66,8 +66,6 @@ namespace Game.Tests
         /// <summary>Posts a score as another player's game would.</summary>
         public void Post(string board, string name, string score, string text) =>
             s_Client.GetStringAsync($"{Address}/lb/{board}_PRIVATE_KEY/add-pipe/{name}/{score}/0/{text}").Wait();
-
-        public string Board(string board) => s_Client.GetStringAsync($"{Address}/lb/{board}_PUBLIC_KEY/pipe/0/100").Result;
 
         public HostRun Run() => new HostRun { Environment = { ["HTTP_PROXY"] = Address } };
 

@@ -30,6 +30,18 @@ namespace Game.Tests
             Assert.True(Saved(run, "NumberOfDucksSelected") > 0);
         }
 
+        /// <summary>Trains leave station 1 for the old town ("Train3", z -26) unless the player switches the south signal to the park line ("Train2", z -25).</summary>
+        [Fact]
+        public void SwitchingTheSouthSignalSendsTheTrainThroughThePark()
+        {
+            using var run = new HostRun();
+            run.Profile(("HasPlayedBefore", 1), ("PlayerLevel", 20f));
+            var output = run.Play(s_StartMission.Concat(new[] { "tap MainGameSouthSignalPoint", "wait 1", "click MenuItemScript.ButtonClicked Switch", "wait 25", "objects Train" }).ToArray());
+
+            Assert.Contains("+ [MenuItemScript] Switch", output);
+            Assert.Matches(@"\nTrain \(\d+\.\d, 0\.0, -25\.0\)", output);
+        }
+
         /// <summary>Station 3 lies in the old town (player level 20): while it is closed, trains pass it without stopping.</summary>
         [Theory]
         [InlineData(20f, true)]

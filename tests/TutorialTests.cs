@@ -27,23 +27,24 @@ namespace Game.Tests
             Assert.DoesNotContain("Exception", output);
         }
 
-        /// <summary>The boost level, picked from the settings panel's list, played to its end: OK loads the U-turn level.</summary>
+        /// <summary>
+        /// The first level, picked from the settings panel's list and played to its end (one car on a
+        /// ring, no patience loss): OK loads the personality level.
+        /// </summary>
         [Fact]
         public void ALevelPickedFromTheTutorialListPlaysToItsEndAndTheNextOneStarts()
         {
             using var run = new HostRun();
             run.Profile(("HasPlayedBefore", 1));
-            var boosts = Enumerable.Repeat(new[] { "click MenuItemScript.ButtonClicked Boost", "wait 5" }, 14).SelectMany(c => c);
-            var output = run.Play(PickTutorial("LoadBoostTutorialLevel",
-                new[] { Next("To help move things along a little quicker we can use some power ups"), "wait 1", "tap Car*Prefab(Clone)", "wait 2",
-                    Next("The boost power up increases the speed of the selected car for a short time"), "wait 2",
-                    Next("In the main game there will be a limit on the number of times you can use a power up"),
-                    "click MenuItemScript.ButtonClicked Get In" }.Concat(boosts).Concat(new[] { "click DialogScript.OkButtonClicked", "wait 1" }).ToArray()));
+            var output = run.Play(PickTutorial("LoadGetInCarTutorialLevel", Next("Welcome to hitchhiker"), "wait 2",
+                Next("You need to get your character to the destination by catching a lift from the passing cars"), "wait 1",
+                "tap Car*Prefab(Clone)", "wait 2", Next("The blue highlight shows that this car is selected"), "wait 1",
+                "click MenuItemScript.ButtonClicked Get In", "wait 130", "click DialogScript.OkButtonClicked", "wait 1"));
 
-            Assert.Contains("+ [MenuItemScript] Boosting", output);
+            Assert.Contains("+ [InformationMessageScript] Your character is now hailing the selected car and will automatically get in when it drives past", output);
             Assert.Contains("+ [DialogScript] Congratulations", output);
             Assert.Contains("+ [DialogScript] You made it to the destination", output);
-            Assert.Contains("+ [InformationMessageScript] You will find that cars are not always on your side of the road",
+            Assert.Contains("+ [InformationMessageScript] It wont always be the case that a single car will take you to the destination",
                 output.Split("> click DialogScript.OkButtonClicked").Last());
             Assert.DoesNotContain("Exception", output);
         }

@@ -3,7 +3,7 @@ using Assets.Achievements.Classes;
 namespace Assets.Achievements.Implementations
 {
     /// <summary>
-    /// Unlocks automatically once a mission has been completed in the rain.
+    /// Unlocks automatically when the rain mission count equals 1.
     /// </summary>
     internal class SinginInTheRainAchievment : Achievement
     {
@@ -34,13 +34,14 @@ namespace Assets.Achievements.Implementations
         }
 
         /// <summary>
-        /// Any count of 1 or more qualifies.
+        /// Only exactly 1 qualifies, so a second rain mission before the check would make this
+        /// false.
         /// </summary>
         public override bool CanAutomaticallyUnlock
         {
             get
             {
-                return Player.Current.NumberOfMissionsCompleteInRain >= 1;
+                return Player.Current.NumberOfMissionsCompleteInRain == 1;
             }
         }
 

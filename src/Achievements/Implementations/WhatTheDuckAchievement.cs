@@ -4,7 +4,7 @@ using Assets.Achievements.Classes;
 namespace Assets.Achievements.Implementations
 {
     /// <summary>
-    /// Unlocks automatically once a duck has been selected.
+    /// Unlocks automatically when the duck selection count equals 1.
     /// </summary>
     internal class WhatTheDuckAchievement : Achievement
     {
@@ -35,13 +35,14 @@ namespace Assets.Achievements.Implementations
         }
 
         /// <summary>
-        /// Any count of 1 or more qualifies.
+        /// Only exactly 1 qualifies, so selecting ducks a second time before the check makes this
+        /// false.
         /// </summary>
         public override bool CanAutomaticallyUnlock
         {
             get
             {
-                return Player.Current.NumberOfDucksSelected >= 1;
+                return Player.Current.NumberOfDucksSelected == 1;
             }
         }
 

@@ -1,0 +1,329 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+using Xunit.Abstractions;
+
+namespace Game.Tests
+{
+    /// <summary>Character selection, a mission to its destination or out of time, death, power-ups and the camera.</summary>
+    public class MissionTests
+    {
+        readonly ITestOutputHelper m_Output;
+
+        public MissionTests(ITestOutputHelper output) => m_Output = output;
+
+        /// <summary>A returning player on level 5 (traffic on the right, as MissionDriver expects), and MORE.</summary>
+        static (string, object)[] Returning(params (string, object)[] more) =>
+            new (string, object)[] { ("HasPlayedBefore", 1), ("CoinCount", 5000), ("MissionLevel", 1), ("SideOfRoad", 1), ("PlayerLevel", 5f) }
+                .Where(v => !more.Any(m => m.Item1 == v.Item1)).Concat(more).ToArray();
+
+        static readonly string[] s_Start = { "wait 1", "click MenuItemScript.ButtonClicked Play Game", "click CarouselUIScript.SelectButtonClicked" };
+
+        /// <summary>
+        /// Plays Game with the character NEXT clicks on from the first; again from the main menu
+        /// while the character starts on a corner, where it stands across two roads (the players
+        /// here hail cars on a straight road).
+        /// </summary>
+        static void Start(LivePlay play, string model = "VincentPrefab(Clone)", int next = 0)
+        {
+            play.Do("wait 1");
+            var corners = play.Do("objects RoadCornerPrefab(Clone)").Where(l => l.StartsWith("RoadCorner")).Select(l => MissionDriver.Cell(LivePlay.Pos(l))).ToList();
+            for (int i = 0; i < 10; i++)
+            {
+                play.Do("click MenuItemScript.ButtonClicked Play Game");
+                for (int j = 0; j < next; j++) play.Do("click CarouselUIScript.NextButtonClicked");
+                play.Do("click CarouselUIScript.SelectButtonClicked");
+                if (!corners.Contains(MissionDriver.Cell(play.Find(model).Value))) return;
+                play.Do("click PauseMenuScript.LoadMainMenu\nclick DialogScript.OkButtonClicked\nwait 1");
+            }
+        }
+
+        /// <summary>The seconds the mission timer shows ("2:30", "30").</summary>
+        static int Timer(IEnumerable<string> screen)
+        {
+            var m = screen.Select(l => Regex.Match(l, @"^\[MenuControllerScript\] (?:(\d+):)?(\d\d)$")).First(x => x.Success);
+            return (m.Groups[1].Success ? int.Parse(m.Groups[1].Value) * 60 : 0) + int.Parse(m.Groups[2].Value);
+        }
+
+        /// <summary>What the Nth (from 1) COMMAND in a HostRun.Play output printed.</summary>
+        static string After(string output, string command, int nth = 1) => output.Replace("\r", "").Split("> " + command + "\n")[nth].Split("\n> ")[0];
+
+        /// <summary>A value of the saved profile ("2", "8400").</summary>
+        static string Saved(HostRun run, string key) => Regex.Match(run.Prefs, $"\"{key}\":\\s*([^,\\s}}]+)").Groups[1].Value;
+
+        /// <summary>The stock a power-up's button shows under its name.</summary>
+        static string Stock(List<string> screen, string item) => screen[screen.IndexOf("[MenuItemScript] " + item) + 1].Split("] ")[1];
+
+        /// <summary>
+        /// Clicks ITEM until its stock shows one less (the car may not be able to do it yet); an item
+        /// that shows another name while it acts (Boosting) is waited for.
+        /// </summary>
+        static void UseOnce(LivePlay play, string item)
+        {
+            var before = Stock(play.Screen(), item);
+            for (int i = 0; i < 100; i++)
+            {
+                play.Do($"click MenuItemScript.ButtonClicked {item}\nwait 0.3");
+                for (int j = 0; j < 20 && !play.Screen().Contains("[MenuItemScript] " + item); j++) play.Do("wait 0.3");
+                if (Stock(play.Screen(), item) != before) break;
+            }
+            Assert.True(Stock(play.Screen(), item) == (int.Parse(before) - 1).ToString(), $"{item} spent once\n{play.Transcript}");
+        }
+
+        static List<(float x, float z)> Cars(LivePlay play) =>
+            play.Do("objects").Where(l => l.StartsWith("CarAmbulencePrefab(Clone)") || l.StartsWith("CarPolicePrefab(Clone)")).Select(LivePlay.Pos).ToList();
+
+        /// <summary>
+        /// Crosses the road (in 2.7 s) once every car near the character has passed it on its road
+        /// (a car covers 1 in that time, and is 1 long).
+        /// </summary>
+        static void CrossSafely(LivePlay play, string model)
+        {
+            var at = play.Find(model).Value;
+            var way = MissionDriver.Facing(at).Value;
+            bool Gone((float x, float z) c) => MissionDriver.Lane(c) is { } h && Math.Abs((c.x - at.x) * way.z) + Math.Abs((c.z - at.z) * way.x) < 0.5f
+                && (at.x - c.x) * h.x + (at.z - c.z) * h.z < -0.9f;
+            for (int i = 0; i < 600 && Cars(play).Any(c => Math.Abs(c.x - at.x) + Math.Abs(c.z - at.z) < 2.5f && !Gone(c)); i++) play.Do("wait 0.2");
+            play.Do("click MenuItemScript.ButtonClicked Cross Road\nwait 3");
+        }
+
+        [Fact]
+        public void PlayGameOpensTheCarouselThatRefusesALockedCharacterAndPlaysTheChosenOne()
+        {
+            using var run = new HostRun();
+            run.Profile(Returning());
+            var output = run.Play("wait 1", "click MenuItemScript.ButtonClicked Play Game",
+                "click CarouselUIScript.PreviousButtonClicked", "click CarouselUIScript.SelectButtonClicked", "screen",
+                "click CarouselUIScript.NextButtonClicked", "click CarouselUIScript.NextButtonClicked", "click CarouselUIScript.NextButtonClicked",
+                "click CarouselUIScript.NextButtonClicked", "click CarouselUIScript.SelectButtonClicked", "wait 1", "objects ZoePrefab(Clone)", "screen");
+
+            Assert.Contains("+ [CarouselUIScript] Vincent", output);
+            var refused = After(output, "screen");
+            Assert.Contains("[CarouselUIScript] Eve", refused);
+            Assert.Contains("[CarouselUIScript] Reach player level 35", refused);
+            Assert.DoesNotContain("Get In", refused);
+            var played = After(output, "screen", 2);
+            Assert.StartsWith("ZoePrefab(Clone) (", After(output, "objects ZoePrefab(Clone)"));
+            Assert.DoesNotContain("[CarouselUIScript]", played);
+            Assert.Contains("[MenuItemScript] Cross Road\n  [MenuItemScript] ∞", played);
+            Assert.Matches(@"\[MenuControllerScript\] \d:\d\d", played);
+        }
+
+        [Fact]
+        public void AMissionDrivenToItsDestinationAwardsScoreCoinsAndXpAndTheNextMissionIsSaved()
+        {
+            using var run = new HostRun();
+            // A point short of level 15 (2000 × (1 + 2 + ... + 14)), which opens the park.
+            run.Profile(Returning(("PlayerLevel", 14f), ("PlayerXP", 209999f), ("NumberOfDefaultRetrys", 3),
+                ("NumberOfPurchasedTurns", 47), ("NumberOfPurcasedBoosts", 47), ("NumberOfPurchasedTurnArounds", 47)));
+            var play = new LivePlay(run, m_Output);
+            Start(play);
+            var limit = Timer(play.Screen());
+            var driver = new MissionDriver(play, "VincentPrefab(Clone)") { Extensions = 2 };
+
+            Assert.True(driver.Play() == "complete", play.Transcript.ToString());
+            var extended = play.Transcript.ToString().Split("LevelFailedDialogScript.OkButtonClicked").Length - 1;
+            var left = Timer(play.Screen());
+            play.Do("wait 5");
+            var dialog = play.Screen();
+            // Vincent doubles the score: level 14 × 1000 × the share of the time left; a coin per 20
+            // points, and 100 for reaching level 15.
+            var score = Convert.ToInt32(14000m * (Convert.ToDecimal(left) / (limit + 30 * extended))) * 2;
+            var coins = Convert.ToInt32(score / 20f) + 100;
+            Assert.Contains("[LevelCompleteDialogScript] Mission 1 Complete", dialog);
+            Assert.Contains($"[LevelCompleteDialogScript] {score}", dialog);
+            Assert.Contains($"[LevelCompleteDialogScript] {coins}", dialog);
+            Assert.Contains("[LevelCompleteDialogScript] +100", dialog);
+            Assert.Contains("[LevelCompleteDialogScript] 16", dialog);
+            play.Do("click LevelCompleteDialogScript.OkButtonClicked");
+            Assert.Contains("[DialogScript] A new area of the city is now open", play.Screen());
+            play.Do("click DialogScript.OkButtonClicked\nwait 1");
+
+            var next = play.Screen();
+            Assert.Contains("[MenuControllerScript] 2", next);
+            Assert.Contains("[MenuItemScript] Get In", next);
+            Assert.Equal(("2", $"{5000 + coins}", $"{209999 + score}", "15", "1"),
+                (Saved(run, "MissionLevel"), Saved(run, "CoinCount"), Saved(run, "PlayerXP"), Saved(run, "PlayerLevel"), Saved(run, "NumberOfMissionsCompleted")));
+        }
+
+        [Fact]
+        public void WhenTheTimeRunsOutExtendSpendsARetryForThirtySecondsAndTheDialogThenRetriesTheMission()
+        {
+            using var run = new HostRun();
+            run.Profile(Returning(("NumberOfDefaultRetrys", 1)));
+            var play = new LivePlay(run, m_Output);
+            Start(play);
+            var limit = Timer(play.Screen());
+
+            play.Do($"wait {limit + 3}");
+            var failed = play.Screen();
+            Assert.Contains("[LevelFailedDialogScript] Mission Failed!", failed);
+            Assert.Contains("[LevelFailedDialogScript] 1", failed);
+            play.Do("click LevelFailedDialogScript.OkButtonClicked");
+            Assert.Equal(30, Timer(play.Screen()));
+            play.Do("wait 33");
+            var again = play.Screen();
+            Assert.Contains("[LevelFailedDialogScript] Mission Failed!", again);
+            Assert.Contains("[LevelFailedDialogScript] 0", again);
+            // Left alone, the dialog counts down and retries.
+            play.Do("wait 10");
+            var retried = play.Screen();
+            Assert.DoesNotContain("[LevelFailedDialogScript] Mission Failed!", retried);
+            Assert.InRange(Timer(retried), limit - 6, limit - 2);
+        }
+
+        [Fact]
+        public void ExtendWithNoRetriesLeftOpensTheShop()
+        {
+            using var run = new HostRun();
+            run.Profile(Returning(("NumberOfDefaultRetrys", 0)));
+            var play = new LivePlay(run, m_Output);
+            Start(play);
+
+            play.Do($"wait {Timer(play.Screen()) + 3}");
+            Assert.Contains("[LevelFailedDialogScript] 0", play.Screen());
+            play.Do("click LevelFailedDialogScript.OkButtonClicked");
+            Assert.Contains("[ShopItemScript] Extend Time X3", play.Screen());
+        }
+
+        [Fact]
+        public void ACarHittingTheCharacterAsItCrossesTheRoadKillsItAndTheMissionStartsAgain()
+        {
+            using var run = new HostRun();
+            run.Profile(Returning());
+            var play = new LivePlay(run, m_Output);
+            Start(play);
+            var limit = Timer(play.Screen());
+            var at = play.Find("VincentPrefab(Clone)").Value;
+            var way = MissionDriver.Facing(at).Value;
+
+            // Crosses as a car comes along the character's lane, a car length behind it.
+            float Coming() => Cars(play).Where(c => MissionDriver.Lane(c) == way && Math.Abs((c.x - at.x) * way.z) + Math.Abs((c.z - at.z) * way.x) < 0.4f)
+                .Select(c => (at.x - c.x) * way.x + (at.z - c.z) * way.z).Where(d => d > 0.2f).DefaultIfEmpty(9f).Min();
+            for (int i = 0; i < 300; i++)
+            {
+                var before = Coming();
+                play.Do("wait 0.5");
+                var now = Coming();
+                if (now < before - 0.1f && now < 1f) break;
+            }
+            play.Do("click MenuItemScript.ButtonClicked Cross Road\nwait 4");
+
+            Assert.Contains("[DialogScript] You Died", play.Screen());
+            play.Do("click DialogScript.OkButtonClicked");
+            var again = play.Screen();
+            Assert.DoesNotContain("[DialogScript] You Died", again);
+            Assert.Equal(limit, Timer(again));
+            Assert.Equal("3", Stock(again, "Cross Road"));
+            Assert.Equal(at, play.Find("VincentPrefab(Clone)").Value);
+        }
+
+        [Fact]
+        public void EachPowerUpActsAndSpendsItsStockAndWithNoneLeftOffersTheShop()
+        {
+            using var run = new HostRun();
+            // Eve (on level 35) never tries a driver's patience, so she stays in the car.
+            run.Profile(Returning(("PlayerLevel", 35f), ("MissionLevel", 40), ("NumberOfPurchasedTurns", 20)));
+            var play = new LivePlay(run, m_Output);
+            Start(play, "EvePrefab(Clone)", 9);
+            var screen = play.Screen();
+            Assert.Equal(new[] { "3", "3", "3", "23" }, new[] { "Boost", "U Turn", "Cross Road", "Direction" }.Select(i => Stock(screen, i)));
+
+            var way = MissionDriver.Facing(play.Find("EvePrefab(Clone)").Value).Value;
+            CrossSafely(play, "EvePrefab(Clone)");
+            Assert.Equal("2", Stock(play.Screen(), "Cross Road"));
+            Assert.Equal((-way.x, -way.z), MissionDriver.Facing(play.Find("EvePrefab(Clone)").Value));
+            UseOnce(play, "U Turn");
+            UseOnce(play, "Boost");
+            // The arrow is for the selected car's next junction: the turn is spent when it gets there.
+            play.Do("click MenuItemScript.ButtonClicked Direction");
+            var arrow = play.Screen().Last(l => l.EndsWith("Arrow)")).Split("] ")[1];
+            play.Do("click MenuItemScript.ButtonClicked " + arrow);
+            for (int i = 0; i < 60 && Stock(play.Screen(), "Direction") == "23"; i++) play.Do("wait 0.5");
+            Assert.Equal("22", Stock(play.Screen(), "Direction"));
+            var driver = new MissionDriver(play, "EvePrefab(Clone)") { Boosts = false };
+            for (int i = 0; i < 300 && !play.Screen().Contains("[MenuItemScript] Get Out"); i++) driver.Play(1);
+
+            // Overtaking, the car shows Stop Overtaking in the place of Overtake.
+            for (int i = 0; i < 100 && !play.Screen().Contains("[MenuItemScript] Stop Overtaking"); i++) play.Do("click MenuItemScript.ButtonClicked Overtake\nwait 0.3");
+            for (int i = 0; i < 100 && !play.Screen().Contains("[MenuItemScript] Overtake"); i++) play.Do("click MenuItemScript.ButtonClicked Stop Overtaking\nwait 0.3");
+            Assert.Equal("0", Stock(play.Screen(), "Overtake"));
+            play.Do("click MenuItemScript.ButtonClicked Overtake");
+            Assert.Contains("[DialogScript] Get more Overtakes", play.Screen());
+            play.Do("click DialogScript.OkButtonClicked");
+            Assert.Contains("[ShopItemScript] Overtake X3", play.Screen());
+        }
+
+        [Fact]
+        public void TheHudAndNavigateItemsMoveTheCameraToTheDestinationTheCharacterAndTheSelectedCar()
+        {
+            using var run = new HostRun();
+            run.Profile(Returning());
+            var output = run.Play(s_Start.Concat(new[] { "objects VincentPrefab(Clone)", "objects DestinationRoadSegment(Clone)",
+                "click MenuItemScript.ButtonClicked (DestinationIcon)", "wait 2", "objects Main Camera",
+                "click MenuItemScript.ButtonClicked Navigate", "screen", "click MenuItemScript.ButtonClicked (CharacterFace)", "wait 2", "objects Main Camera",
+                "click MenuItemScript.ButtonClicked (SelectedCarIcon)", "wait 3", "objects" }).ToArray());
+
+            var character = LivePlay.Pos(After(output, "objects VincentPrefab(Clone)"));
+            var destination = LivePlay.Pos(After(output, "objects DestinationRoadSegment(Clone)"));
+            var cameras = output.Split('\n').Where(l => l.StartsWith("Main Camera (")).Select(LivePlay.Pos).ToArray();
+            Assert.Equal((destination.x, destination.z - 0.5f), cameras[0]);
+            Assert.Equal(2, Regex.Matches(After(output, "screen"), @"\(CharacterFace\)").Count);
+            Assert.Equal((character.x, character.z - 0.5f), cameras[1]);
+            var cars = After(output, "objects").Split('\n').Where(l => l.StartsWith("Car")).Select(LivePlay.Pos);
+            Assert.Contains(cars, c => Math.Abs(c.x - cameras[2].x) < 0.01f && Math.Abs(c.z - 0.5f - cameras[2].z) < 0.11f);
+        }
+
+        /// <summary>150 s up to a distance of 10, 60 s more for every 10 after, 390 s past 40, and the character's extra time.</summary>
+        [Theory]
+        [InlineData(1, 0, "VincentPrefab(Clone)", 0)]
+        [InlineData(40, 2, "AdamPrefab(Clone)", 30)]
+        public void TheTimeLimitGrowsWithTheDistanceToTheDestination(int missionLevel, int next, string model, int extra)
+        {
+            using var run = new HostRun();
+            run.Profile(Returning(("MissionLevel", missionLevel)));
+            var output = run.Play(new[] { "wait 1", "click MenuItemScript.ButtonClicked Play Game" }
+                .Concat(Enumerable.Repeat("click CarouselUIScript.NextButtonClicked", next))
+                .Concat(new[] { "click CarouselUIScript.SelectButtonClicked", "objects " + model, "objects DestinationRoadSegment(Clone)", "screen" }).ToArray());
+
+            var positions = output.Split('\n').Where(l => l.StartsWith(model) || l.StartsWith("DestinationRoadSegment")).Select(l => MissionDriver.Cell(LivePlay.Pos(l))).ToArray();
+            var distance = Math.Abs(positions[0].x - positions[1].x) + Math.Abs(positions[0].z - positions[1].z);
+            var expected = (distance <= 10 ? 150 : distance <= 20 ? 210 : distance <= 30 ? 270 : distance <= 40 ? 330 : 390) + extra;
+            Assert.Equal(expected, Timer(After(output, "screen").Split('\n').Select(l => l.Trim())));
+        }
+
+        [Fact]
+        public void APowerUpSpendsTheMissionsStockBeforeTheBoughtStock()
+        {
+            using var run = new HostRun();
+            run.Profile(Returning(("NumberOfPurchasedTurnArounds", 1)));
+            var play = new LivePlay(run, m_Output);
+            Start(play);
+            Assert.Equal("4", Stock(play.Screen(), "U Turn"));
+            for (int i = 0; i < 3; i++) UseOnce(play, "U Turn");
+            play.Do("click PauseMenuScript.LoadMainMenu");
+            play.Do("click DialogScript.OkButtonClicked\nwait 1");
+
+            Assert.Equal(("1", "3"), (Saved(run, "NumberOfPurchasedTurnArounds"), Saved(run, "NumberOfUTurnsUsed")));
+        }
+
+        [Fact]
+        public void ZoesRoadCrossesNeverRunOut()
+        {
+            using var run = new HostRun();
+            run.Profile(Returning());
+            var play = new LivePlay(run, m_Output);
+            Start(play, "ZoePrefab(Clone)", 3);
+
+            for (int i = 0; i < 4; i++)
+            {
+                var way = MissionDriver.Facing(play.Find("ZoePrefab(Clone)").Value).Value;
+                CrossSafely(play, "ZoePrefab(Clone)");
+                Assert.Equal((-way.x, -way.z), MissionDriver.Facing(play.Find("ZoePrefab(Clone)").Value));
+            }
+            Assert.DoesNotContain("Get more Road Crosses", play.Transcript.ToString());
+        }
+    }
+}
