@@ -22,7 +22,8 @@ namespace Game.Tests
         List<(string line, float x, float z)> m_Cars = new List<(string, float, float)>();
         int m_Car = -1;
         (int x, int z) m_Heading;
-        string m_Chosen;
+        string m_Picked;
+        (int x, int z) m_PickedAt;
         bool m_OutOfTurns;
 
         public Driver(HostRun run, string character) => (m_Run, m_Character) = (run, character);
@@ -56,23 +57,30 @@ namespace Game.Tests
                 if (done(screen)) return true;
                 var cars = Objects("CarPolicePrefab(Clone)").Concat(Objects("CarAmbulencePrefab(Clone)")).ToList();
                 if (cars.Count != m_Cars.Count) m_Cars = cars;
-                var here = m_Car >= 0 ? cars[m_Car] : Objects(m_Character).FirstOrDefault();
-                Route(target((here.x, here.z)));
+                var character = Objects(m_Character).FirstOrDefault();
+                var here = m_Car >= 0 ? cars[m_Car] : character;
+                if (m_Car >= 0 && Cell(cars[m_Car]) != Cell(m_Cars[m_Car])) m_Heading = (Cell(cars[m_Car]).x - Cell(m_Cars[m_Car]).x, Cell(cars[m_Car]).z - Cell(m_Cars[m_Car]).z);
                 if (screen.Contains("[LevelFailedDialogScript] Extend")) m_Run.Send("click LevelFailedDialogScript.OkButtonClicked");
                 else if (screen.Any(l => l.StartsWith("[DialogScript] Get more"))) { m_Run.Send("click DialogScript.CancelButtonClicked"); m_OutOfTurns = true; }
-                else if (screen.Contains("[MenuItemScript] Get In") || screen.Contains("[MenuItemScript] Hailing")) Hail(cars, waiting++ > 30);
+                else if (screen.Contains("[MenuItemScript] Get In") || screen.Contains("[MenuItemScript] Hailing"))
+                {
+                    // The hailed car is led to the character; it stops there when it comes along the character's side.
+                    Route(target((character.x, character.z)));
+                    Hail(cars, character, waiting++ > 30);
+                    Route((character.x, character.z));
+                    if (screen.Contains("[MenuItemScript] Hailing") && !m_OutOfTurns) Turn(screen, Cell(cars[m_Car]));
+                }
                 else if (m_Car >= 0 && screen.Contains("[MenuItemScript] Get Out"))
                 {
                     waiting = 0;
-                    var (car, before) = (cars[m_Car], m_Cars[m_Car]);
-                    if (Cell(car) != Cell(before)) m_Heading = (Cell(car).x - Cell(before).x, Cell(car).z - Cell(before).z);
-                    var ahead = (Cell(car).x + m_Heading.x, Cell(car).z + m_Heading.z);
-                    if (uTurnWait <= 0 && !m_OutOfTurns && m_Roads.Contains(ahead) && Distance(ahead) > Distance(Cell(car)))
+                    Route(target((here.x, here.z)));
+                    var (car, ahead) = (Cell(here), (Cell(here).x + m_Heading.x, Cell(here).z + m_Heading.z));
+                    if (uTurnWait <= 0 && !m_OutOfTurns && m_Roads.Contains(ahead) && Distance(ahead) > Distance(car))
                     {
                         m_Run.Send("click MenuItemScript.ButtonClicked U Turn");
                         uTurnWait = 6;
                     }
-                    else if (!m_OutOfTurns) Turn(screen, Cell(car));
+                    else if (!m_OutOfTurns) Turn(screen, car);
                 }
                 m_Cars = cars;
                 m_Run.Send("wait 1");
@@ -101,9 +109,8 @@ namespace Game.Tests
         /// within 0.45 of the character, the far lane farther) and driving on along a route to the
         /// target, or any such car after a long wait.
         /// </summary>
-        void Hail(List<(string line, float x, float z)> cars, bool anyCar)
+        void Hail(List<(string line, float x, float z)> cars, (string line, float x, float z) c, bool anyCar)
         {
-            var c = Objects(m_Character).FirstOrDefault();
             if (c.line == null) return;
             bool Coming(int i)
             {
@@ -116,11 +123,15 @@ namespace Game.Tests
             }
             var coming = Enumerable.Range(0, cars.Count).Where(Coming).OrderBy(i => Math.Abs(cars[i].x - c.x) + Math.Abs(cars[i].z - c.z)).DefaultIfEmpty(-1).First();
             if (coming < 0 || coming == m_Car) return;
-            (m_Car, m_Heading) = (coming, (0, 0));
+            (m_Car, m_Heading, m_Picked) = (coming, (0, 0), null);
             m_Run.Send("tap " + cars[coming].line, "click MenuItemScript.ButtonClicked Get In");
         }
 
-        /// <summary>Opens the turn items and, for the next junction ahead, picks the way of the shortest route.</summary>
+        /// <summary>
+        /// Opens the turn items and, for the next junction ahead, picks the way of the shortest
+        /// route. A way picked stays picked until the car takes it (a second pick of any arrow
+        /// clears it first).
+        /// </summary>
         void Turn(List<string> screen, (int x, int z) car)
         {
             string Icon(string arrow) => screen.FirstOrDefault(l => l == $"[MenuItemScript] ({arrow}Arrow)" || l == $"[MenuItemScript] (Gold{arrow}Arrow)")?.Substring(17);
@@ -129,9 +140,8 @@ namespace Game.Tests
                 m_Run.Send("click MenuItemScript.ButtonClicked Direction");
                 screen = Screen();
             }
-            // The next junction: along the road ahead, round its corners.
             var (cell, heading) = (car, m_Heading);
-            for (int i = 0; i < 60 && heading != (0, 0); i++)
+            for (int i = 0; i < 60 && heading != (0, 0); i++) // along the road ahead, round its corners
             {
                 var next = (cell.x + heading.x, cell.z + heading.z);
                 if (!m_Roads.Contains(next))
@@ -140,13 +150,13 @@ namespace Game.Tests
                 else cell = next;
             }
             var shown = s_Arrows.Where(a => Icon(a.name) != null).ToList();
-            if (shown.Count == 0 || cell == car) return;
+            if (shown.Count == 0 || cell == car || car == m_PickedAt) return;
+            if (m_Picked != null && cell != m_PickedAt && m_Heading == s_Arrows.Where(a => a.name == m_Picked).Select(a => (a.x, a.z)).First()) m_Picked = null;
             var best = shown.OrderBy(a => Distance((cell.x + a.x, cell.z + a.z))).First();
-            // A choice is used up at its junction (the turns left, shown under Direction, go down) or
-            // the next junction offers other ways; then the next choice is made.
-            var choice = $"{best.name} {cell} " + string.Join(",", shown.Select(a => a.name)) + screen.SkipWhile(l => l != "[MenuItemScript] Direction").ElementAtOrDefault(1);
-            if (choice == m_Chosen) return;
-            m_Chosen = choice;
+            m_PickedAt = cell;
+            if (best.name == m_Picked) return;
+            if (m_Picked != null) m_Run.Send("click MenuItemScript.ButtonClicked " + Icon(shown[0].name));
+            m_Picked = best.name;
             m_Run.Send("click MenuItemScript.ButtonClicked " + Icon(best.name));
         }
     }
