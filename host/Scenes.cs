@@ -41,6 +41,12 @@ namespace Host
             var canvas = Add("Canvas", typeof(Canvas));
             var menu = Add(canvas, "MenuController", typeof(Assets.MenuItems.NewUI.ButtonMenu.MenuControllerScript));
             menu.GetComponent<Assets.MenuItems.NewUI.ButtonMenu.MenuControllerScript>().LoadingImages.Add(new Assets.Levels.LoadingScreenImage { Image = new Texture2D(1, 1) });
+            // The challenge's and the time trial's counters sit in the panels the HUD shows only while one is on.
+            var hud = menu.GetComponent<Assets.MenuItems.NewUI.ButtonMenu.MenuControllerScript>();
+            hud.ChallengeGameObject = Add(menu, "ChallengePanel");
+            hud.ChallengebackupText = Add(hud.ChallengeGameObject, "ChallengeText", typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>();
+            hud.TimeTrialGameObject = Add(menu, "TimeTrialPanel");
+            hud.TimeTrialBackupText = Add(hud.TimeTrialGameObject, "TimeTrialText", typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>();
             Add(canvas, "PauseMenu", typeof(Assets.MenuItems.NewUI.PauseMenuScript));
             Add(canvas, "ScrollingMenuPanel", typeof(Assets.ScrollingMenu.ScrollingMenuPanelScript));
             Add(canvas, "ProfileMenu", typeof(Assets.MenuItems.NewUI.ProfileMenuScript));

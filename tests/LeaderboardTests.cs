@@ -33,6 +33,31 @@ namespace Game.Tests
             Assert.DoesNotContain("Exception", string.Concat(steps));
         }
 
+        /// <summary>
+        /// A mission driven to its destination posts the player's mission and level; the level-complete
+        /// dialog's leaderboard button shows them on the boards beside another player's.
+        /// </summary>
+        [Fact]
+        public void ACompletedMissionPostsTheMissionAndLevelThatTheDialogsBoardsShow()
+        {
+            using var server = new LeaderboardServer();
+            server.Post(Missions, "g2", "9", "Bob-Steam");
+            using var run = server.Run();
+            run.Profile(("HasPlayedBefore", 1), ("MissionLevel", 1), ("SideOfRoad", 1), ("PlayerLevel", 5f), ("NumberOfDefaultRetrys", 13),
+                ("NumberOfPurchasedTurns", 297), ("NumberOfPurcasedBoosts", 297), ("NumberOfPurchasedTurnArounds", 297));
+            var play = new LivePlay(run);
+            MissionTests.Start(play);
+            Assert.True(new MissionDriver(play, "VincentPrefab(Clone)") { Extensions = 12 }.Play(2000) == "complete", play.Transcript.ToString());
+            play.Do("wait 5\nclick LevelCompleteDialogScript.LeaderbooardButtonClicked\nwait 1");
+            var missions = play.Screen();
+            play.Do("click LeaderboardUIScript.LoadNextLeaderboard\nwait 1");
+            var levels = play.Screen();
+
+            // The game posts under the signed-in Steam name, the machine's user name (underscores shown as spaces).
+            Assert.Contains($"[LeaderboardEntryUIScript] Bob\n[LeaderboardEntryUIScript] 9\n[LeaderboardEntryUIScript] {Environment.UserName.Replace("_", " ")}\n[LeaderboardEntryUIScript] 1", string.Join("\n", missions));
+            Assert.Contains($"[LeaderboardEntryUIScript] {Environment.UserName.Replace("_", " ")}\n[LeaderboardEntryUIScript] 5", string.Join("\n", levels));
+        }
+
         [Theory]
         [InlineData("g1", "4", "Ann_Lee-Steam", "Ann Lee", "4")]   // underscores in a name are shown as spaces
         [InlineData("g1", "3000000000", "Ann-Steam", "Ann", "0")]  // a score that does not parse counts 0

@@ -65,17 +65,26 @@ namespace Game.Tests
         readonly LivePlay m_Play;
         readonly string m_Model;
         readonly HashSet<(int x, int z)> m_Junctions;
+        readonly Dictionary<(int x, int z), int> m_Visits = new Dictionary<(int x, int z), int>();
         readonly (float x, float z) m_Destination;
         (int x, int z) m_Start, m_Way, m_Behind;
         (float x, float z)? m_Last;
         (string way, (int, int) at)? m_Pending;
         (int, int)? m_Done;
         int? m_Turns;
+        int m_Still;
+        readonly HashSet<(int x, int z)> m_Roads;
+        Dictionary<(int x, int z), int> m_ToStop;
         bool m_Called, m_InCar;
 
         /// <summary>How many times to Extend when the time runs out.</summary>
         public int Extensions;
         public bool Boosts = true;
+        /// <summary>Where to get out instead (Play returns "out"): in one of these cells, driving WAY (else it U-turns there); it keeps off the destination's road.</summary>
+        public (int x, int z)[] StopCells;
+        public (int x, int z) StopWay;
+        /// <summary>A place to pass first while there is one (a challenge's nearest pot).</summary>
+        public Func<(float x, float z)?> Via;
 
         public MissionDriver(LivePlay play, string model)
         {
@@ -84,6 +93,7 @@ namespace Game.Tests
             var world = play.Do("objects");
             m_Junctions = world.Where(l => Regex.IsMatch(l, @"^(CrossRoads|TJunction|RoadCorner)Prefab\(Clone\) ")).Select(l => Cell(LivePlay.Pos(l))).ToHashSet();
             m_Destination = LivePlay.Pos(world.First(l => l.StartsWith("DestinationRoadSegment")));
+            m_Roads = world.Where(l => Regex.IsMatch(l, @"^(StraightRoad|CrossRoads|TJunction|RoadCorner|TollBooth)Prefab\(Clone\) ")).Select(l => Cell(LivePlay.Pos(l))).ToHashSet();
             if (!play.Screen().Any(l => l.EndsWith("Arrow)"))) play.Do("click MenuItemScript.ButtonClicked Direction");
         }
 
@@ -129,12 +139,20 @@ namespace Game.Tests
         /// <summary>Taps the car nearest the character, hails it and has the camera follow it.</summary>
         void Call()
         {
-            if (!(m_Play.Find(m_Model) is { } at) || !(Facing(at) is { } way)) return;
+            if (!(m_Play.Find(m_Model) is { } at)) return;
+            // Put out at a corner, the character stands off both roads: it takes the one it is nearer.
+            var o = (x: at.x - Cell(at).x, z: at.z - Cell(at).z);
+            var way = Facing(at) ?? (Math.Abs(o.x) >= Math.Abs(o.z) ? (0, o.x >= 0 ? 1 : -1) : (o.z >= 0 ? -1 : 1, 0));
             m_Start = Cell(at);
             m_Way = way;
             int k = Ahead(m_Start, (-way.x, -way.z));
             m_Behind = (m_Start.x - way.x * k, m_Start.z - way.z * k);
-            var car = m_Play.Do("objects").Where(l => s_Car.IsMatch(l)).OrderBy(l => Math.Abs(LivePlay.Pos(l).x - at.x) + Math.Abs(LivePlay.Pos(l).z - at.z)).First();
+            var cars = m_Play.Do("objects").Where(l => s_Car.IsMatch(l)).ToList();
+            // Best a car already coming down the character's lane, else the nearest.
+            float Behind((float x, float z) c) => (at.x - c.x) * way.x + (at.z - c.z) * way.z;
+            bool Coming((float x, float z) c) => Lane(c) == way && Math.Abs((c.x - at.x) * way.z) + Math.Abs((c.z - at.z) * way.x) < 0.5f && Behind(c) > 0.5f && Behind(c) < 8;
+            var car = cars.Where(l => Coming(LivePlay.Pos(l))).OrderBy(l => Behind(LivePlay.Pos(l)))
+                .Concat(cars.OrderBy(l => Math.Abs(LivePlay.Pos(l).x - at.x) + Math.Abs(LivePlay.Pos(l).z - at.z))).First();
             m_Play.Do("tap " + car);
             Click("Get In");
             Click("(SelectedCarIcon)");
@@ -162,6 +180,7 @@ namespace Game.Tests
             }
             m_Turns = turns;
             var inCar = screen.Contains("[MenuItemScript] Get Out");
+            if (m_InCar && !inCar && StopCells != null) return "out";
             if (inCar && !m_InCar && m_Pending != null && arrows.Any())
             {
                 // The arrow chosen while calling the car is for a junction past the character.
@@ -180,13 +199,30 @@ namespace Game.Tests
             var camera = m_Play.Find("Main Camera").Value;
             var p = (x: camera.x, z: camera.z + 0.5f);
             var c = Cell(p);
+            // Gold turns (∞) do not count down: a turn is taken once the car is at its junction.
+            if (m_Pending is { } taken && taken.at == c && m_Turns == null) (m_Done, m_Pending) = (c, null);
             var moved = m_Last is { } last ? (x: p.x - last.x, z: p.z - last.z) : (x: 0f, z: 0f);
             m_Last = p;
+            // A car held up for 30 s (traffic locked at a junction) turns back.
+            m_Still = moved.x == 0 && moved.z == 0 ? m_Still + 1 : 0;
+            if (inCar && StopCells != null && m_Still > 60)
+            {
+                Click("U Turn");
+                (m_Still, m_Done, m_Pending) = (0, null, null);
+                return;
+            }
             var way = Math.Abs(moved.x) > 0.05f && Math.Abs(moved.z) < 0.03f ? (Math.Sign(moved.x), 0)
                 : Math.Abs(moved.z) > 0.05f && Math.Abs(moved.x) < 0.03f ? (0, Math.Sign(moved.z)) : Lane(p);
             var v = m_Way;
+            var stop = StopCells == null ? m_Destination : (x: (float)StopCells.Average(s => s.x), z: (float)StopCells.Average(s => s.z));
+            // The car's back half must be in: its door is where the character gets out.
+            if (inCar && StopCells != null && way is { } w && StopCells.Contains(Cell((p.x - 0.3f * w.x, p.z - 0.3f * w.z))))
+            {
+                Click(w == StopWay ? "Get Out" : "U Turn");
+                return;
+            }
             // Not near the character: the car can go faster than the character could get in.
-            if (Boosts && (inCar || Math.Abs(c.x - m_Start.x) + Math.Abs(c.z - m_Start.z) > 6)) Click("Boost");
+            if (Boosts && (inCar || Math.Abs(c.x - m_Start.x) + Math.Abs(c.z - m_Start.z) > 6) && Math.Abs(c.x - stop.x) + Math.Abs(c.z - stop.z) > 6) Click("Boost");
             bool onRoad = Math.Abs((p.x - m_Start.x) * v.z) + Math.Abs((p.z - m_Start.z) * v.x) < 0.5f;
             bool behind = (p.x - m_Start.x) * v.x + (p.z - m_Start.z) * v.z < -0.5f;
             if (!inCar && way == (-v.x, -v.z) && onRoad && behind && !m_Junctions.Contains(c))
@@ -208,9 +244,26 @@ namespace Game.Tests
                 m_Pending = null;
             }
             if (m_Pending != null || next == m_Done) return;
-            var target = inCar ? m_Destination : (x: m_Behind.x - 2f * v.x, z: m_Behind.z - 2f * v.z);
+            var target = inCar ? Via?.Invoke() ?? stop : (x: m_Behind.x - 2f * v.x, z: m_Behind.z - 2f * v.z);
+            // Off to a stop, a road that leads through the destination would end the mission.
+            (int x, int z) d = Cell(m_Destination);
+            bool Through(string a) { var t = s_Ways[Array.IndexOf(s_Names, a)]; int n = (d.x - next.Item1) * t.x + (d.z - next.Item2) * t.z; return StopCells != null && n > 0 && n <= Ahead(next, t) && (d.x - next.Item1) * t.z == (d.z - next.Item2) * t.x; }
+            // Each time the car comes back to a junction it takes the next best way, so it cannot circle a block for ever.
+            if (StopCells != null && m_ToStop == null)
+            {
+                // How many cells of road each road cell is from the stop (the city's streets do not all meet).
+                m_ToStop = StopCells.ToDictionary(s => s, s => 0);
+                for (var queue = new Queue<(int x, int z)>(StopCells); queue.Count > 0;)
+                {
+                    var q = queue.Dequeue();
+                    foreach (var n in s_Ways.Select(t => (q.x + t.x, q.z + t.z)))
+                        if (m_Roads.Contains(n) && m_ToStop.TryAdd(n, m_ToStop[q] + 1)) queue.Enqueue(n);
+                }
+            }
+            int ToStop(string a) => StopCells == null || !inCar ? 0 : m_ToStop.GetValueOrDefault((next.Item1 + s_Ways[Array.IndexOf(s_Names, a)].x, next.Item2 + s_Ways[Array.IndexOf(s_Names, a)].z), 999);
+            var visits = m_Visits[next] = m_Visits.TryGetValue(next, out var seen) ? seen + 1 : 0;
             var want = !inCar && next == m_Behind && arrows.Contains(Name(v)) ? Name(v)
-                : arrows.OrderByDescending(a => s_Ways[Array.IndexOf(s_Names, a)].x * (target.x - next.Item1) + s_Ways[Array.IndexOf(s_Names, a)].z * (target.z - next.Item2)).First();
+                : arrows.OrderBy(Through).ThenBy(ToStop).ThenByDescending(a => s_Ways[Array.IndexOf(s_Names, a)].x * (target.x - next.Item1) + s_Ways[Array.IndexOf(s_Names, a)].z * (target.z - next.Item2)).ElementAt(inCar ? visits % arrows.Count : 0);
             Click($"({want}Arrow)");
             m_Pending = (want, next);
         }

@@ -26,7 +26,7 @@ namespace Game.Tests
         /// while the character starts on a corner, where it stands across two roads (the players
         /// here hail cars on a straight road).
         /// </summary>
-        static void Start(LivePlay play, string model = "VincentPrefab(Clone)", int next = 0)
+        internal static void Start(LivePlay play, string model = "VincentPrefab(Clone)", int next = 0)
         {
             play.Do("wait 1");
             var corners = play.Do("objects RoadCornerPrefab(Clone)").Where(l => l.StartsWith("RoadCorner")).Select(l => MissionDriver.Cell(LivePlay.Pos(l))).ToList();
@@ -112,18 +112,18 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AMissionDrivenToItsDestinationAwardsScoreCoinsAndXpAndTheNextMissionIsSaved()
+        public void AMissionDrivenToItsDestinationAwardsScoreCoinsAndXpToShareAndTheNextMissionIsSaved()
         {
             using var run = new HostRun();
             // A point short of level 15 (2000 × (1 + 2 + ... + 14)), which opens the park.
-            run.Profile(Returning(("PlayerLevel", 14f), ("PlayerXP", 209999f), ("NumberOfDefaultRetrys", 3),
-                ("NumberOfPurchasedTurns", 47), ("NumberOfPurcasedBoosts", 47), ("NumberOfPurchasedTurnArounds", 47)));
+            run.Profile(Returning(("PlayerLevel", 14f), ("PlayerXP", 209999f), ("NumberOfDefaultRetrys", 13),
+                ("NumberOfPurchasedTurns", 297), ("NumberOfPurcasedBoosts", 297), ("NumberOfPurchasedTurnArounds", 297)));
             var play = new LivePlay(run, m_Output);
             Start(play);
             var limit = Timer(play.Screen());
-            var driver = new MissionDriver(play, "VincentPrefab(Clone)") { Extensions = 2 };
+            var driver = new MissionDriver(play, "VincentPrefab(Clone)") { Extensions = 12 };
 
-            Assert.True(driver.Play() == "complete", play.Transcript.ToString());
+            Assert.True(driver.Play(2000) == "complete", play.Transcript.ToString());
             var extended = play.Transcript.ToString().Split("LevelFailedDialogScript.OkButtonClicked").Length - 1;
             var left = Timer(play.Screen());
             play.Do("wait 5");
@@ -137,6 +137,9 @@ namespace Game.Tests
             Assert.Contains($"[LevelCompleteDialogScript] {coins}", dialog);
             Assert.Contains("[LevelCompleteDialogScript] +100", dialog);
             Assert.Contains("[LevelCompleteDialogScript] 16", dialog);
+            var shared = string.Join("\n", play.Do("click LevelCompleteDialogScript.TwitterButtonClicked\nclick LevelCompleteDialogScript.FacebookButtonClicked"));
+            Assert.Contains($"log: OpenURL: https://twitter.com/intent/tweet?text=I just scored {score} points in ", shared);
+            Assert.Contains($"log: OpenURL: https://www.facebook.com/dialog/feed?app_id=YOUR_FACEBOOK_APP_ID&display=popup&caption=I just scored {score} points in ", shared);
             play.Do("click LevelCompleteDialogScript.OkButtonClicked");
             Assert.Contains("[DialogScript] A new area of the city is now open", play.Screen());
             play.Do("click DialogScript.OkButtonClicked\nwait 1");

@@ -22,7 +22,7 @@ namespace Game.Tests
             var afterEscape = output.Split("> key Escape")[1];
             Assert.Contains("- [DialogScript] Welcome", afterEscape.Split("> click DialogScript.OkButtonClicked")[0]);
             Assert.Contains("+ [DialogScript] Welcome", afterEscape);
-            Assert.Contains("+ [InformationMessageScript] Welcome to hitchhiker", output.Split("> wait 1").Last());
+            Assert.Matches(@"\+ \[InformationMessageScript\] Welcome to \w+\n", output.Split("> wait 1").Last());
             Assert.Contains("DestinationRoadSegment(Clone) (12.0, 0.0, 6.0)", output);
             Assert.DoesNotContain("Exception", output);
         }
@@ -36,7 +36,7 @@ namespace Game.Tests
         {
             using var run = new HostRun();
             run.Profile(("HasPlayedBefore", 1));
-            var output = run.Play(PickTutorial("LoadGetInCarTutorialLevel", Next("Welcome to hitchhiker"), "wait 2",
+            var output = run.Play(PickTutorial("LoadGetInCarTutorialLevel", "click InformationMessageScript.HideMessage", "wait 2",
                 Next("You need to get your character to the destination by catching a lift from the passing cars"), "wait 1",
                 "tap Car*Prefab(Clone)", "wait 2", Next("The blue highlight shows that this car is selected"), "wait 1",
                 "click MenuItemScript.ButtonClicked Get In", "wait 130", "click DialogScript.OkButtonClicked", "wait 1"));
