@@ -65,7 +65,6 @@ namespace Game.Tests
         readonly LivePlay m_Play;
         readonly string m_Model;
         readonly HashSet<(int x, int z)> m_Junctions;
-        readonly Dictionary<(int x, int z), int> m_Visits = new Dictionary<(int x, int z), int>();
         readonly (float x, float z) m_Destination;
         (int x, int z) m_Start, m_Way, m_Behind;
         (float x, float z)? m_Last;
@@ -74,7 +73,7 @@ namespace Game.Tests
         int? m_Turns;
         int m_Still;
         readonly HashSet<(int x, int z)> m_Roads;
-        Dictionary<(int x, int z), int> m_ToStop;
+        readonly Dictionary<(int x, int z), Dictionary<(int x, int z), int>> m_Maps = new Dictionary<(int x, int z), Dictionary<(int x, int z), int>>();
         bool m_Called, m_InCar;
 
         /// <summary>How many times to Extend when the time runs out.</summary>
@@ -93,8 +92,11 @@ namespace Game.Tests
             var world = play.Do("objects");
             m_Junctions = world.Where(l => Regex.IsMatch(l, @"^(CrossRoads|TJunction|RoadCorner)Prefab\(Clone\) ")).Select(l => Cell(LivePlay.Pos(l))).ToHashSet();
             m_Destination = LivePlay.Pos(world.First(l => l.StartsWith("DestinationRoadSegment")));
-            m_Roads = world.Where(l => Regex.IsMatch(l, @"^(StraightRoad|CrossRoads|TJunction|RoadCorner|TollBooth)Prefab\(Clone\) ")).Select(l => Cell(LivePlay.Pos(l))).ToHashSet();
-            if (!play.Screen().Any(l => l.EndsWith("Arrow)"))) play.Do("click MenuItemScript.ButtonClicked Direction");
+            // A toll booth that is still closed bars its road.
+            var screen = play.Screen();
+            var roads = screen.Any(l => l.EndsWith(" to open")) ? "StraightRoad|CrossRoads|TJunction|RoadCorner" : "StraightRoad|CrossRoads|TJunction|RoadCorner|TollBooth";
+            m_Roads = world.Where(l => Regex.IsMatch(l, $@"^({roads})Prefab\(Clone\) ")).Select(l => Cell(LivePlay.Pos(l))).ToHashSet();
+            if (!screen.Any(l => l.EndsWith("Arrow)"))) play.Do("click MenuItemScript.ButtonClicked Direction");
         }
 
         /// <summary>Plays until the mission is complete or failed ("complete", "failed"), or gives up.</summary>
@@ -205,7 +207,7 @@ namespace Game.Tests
             m_Last = p;
             // A car held up for 30 s (traffic locked at a junction) turns back.
             m_Still = moved.x == 0 && moved.z == 0 ? m_Still + 1 : 0;
-            if (inCar && StopCells != null && m_Still > 60)
+            if (inCar && m_Still > 60)
             {
                 Click("U Turn");
                 (m_Still, m_Done, m_Pending) = (0, null, null);
@@ -248,22 +250,21 @@ namespace Game.Tests
             // Off to a stop, a road that leads through the destination would end the mission.
             (int x, int z) d = Cell(m_Destination);
             bool Through(string a) { var t = s_Ways[Array.IndexOf(s_Names, a)]; int n = (d.x - next.Item1) * t.x + (d.z - next.Item2) * t.z; return StopCells != null && n > 0 && n <= Ahead(next, t) && (d.x - next.Item1) * t.z == (d.z - next.Item2) * t.x; }
-            // Each time the car comes back to a junction it takes the next best way, so it cannot circle a block for ever.
-            if (StopCells != null && m_ToStop == null)
+            var goals = StopCells ?? new[] { Cell(target) };
+            if (!m_Maps.TryGetValue(goals[0], out var map))
             {
-                // How many cells of road each road cell is from the stop (the city's streets do not all meet).
-                m_ToStop = StopCells.ToDictionary(s => s, s => 0);
-                for (var queue = new Queue<(int x, int z)>(StopCells); queue.Count > 0;)
+                // How many cells of road each road cell is from the goal (the city's streets do not all meet).
+                m_Maps[goals[0]] = map = goals.ToDictionary(s => s, s => 0);
+                for (var queue = new Queue<(int x, int z)>(goals); queue.Count > 0;)
                 {
                     var q = queue.Dequeue();
                     foreach (var n in s_Ways.Select(t => (q.x + t.x, q.z + t.z)))
-                        if (m_Roads.Contains(n) && m_ToStop.TryAdd(n, m_ToStop[q] + 1)) queue.Enqueue(n);
+                        if (m_Roads.Contains(n) && map.TryAdd(n, map[q] + 1)) queue.Enqueue(n);
                 }
             }
-            int ToStop(string a) => StopCells == null || !inCar ? 0 : m_ToStop.GetValueOrDefault((next.Item1 + s_Ways[Array.IndexOf(s_Names, a)].x, next.Item2 + s_Ways[Array.IndexOf(s_Names, a)].z), 999);
-            var visits = m_Visits[next] = m_Visits.TryGetValue(next, out var seen) ? seen + 1 : 0;
+            int ToGoal(string a) => !inCar ? 0 : map.GetValueOrDefault((next.Item1 + s_Ways[Array.IndexOf(s_Names, a)].x, next.Item2 + s_Ways[Array.IndexOf(s_Names, a)].z), 999);
             var want = !inCar && next == m_Behind && arrows.Contains(Name(v)) ? Name(v)
-                : arrows.OrderBy(Through).ThenBy(ToStop).ThenByDescending(a => s_Ways[Array.IndexOf(s_Names, a)].x * (target.x - next.Item1) + s_Ways[Array.IndexOf(s_Names, a)].z * (target.z - next.Item2)).ElementAt(inCar ? visits % arrows.Count : 0);
+                : arrows.OrderBy(Through).ThenBy(ToGoal).ThenByDescending(a => s_Ways[Array.IndexOf(s_Names, a)].x * (target.x - next.Item1) + s_Ways[Array.IndexOf(s_Names, a)].z * (target.z - next.Item2)).First();
             Click($"({want}Arrow)");
             m_Pending = (want, next);
         }

@@ -1,18 +1,102 @@
+using System;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using Xunit.Abstractions;
 
 namespace Game.Tests
 {
     /// <summary>Trains, helicopters, the points of interest, the park and the ducks.</summary>
     public class RideTests
     {
+        readonly ITestOutputHelper m_Output;
+
+        public RideTests(ITestOutputHelper output) => m_Output = output;
+
         static readonly string[] s_StartMission = { "wait 2", "click MenuItemScript.ButtonClicked Play Game", "wait 1", "click CarouselUIScript.SelectButtonClicked", "wait 2" };
         static readonly string[] s_QuitToMainMenu = { "key Escape", "click PauseMenuScript.LoadMainMenu", "click DialogScript.OkButtonClicked" };
 
         static string[] Commands(params string[] commands) => s_StartMission.Concat(commands).Concat(s_QuitToMainMenu).ToArray();
 
         static int Saved(HostRun run, string key) => int.Parse(Regex.Match(run.Prefs, $"\"{key}\":\\s*(\\d+)").Groups[1].Value);
+
+        /// <summary>
+        /// Eve (level 35: every area open, and she never tries a driver's patience) rides a car to
+        /// one of CELLS of a road running down (x) past a station or helipad on its left, and gets
+        /// out there beside it: its "Enter" shows.
+        /// </summary>
+        LivePlay GetOutAt(HostRun run, params (int, int)[] cells)
+        {
+            run.Profile(("HasPlayedBefore", 1), ("PlayerLevel", 35f), ("MissionLevel", 40), ("SideOfRoad", 1), ("NumberOfPurchasedTurnArounds", 20), ("NumberOfPurchasedTurns", 200), ("NumberOfPurcasedBoosts", 900), ("NumberOfDefaultRetrys", 20));
+            var play = new LivePlay(run, m_Output);
+            MissionTests.Start(play, "EvePrefab(Clone)", 9);
+            // A destination near the stop could end the mission on the way: another mission then.
+            for (int i = 0; i < 5 && cells.Any(c => Math.Abs(c.Item1 - Destination(play).x) + Math.Abs(c.Item2 - Destination(play).z) < 7); i++)
+            {
+                play.Do("click PauseMenuScript.LoadMainMenu\nclick DialogScript.OkButtonClicked");
+                MissionTests.Start(play, "EvePrefab(Clone)", 9);
+            }
+            var driver = new MissionDriver(play, "EvePrefab(Clone)") { StopCells = cells, StopWay = (0, -1), Extensions = 20 };
+            Assert.True(driver.Play(2000) == "out", play.Transcript.ToString());
+            Until(play, "[MenuItemScript] Enter");
+            return play;
+        }
+
+        static (int x, int z) Destination(LivePlay play) => MissionDriver.Cell(play.Find("DestinationRoadSegment(Clone)").Value);
+
+        /// <summary>Waits until TEXT is on screen (or, not SHOWN, gone); should the mission's time run out meanwhile, extends it.</summary>
+        static void Until(LivePlay play, string text, bool shown = true)
+        {
+            for (int i = 0; i < 120 && play.Screen() is var screen && screen.Contains(text) != shown; i++)
+                play.Do(screen.Contains("[LevelFailedDialogScript] Mission Failed!") ? "click LevelFailedDialogScript.OkButtonClicked" : "wait 1");
+            Assert.True(play.Screen().Contains(text) == shown, $"{text} {(shown ? "shown" : "gone")}\n{play.Transcript}");
+        }
+
+        [Fact]
+        public void ATrainRideFromStation1ToTheOldTownTakesTheMissionsTicketAndIsCounted()
+        {
+            using var run = new HostRun();
+            var play = GetOutAt(run, (11, 14), (11, 15));
+            play.Do("click MenuItemScript.ButtonClicked Enter");
+            Until(play, "[MenuItemScript] Get In");
+            // The doors stay open 10 s: past them, Get Out shows at the next station.
+            play.Do("click MenuItemScript.ButtonClicked Get In\nwait 12");
+            Until(play, "[MenuItemScript] Get Out");
+            play.Do("click MenuItemScript.ButtonClicked Get Out");
+            Until(play, "[MenuItemScript] Leave");
+            play.Do("click MenuItemScript.ButtonClicked Leave");
+            Until(play, "[MenuItemScript] Enter");
+            var at = play.Find("EvePrefab(Clone)");
+            play.Do("click MenuItemScript.ButtonClicked Enter");
+            var refused = play.Screen();
+            play.Do(string.Join("\n", s_QuitToMainMenu));
+
+            Assert.Equal((57, 16), MissionDriver.Cell(at.Value));
+            Assert.Contains("[DialogScript] You have run out of Train Tickets. You can get more from the store", refused);
+            Assert.Equal((1, 1), (Saved(run, "NumberOfTrainsEntered"), Saved(run, "NumberOfTrainTicketsUsed")));
+        }
+
+        /// <summary>The park pad (4) is the only way into the park.</summary>
+        [Fact]
+        public void AHelicopterFlightFromPad1LandsAtTheParkWhereTheCharacterWalksAround()
+        {
+            using var run = new HostRun();
+            var play = GetOutAt(run, (15, -18));
+            play.Do("click MenuItemScript.ButtonClicked Enter");
+            Until(play, "[MenuItemScript] Get In");
+            play.Do("click MenuItemScript.ButtonClicked Get In");
+            Until(play, "[HelipadSelectionDialogScript] Select Destination");
+            play.Do("set HelipadSelectionDialogScript.SetDestination 4");
+            Until(play, "[MenuItemScript] Leave");
+            play.Do("click MenuItemScript.ButtonClicked Leave");
+            Until(play, "[MenuItemScript] Walk");
+            play.Do("click MenuItemScript.ButtonClicked Walk");
+            Until(play, "[MenuItemScript] Walk", false);
+            Until(play, "[MenuItemScript] Walk");
+            play.Do(string.Join("\n", s_QuitToMainMenu));
+
+            Assert.Equal((1, 1), (Saved(run, "NumberOfHelicoptersEntered"), Saved(run, "HasWalkedAroundPark")));
+        }
 
         [Fact]
         public void AVisitedStatueAndAClickedDuckAreCounted()

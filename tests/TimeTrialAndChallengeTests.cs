@@ -32,7 +32,7 @@ namespace Game.Tests
         public void ATimeTrialPlayedToItsEndCountsItsDeliveryAndClocks()
         {
             using var run = new HostRun();
-            run.Profile(("HasPlayedBefore", 1), ("SideOfRoad", 1), ("PlayerLevel", 35f), ("NumberOfPurchasedTurns", 297), ("NumberOfPurchasedTurnArounds", 297));
+            run.Profile(("HasPlayedBefore", 1), ("SideOfRoad", 1), ("PlayerLevel", 35f), ("NumberOfPurchasedTurns", 297), ("NumberOfPurcasedBoosts", 297), ("NumberOfPurchasedTurnArounds", 297));
             var play = new LivePlay(run, m_Output);
             var corners = play.Do("wait 1\nobjects RoadCornerPrefab(Clone)").Where(l => l.StartsWith("RoadCorner")).Select(l => MissionDriver.Cell(LivePlay.Pos(l))).ToList();
             (float x, float z)? destination = null;
@@ -50,8 +50,8 @@ namespace Game.Tests
                 while (corners.Contains(MissionDriver.Cell(play.Find("EvePrefab(Clone)").Value)));
                 clocks = play.Do("objects ClockPickupPrefab(Clone)").Count(l => l.StartsWith("ClockPickupPrefab"));
                 destination = play.Find("DestinationRoadSegment(Clone)");
-                var driver = new MissionDriver(play, "EvePrefab(Clone)") { Boosts = false, Via = Clock };
-                for (int i = 0; i < 300 && play.Find("DestinationRoadSegment(Clone)") == destination; i++)
+                var driver = new MissionDriver(play, "EvePrefab(Clone)") { Via = Clock };
+                for (int i = 0; i < 700 && play.Find("DestinationRoadSegment(Clone)") == destination; i++)
                 {
                     before = Timer(play);
                     driver.Play(1);
