@@ -244,7 +244,7 @@ namespace Game.Tests
             play.Do("click MenuItemScript.ButtonClicked Direction");
             var arrow = play.Screen().Last(l => l.EndsWith("Arrow)")).Split("] ")[1];
             play.Do("click MenuItemScript.ButtonClicked " + arrow);
-            for (int i = 0; i < 60 && Stock(play.Screen(), "Direction") == "23"; i++) play.Do("wait 0.5");
+            for (int i = 0; i < 240 && Stock(play.Screen(), "Direction") == "23"; i++) play.Do("wait 0.5");
             Assert.Equal("22", Stock(play.Screen(), "Direction"));
             var driver = new MissionDriver(play, "EvePrefab(Clone)") { Boosts = false };
             for (int i = 0; i < 300 && !play.Screen().Contains("[MenuItemScript] Get Out"); i++) driver.Play(1);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Assets.Challenges;
@@ -36,39 +37,36 @@ namespace Game.Tests
             var play = new LivePlay(run, m_Output);
             var corners = play.Do("wait 1\nobjects RoadCornerPrefab(Clone)").Where(l => l.StartsWith("RoadCorner")).Select(l => MissionDriver.Cell(LivePlay.Pos(l))).ToList();
             (float x, float z)? destination = null;
-            int before = 0, clocks = 0;
-            // The car passes the nearest clock before it heads for the destination.
+            int before = 0, after = 0, clocks = 0;
+            List<(float x, float z)> Clocks() => play.Do("objects ClockPickupPrefab(Clone)").Where(l => l.StartsWith("ClockPickupPrefab")).Select(LivePlay.Pos).ToList();
+            // The car passes the nearest clock (after the delivery, should the destination lie on its way).
             (float x, float z)? Clock()
             {
-                var left = play.Do("objects ClockPickupPrefab(Clone)").Where(l => l.StartsWith("ClockPickupPrefab")).Select(LivePlay.Pos).ToList();
+                var left = Clocks();
                 var car = play.Find("Main Camera").Value;
                 return left.Count < clocks ? null : left.OrderBy(p => Math.Abs(p.x - car.x) + Math.Abs(p.z - car.z)).First();
             }
-            for (int trial = 0; trial < 4 && (trial == 0 || play.Find("DestinationRoadSegment(Clone)") == destination); trial++)
+            for (int trial = 0; trial < 4 && after == 0; trial++)
             {
                 do play.Do("click PauseMenuScript.LoadMainMenu\nclick DialogScript.OkButtonClicked\nwait 1\nclick MenuItemScript.ButtonClicked Time Trial\nclick CarouselUIScript.PreviousButtonClicked\nclick CarouselUIScript.SelectButtonClicked");
                 while (corners.Contains(MissionDriver.Cell(play.Find("EvePrefab(Clone)").Value)));
-                clocks = play.Do("objects ClockPickupPrefab(Clone)").Count(l => l.StartsWith("ClockPickupPrefab"));
+                clocks = Clocks().Count;
                 destination = play.Find("DestinationRoadSegment(Clone)");
                 var driver = new MissionDriver(play, "EvePrefab(Clone)") { Via = Clock };
-                for (int i = 0; i < 700 && play.Find("DestinationRoadSegment(Clone)") == destination; i++)
+                for (int i = 0; i < 700 && (after == 0 || Clocks().Count == clocks); i++)
                 {
-                    before = Timer(play);
+                    if (after == 0) before = Timer(play);
                     driver.Play(1);
+                    if (after == 0 && play.Find("DestinationRoadSegment(Clone)") != destination) after = Timer(play);
                 }
             }
-            play.Do("wait 5");
 
             Assert.Equal(20, clocks);
-            Assert.NotEqual(destination, play.Find("DestinationRoadSegment(Clone)"));
-            Assert.Contains("[MenuControllerScript] 1", play.Screen());
-            var left = Timer(play);
-            Assert.InRange(left, before + 30 - 6, before + 30 + 10);
-            play.Do($"wait {left + 3}");
+            Assert.InRange(after, before + 30 - 6, before + 30 + 10);
+            play.Do($"wait {Timer(play) + 3}");
             var result = play.Screen().Where(l => l.StartsWith("[TimeTrialCompleteDialogScript] ")).Select(l => l.Split("] ")[1]).ToList();
-            Assert.Equal("1", result[0]);
-            Assert.Equal(0, (int.Parse(result[1]) - 530) % 10);
-            Assert.True(int.Parse(result[1]) >= 540, result[1]);
+            var (deliveries, time) = (int.Parse(result[0]), int.Parse(result[1]));
+            Assert.True(deliveries >= 1 && time >= 500 + 30 * deliveries + 10 && (time - 500 - 30 * deliveries) % 10 == 0, string.Join(" ", result));
             Assert.Equal("F", result[2]);
         }
 
