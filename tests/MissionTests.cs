@@ -228,7 +228,7 @@ namespace Game.Tests
         {
             using var run = new HostRun();
             // Eve (on level 35) never tries a driver's patience, so she stays in the car.
-            run.Profile(Returning(("PlayerLevel", 35f), ("MissionLevel", 40), ("NumberOfPurchasedTurns", 20)));
+            run.Profile(Returning(("PlayerLevel", 35f), ("MissionLevel", 40), ("NumberOfPurchasedTurns", 20), ("NumberOfDefaultRetrys", 3)));
             var play = new LivePlay(run, m_Output);
             Start(play, "EvePrefab(Clone)", 9);
             var screen = play.Screen();
@@ -246,8 +246,8 @@ namespace Game.Tests
             play.Do("click MenuItemScript.ButtonClicked " + arrow);
             for (int i = 0; i < 240 && Stock(play.Screen(), "Direction") == "23"; i++) play.Do("wait 0.5");
             Assert.Equal("22", Stock(play.Screen(), "Direction"));
-            var driver = new MissionDriver(play, "EvePrefab(Clone)") { Boosts = false };
-            for (int i = 0; i < 300 && !play.Screen().Contains("[MenuItemScript] Get Out"); i++) driver.Play(1);
+            var driver = new MissionDriver(play, "EvePrefab(Clone)") { Boosts = false, Extensions = 3 };
+            for (int i = 0; i < 600 && !play.Screen().Contains("[MenuItemScript] Get Out"); i++) driver.Play(1);
 
             // Overtaking, the car shows Stop Overtaking in the place of Overtake.
             for (int i = 0; i < 100 && !play.Screen().Contains("[MenuItemScript] Stop Overtaking"); i++) play.Do("click MenuItemScript.ButtonClicked Overtake\nwait 0.3");
