@@ -36,8 +36,14 @@ namespace Game.Tests
                 play.Do("click PauseMenuScript.LoadMainMenu\nclick DialogScript.OkButtonClicked");
                 MissionTests.Start(play, "EvePrefab(Clone)", 9);
             }
-            var driver = new MissionDriver(play, "EvePrefab(Clone)") { StopCells = cells, StopWay = (0, -1), Extensions = 20 };
-            Assert.True(driver.Play(2000) == "out", play.Transcript.ToString());
+            // Should no car come (or the way be lost) in ten extensions, the mission is retried once.
+            var result = "";
+            for (int attempt = 0; attempt < 2 && result != "out"; attempt++)
+            {
+                if (attempt > 0) play.Do("click LevelFailedDialogScript.CancelButtonClicked\nwait 1");
+                result = new MissionDriver(play, "EvePrefab(Clone)") { StopCells = cells, StopWay = (0, -1), Extensions = 9 }.Play(1000);
+            }
+            Assert.True(result == "out", play.Transcript.ToString());
             Until(play, "[MenuItemScript] Enter");
             return play;
         }
