@@ -41,7 +41,7 @@ namespace Game.Tests
         }
 
         /// <summary>The seconds the mission timer shows ("2:30", "30").</summary>
-        static int Timer(IEnumerable<string> screen)
+        internal static int Timer(IEnumerable<string> screen)
         {
             var m = screen.Select(l => Regex.Match(l, @"^\[MenuControllerScript\] (?:(\d+):)?(\d\d)$")).First(x => x.Success);
             return (m.Groups[1].Success ? int.Parse(m.Groups[1].Value) * 60 : 0) + int.Parse(m.Groups[2].Value);

@@ -18,10 +18,6 @@ namespace Game.Tests
 
         public TimeTrialAndChallengeTests(ITestOutputHelper output) => m_Output = output;
 
-        /// <summary>The seconds the timer shows ("8:20", "30").</summary>
-        static int Timer(LivePlay play) => play.Screen().Select(l => Regex.Match(l, @"^\[MenuControllerScript\] (?:(\d+):)?(\d\d)$")).Where(m => m.Success)
-            .Select(m => (m.Groups[1].Success ? int.Parse(m.Groups[1].Value) * 60 : 0) + int.Parse(m.Groups[2].Value)).First();
-
         /// <summary>
         /// A time trial driven to its first destination (MissionDriver, traffic on the right; Eve,
         /// whom no driver puts out for want of patience; a new trial when the car does not come):
@@ -55,15 +51,15 @@ namespace Game.Tests
                 var driver = new MissionDriver(play, "EvePrefab(Clone)") { Via = Clock };
                 for (int i = 0; i < 700 && (after == 0 || Clocks().Count == clocks); i++)
                 {
-                    if (after == 0) before = Timer(play);
+                    if (after == 0) before = MissionTests.Timer(play.Screen());
                     driver.Play(1);
-                    if (after == 0 && play.Find("DestinationRoadSegment(Clone)") != destination) after = Timer(play);
+                    if (after == 0 && play.Find("DestinationRoadSegment(Clone)") != destination) after = MissionTests.Timer(play.Screen());
                 }
             }
 
             Assert.Equal(20, clocks);
             Assert.InRange(after, before + 30 - 6, before + 30 + 10);
-            play.Do($"wait {Timer(play) + 3}");
+            play.Do($"wait {MissionTests.Timer(play.Screen()) + 3}");
             var result = play.Screen().Where(l => l.StartsWith("[TimeTrialCompleteDialogScript] ")).Select(l => l.Split("] ")[1]).ToList();
             var (deliveries, time) = (int.Parse(result[0]), int.Parse(result[1]));
             Assert.True(deliveries >= 1 && time >= 500 + 30 * deliveries + 10 && (time - 500 - 30 * deliveries) % 10 == 0, string.Join(" ", result));
@@ -156,7 +152,7 @@ namespace Game.Tests
             play.Do("click DialogScript.OkButtonClicked");
             var pots = play.Do("objects MoneyPotPrefab(Clone)").Count(l => l.StartsWith("MoneyPotPrefab"));
             var accepted = play.Screen();
-            play.Do($"wait {Timer(play) + 3}");
+            play.Do($"wait {MissionTests.Timer(play.Screen()) + 3}");
             var failed = play.Screen();
             play.Do("click LevelFailedDialogScript.CancelButtonClicked\nwait 1");
             var retried = play.Screen();
