@@ -707,7 +707,7 @@ namespace Assets
             // During the tutorial or with the gold version of this power-up, neither stock nor the
             // used counter changes. Default stock is spent before purchased stock, and purchased
             // stock is kept at zero or more.
-            if (!RoadManager.IsPlayingTutorial && !HasGoldCrossRoad)
+            if (!RoadManager.IsPlayingTutorial && !HasGoldCrossRoad && !CharacterPowerUp.Current.HasGoldRoadCrosses)
             {
                 if (NumberOfDefaultRoadCrosses > 0)
                     --NumberOfDefaultRoadCrosses;
@@ -725,15 +725,12 @@ namespace Assets
 
         public bool HasTurnAroundsRemaining
         {
-            // True without stock in the tutorial or with a gold version from the player or
-            // character; the PlayerUsed method below only skips spending for the player's own gold
-            // flag.
             get { return RoadManager.IsPlayingTutorial || HasGoldUTurns || CharacterPowerUp.Current.HasGoldUTurns || NumberOfTurnAroundsRemaining > 0; }
         }
 
         public void PlayerUsedATurnAround()
         {
-            if (!RoadManager.IsPlayingTutorial && !HasGoldUTurns)
+            if (!RoadManager.IsPlayingTutorial && !HasGoldUTurns && !CharacterPowerUp.Current.HasGoldUTurns)
             {
                 if (NumberOfDefaultTurnArounds > 0)
                     --NumberOfDefaultTurnArounds;
@@ -755,7 +752,7 @@ namespace Assets
 
         public void PlayerUsedAOvertake()
         {
-            if (!RoadManager.IsPlayingTutorial && !HasGoldOvertakes)
+            if (!RoadManager.IsPlayingTutorial && !HasGoldOvertakes && !CharacterPowerUp.Current.HasGoldOvertakes)
             {
                 if (NumberOfDefaultOvertakes > 0)
                     --NumberOfDefaultOvertakes;
@@ -799,7 +796,7 @@ namespace Assets
 
         public void PlayerUsedATrainTicket()
         {
-            if (!RoadManager.IsPlayingTutorial && !HasGoldTrainTickets)
+            if (!RoadManager.IsPlayingTutorial && !HasGoldTrainTickets && !CharacterPowerUp.Current.HasGoldTrainTickets)
             {
                 if (NumberOfDefaultTrainTickets > 0)
                     --NumberOfDefaultTrainTickets;
@@ -821,7 +818,7 @@ namespace Assets
 
         public void PlayerUsedAHelicopterTicket()
         {
-            if (!RoadManager.IsPlayingTutorial && !HasGoldHelicopterTickets)
+            if (!RoadManager.IsPlayingTutorial && !HasGoldHelicopterTickets && !CharacterPowerUp.Current.HasGoldHelicopterTickets)
             {
                 if (NumberOfDefaultHelicopterTickets > 0)
                     --NumberOfDefaultHelicopterTickets;
@@ -843,7 +840,7 @@ namespace Assets
 
         public void PlayerUsedABoost()
         {
-            if (!RoadManager.IsPlayingTutorial && !HasGoldBoots)
+            if (!RoadManager.IsPlayingTutorial && !HasGoldBoots && !CharacterPowerUp.Current.HasGoldBoosts)
             {
                 if (NumberOfDefaultBoosts > 0)
                     --NumberOfDefaultBoosts;

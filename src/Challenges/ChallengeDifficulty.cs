@@ -5,7 +5,7 @@ namespace Assets.Challenges
     /// </summary>
     public enum ChallengeDifficulty
     {
-        Easy,
+        Easy = 1,
         Medium,
         Hard,
         Extreme

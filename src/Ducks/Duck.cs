@@ -28,8 +28,8 @@ namespace Assets.Ducks
         public void Update(GameObject selectedGameObject)
         {
             // Every call with this model counts again, so the player's duck total rises once per
-            // tap, not once per duck.
-            if (selectedGameObject == m_Model)
+            // tap, not once per duck. A duck whose model is gone (another scene) matches nothing.
+            if (m_Model != null && selectedGameObject == m_Model)
             {
                 IsSelected = true;
                 Player.Current.NumberOfDucksSelected++;

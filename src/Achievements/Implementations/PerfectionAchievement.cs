@@ -1,9 +1,10 @@
 using Assets.Achievements.Classes;
+using Assets.RoadSegments;
 
 namespace Assets.Achievements.Implementations
 {
     /// <summary>
-    /// Unlocks automatically when exactly one car has been entered in the current mission.
+    /// Unlocks automatically when a mission is complete and exactly one car has been entered in it.
     /// </summary>
     internal class PerfectionAchievement : Achievement
     {
@@ -62,7 +63,7 @@ namespace Assets.Achievements.Implementations
         {
             get
             {
-                return Player.Current.NumberOfCarsEnteredInCurrentMission == 1;
+                return RoadManager.IsGameComplete && Player.Current.NumberOfCarsEnteredInCurrentMission == 1;
             }
         }
 

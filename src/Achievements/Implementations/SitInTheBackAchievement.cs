@@ -5,7 +5,7 @@ using Assets.RoadSegments;
 namespace Assets.Achievements.Implementations
 {
     /// <summary>
-    /// Unlocks automatically when the road manager's character has a police car selected.
+    /// Unlocks automatically when a mission has been completed in a police car.
     /// </summary>
     internal class SitInTheBackAchievement : Achievement
     {
@@ -57,17 +57,11 @@ namespace Assets.Achievements.Implementations
             }
         }
 
-        /// <summary>
-        /// Reads the road manager's current selection rather than player counters, so the result
-        /// holds only while the police car stays selected.
-        /// </summary>
         public override bool CanAutomaticallyUnlock
         {
             get
             {
-                // The null checks come first so a missing character or car gives false instead of
-                // a null reference exception.
-                return RoadManager.Character != null && RoadManager.Character.SelectedCar != null && RoadManager.Character.SelectedCar.CarType == CarType.CarPolicePrefab;
+                return Player.Current.HasCompleteLevelInBackOfPoliceCar == 1;
             }
         }
 

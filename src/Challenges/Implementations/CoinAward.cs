@@ -17,8 +17,6 @@ namespace Assets.Challenges.Implementations
 
         private int CoinAmount
         {
-            // Scales with the enum's integer value, for example 2 gives 6000; a difficulty whose
-            // value is 0 gives 0 coins.
             get { return (int) m_ChallengeDifficulty*3000; }
         }
 

@@ -17,8 +17,6 @@ namespace Assets.Challenges.Implementations
 
         private int XpAmount
         {
-            // Scales with the enum's integer value, for example 3 gives 45000; a value of 0 gives
-            // no XP.
             get { return (int)m_ChallengeDifficulty * 15000; }
         }
 

@@ -11,11 +11,13 @@ namespace Assets.MenuItems.Dialogs {
 
 		/// <summary>
 		/// helipadNumber comes from the button's click binding. The dialog hides itself without
-		/// going through ButtonClicked, so no result callback runs.
+		/// going through ButtonClicked, so no result callback runs; it leaves the open list as
+		/// ButtonClicked does.
 		/// </summary>
 		public void SetDestination(int helipadNumber) {
 			RoadManager.Character.SelectedHelicopter.TakeOff(helipadNumber);
 			HideDialog();
+			DialogController.RemoveDialog(this);
 		}
 	}
 }

@@ -71,10 +71,10 @@ namespace Assets.MenuItems.Dialogs {
 					scirpt.ChallengeTitle.text = string.Format("{0} Challenge Completed", RoadManager.ChallengeManager.CurrentChallengeDifficulty);
 					scirpt.ChallengeImage.sprite = ObjectPool.GetSprite(RoadManager.ChallengeManager.CurrentChallengeImage);
 					scirpt.ChallengeDescription.text = string.Format("You have been awarded {0}", RoadManager.ChallengeManager.CurrentChallengeDescription);
-					scirpt.SetXpAtEndOfLevel(m_PlayerXpAtEnd);
 				} else {
 					scirpt.ChallengeQuote.SetActive(false);
 				}
+				scirpt.SetXpAtEndOfLevel(m_PlayerXpAtEnd);
 			}
 		}
 		
