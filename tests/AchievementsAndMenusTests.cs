@@ -29,6 +29,7 @@ namespace Game.Tests
         [InlineData("NumberOfMissionsCompleted=10", "TourGuide", "")]
         [InlineData("PlayerLevel=15.0", "BridgeOverTroubledWater", "OldButNew")] // the south city opens at 15
         [InlineData("PlayerLevel=20.0", "OldButNew", "")] // the old town opens at 20
+        [InlineData("HasCompleteLevelInBackOfPoliceCar=1", "SitInTheBack", "Perfection")] // a mission completed in a police car
         public void AnAchievementUnlocksWhenWhatItSaysHolds(string profile, string unlocked, string locked)
         {
             using var run = new HostRun();

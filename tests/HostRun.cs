@@ -70,6 +70,9 @@ namespace Game.Tests
 
         public string Prefs => File.Exists(PrefsPath) ? File.ReadAllText(PrefsPath) : "";
 
+        /// <summary>A value of the saved profile ("2", "8400"), empty when none is saved.</summary>
+        public string Saved(string key) => System.Text.RegularExpressions.Regex.Match(Prefs, $"\"{key}\":\\s*([^,\\s}}]+)").Groups[1].Value;
+
         public void Dispose()
         {
             if (m_Session != null) { m_Session.StandardInput.Close(); if (!m_Session.WaitForExit(10000)) m_Session.Kill(); m_Session.Dispose(); }

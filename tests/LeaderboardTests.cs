@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Net.Http;
 using Microsoft.AspNetCore.Builder;
@@ -43,15 +44,19 @@ namespace Game.Tests
             using var server = new LeaderboardServer();
             server.Post(Missions, "g2", "9", "Bob-Steam");
             using var run = server.Run();
-            run.Profile(("HasPlayedBefore", 1), ("MissionLevel", 1), ("SideOfRoad", 1), ("PlayerLevel", 5f), ("NumberOfDefaultRetrys", 13),
+            run.Profile(("HasPlayedBefore", 1), ("MissionLevel", 1), ("SideOfRoad", 1), ("PlayerLevel", 5f), ("PlayerXP", 20000f), ("CoinCount", 5000), ("NumberOfDefaultRetrys", 13),
                 ("NumberOfPurchasedTurns", 297), ("NumberOfPurcasedBoosts", 297), ("NumberOfPurchasedTurnArounds", 297));
             var play = new LivePlay(run);
             MissionTests.Start(play);
             Assert.True(new MissionDriver(play, "VincentPrefab(Clone)") { Extensions = 12 }.Play(2000) == "complete", play.Transcript.ToString());
-            play.Do("wait 5\nclick LevelCompleteDialogScript.LeaderbooardButtonClicked\nwait 1");
+            play.Do("click LevelCompleteDialogScript.LeaderbooardButtonClicked\nwait 1");
             var missions = play.Screen();
             play.Do("click LeaderboardUIScript.LoadNextLeaderboard\nwait 1");
             var levels = play.Screen();
+            // Next before the dialog has counted up still gives the whole score as XP (a coin for every 20 points).
+            play.Do("click LevelCompleteDialogScript.OkButtonClicked\nwait 1\nclick PauseMenuScript.LoadMainMenu\nclick DialogScript.OkButtonClicked\nwait 1");
+            var (coins, xp) = (int.Parse(run.Saved("CoinCount")) - 5000, float.Parse(run.Saved("PlayerXP"), CultureInfo.InvariantCulture) - 20000);
+            Assert.InRange(xp, coins * 20 - 20, coins * 20 + 20);
 
             // The game posts under the signed-in Steam name, the machine's user name (underscores shown as spaces).
             Assert.Contains($"[LeaderboardEntryUIScript] Bob\n[LeaderboardEntryUIScript] 9\n[LeaderboardEntryUIScript] {Environment.UserName.Replace("_", " ")}\n[LeaderboardEntryUIScript] 1", string.Join("\n", missions));

@@ -38,6 +38,21 @@ namespace Game.Tests
         /// <summary>Every text on screen now, as `screen` prints it: "[Owner] text".</summary>
         public List<string> Screen() => Do("screen").SkipWhile(l => l != "> screen").Skip(1).Select(l => l.Trim()).ToList();
 
+        /// <summary>Should the mission's time have run out, extends it (the failed dialog's Extend); true if it did.</summary>
+        public bool Extend()
+        {
+            if (!Screen().Contains("[LevelFailedDialogScript] Mission Failed!")) return false;
+            Do("click LevelFailedDialogScript.OkButtonClicked");
+            return true;
+        }
+
+        /// <summary>The objects of that name, nearest the camera (the car it follows) first.</summary>
+        public List<(float x, float z)> NearestFirst(string name)
+        {
+            var camera = Find("Main Camera").Value;
+            return Do("objects " + name).Where(l => l.StartsWith(name + " (")).Select(Pos).OrderBy(p => Math.Abs(p.x - camera.x) + Math.Abs(p.z - camera.z)).ToList();
+        }
+
         /// <summary>The position of the first object of that name, or null when none is in the world.</summary>
         public (float x, float z)? Find(string name) => Do("objects " + name).Where(l => l.StartsWith(name + " (")).Select(l => ((float, float)?)Pos(l)).FirstOrDefault();
 
@@ -71,7 +86,7 @@ namespace Game.Tests
         (string way, (int, int) at)? m_Pending;
         (int, int)? m_Done;
         int? m_Turns;
-        int m_Still;
+        int m_Still, m_Hailing;
         readonly HashSet<(int x, int z)> m_Roads;
         readonly Dictionary<(int x, int z), Dictionary<(int x, int z), int>> m_Maps = new Dictionary<(int x, int z), Dictionary<(int x, int z), int>>();
         bool m_Called, m_InCar;
@@ -138,8 +153,11 @@ namespace Game.Tests
 
         void Click(string label) => m_Play.Do("click MenuItemScript.ButtonClicked " + label);
 
-        /// <summary>Taps the car nearest the character, hails it and has the camera follow it.</summary>
-        void Call()
+        /// <summary>
+        /// Taps the car nearest the character (none near AVOID: a car that did not come), hails it
+        /// and has the camera follow it.
+        /// </summary>
+        void Call((float x, float z)? avoid = null)
         {
             if (!(m_Play.Find(m_Model) is { } at)) return;
             // Put out at a corner, the character stands off both roads: it takes the one it is nearer.
@@ -149,7 +167,7 @@ namespace Game.Tests
             m_Way = way;
             int k = Ahead(m_Start, (-way.x, -way.z));
             m_Behind = (m_Start.x - way.x * k, m_Start.z - way.z * k);
-            var cars = m_Play.Do("objects").Where(l => s_Car.IsMatch(l)).ToList();
+            var cars = m_Play.Do("objects").Where(l => s_Car.IsMatch(l) && !(avoid is { } a && Math.Abs(LivePlay.Pos(l).x - a.x) + Math.Abs(LivePlay.Pos(l).z - a.z) < 1.5f)).ToList();
             // Best a car already coming down the character's lane, else the nearest.
             float Behind((float x, float z) c) => (at.x - c.x) * way.x + (at.z - c.z) * way.z;
             bool Coming((float x, float z) c) => Lane(c) == way && Math.Abs((c.x - at.x) * way.z) + Math.Abs((c.z - at.z) * way.x) < 0.5f && Behind(c) > 0.5f && Behind(c) < 8;
@@ -159,7 +177,7 @@ namespace Game.Tests
             Click("Get In");
             Click("(SelectedCarIcon)");
             m_Play.Do("wait 2");
-            m_Called = true;
+            (m_Called, m_Hailing, m_Still, m_Last, m_Done, m_Pending) = (true, 0, 0, null, null, null);
         }
 
         string Step()
@@ -207,6 +225,13 @@ namespace Game.Tests
             m_Last = p;
             // A car held up for 30 s (traffic locked at a junction) turns back.
             m_Still = moved.x == 0 && moved.z == 0 ? m_Still + 1 : 0;
+            // A hailed car held up for 20 s, or not come in two minutes, is given up for another.
+            m_Hailing = inCar ? 0 : m_Hailing + 1;
+            if (!inCar && (m_Still > 40 || m_Hailing > 240))
+            {
+                Call(p);
+                return;
+            }
             if (inCar && m_Still > 60)
             {
                 Click("U Turn");

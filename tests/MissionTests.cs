@@ -22,20 +22,23 @@ namespace Game.Tests
         static readonly string[] s_Start = { "wait 1", "click MenuItemScript.ButtonClicked Play Game", "click CarouselUIScript.SelectButtonClicked" };
 
         /// <summary>
-        /// Plays Game with the character NEXT clicks on from the first; again from the main menu
-        /// while the character starts on a corner, where it stands across two roads (the players
-        /// here hail cars on a straight road).
+        /// Plays Game (or MENU) with the character NEXT clicks on from the first; again from the main
+        /// menu while the character starts on a corner, where it stands across two roads (the players
+        /// here hail cars on a straight road), or while the screen a second on is not one WANTED (a
+        /// challenge of a difficulty, declined).
         /// </summary>
-        internal static void Start(LivePlay play, string model = "VincentPrefab(Clone)", int next = 0)
+        internal static void Start(LivePlay play, string model = "VincentPrefab(Clone)", int next = 0, string menu = "Play Game", Func<List<string>, bool> wanted = null)
         {
             play.Do("wait 1");
             var corners = play.Do("objects RoadCornerPrefab(Clone)").Where(l => l.StartsWith("RoadCorner")).Select(l => MissionDriver.Cell(LivePlay.Pos(l))).ToList();
-            for (int i = 0; i < 10; i++)
+            for (int i = 0; i < 30; i++)
             {
-                play.Do("click MenuItemScript.ButtonClicked Play Game");
+                play.Do("click MenuItemScript.ButtonClicked " + menu);
                 for (int j = 0; j < next; j++) play.Do("click CarouselUIScript.NextButtonClicked");
                 play.Do("click CarouselUIScript.SelectButtonClicked");
-                if (!corners.Contains(MissionDriver.Cell(play.Find(model).Value))) return;
+                if (wanted != null) play.Do("wait 1");
+                if (!corners.Contains(MissionDriver.Cell(play.Find(model).Value)) && (wanted == null || wanted(play.Screen()))) return;
+                if (wanted != null && play.Screen().Contains("[DialogScript] Challenge")) play.Do("click DialogScript.CancelButtonClicked");
                 play.Do("click PauseMenuScript.LoadMainMenu\nclick DialogScript.OkButtonClicked\nwait 1");
             }
         }
@@ -50,8 +53,6 @@ namespace Game.Tests
         /// <summary>What the Nth (from 1) COMMAND in a HostRun.Play output printed.</summary>
         static string After(string output, string command, int nth = 1) => output.Replace("\r", "").Split("> " + command + "\n")[nth].Split("\n> ")[0];
 
-        /// <summary>A value of the saved profile ("2", "8400").</summary>
-        static string Saved(HostRun run, string key) => Regex.Match(run.Prefs, $"\"{key}\":\\s*([^,\\s}}]+)").Groups[1].Value;
 
         /// <summary>The stock a power-up's button shows under its name.</summary>
         static string Stock(List<string> screen, string item) => screen[screen.IndexOf("[MenuItemScript] " + item) + 1].Split("] ")[1];
@@ -77,7 +78,7 @@ namespace Game.Tests
 
         /// <summary>
         /// Crosses the road (in 2.7 s) once every car near the character has passed it on its road
-        /// (a car covers 1 in that time, and is 1 long).
+        /// (a car covers 1 in that time, and is 1 long), extending the time should it run out.
         /// </summary>
         static void CrossSafely(LivePlay play, string model)
         {
@@ -85,7 +86,7 @@ namespace Game.Tests
             var way = MissionDriver.Facing(at).Value;
             bool Gone((float x, float z) c) => MissionDriver.Lane(c) is { } h && Math.Abs((c.x - at.x) * way.z) + Math.Abs((c.z - at.z) * way.x) < 0.5f
                 && (at.x - c.x) * h.x + (at.z - c.z) * h.z < -0.9f;
-            for (int i = 0; i < 600 && Cars(play).Any(c => Math.Abs(c.x - at.x) + Math.Abs(c.z - at.z) < 2.5f && !Gone(c)); i++) play.Do("wait 0.2");
+            for (int i = 0; i < 600 && (play.Extend() || Cars(play).Any(c => Math.Abs(c.x - at.x) + Math.Abs(c.z - at.z) < 2.5f && !Gone(c))); i++) play.Do("wait 0.2");
             play.Do("click MenuItemScript.ButtonClicked Cross Road\nwait 3");
         }
 
@@ -148,7 +149,7 @@ namespace Game.Tests
             Assert.Contains("[MenuControllerScript] 2", next);
             Assert.Contains("[MenuItemScript] Get In", next);
             Assert.Equal(("2", $"{5000 + coins}", $"{209999 + score}", "15", "1"),
-                (Saved(run, "MissionLevel"), Saved(run, "CoinCount"), Saved(run, "PlayerXP"), Saved(run, "PlayerLevel"), Saved(run, "NumberOfMissionsCompleted")));
+                (run.Saved("MissionLevel"), run.Saved("CoinCount"), run.Saved("PlayerXP"), run.Saved("PlayerLevel"), run.Saved("NumberOfMissionsCompleted")));
         }
 
         [Fact]
@@ -195,24 +196,30 @@ namespace Game.Tests
         public void ACarHittingTheCharacterAsItCrossesTheRoadKillsItAndTheMissionStartsAgain()
         {
             using var run = new HostRun();
-            run.Profile(Returning());
+            run.Profile(Returning(("NumberOfDefaultRetrys", 20)));
             var play = new LivePlay(run, m_Output);
             Start(play);
             var limit = Timer(play.Screen());
-            var at = play.Find("VincentPrefab(Clone)").Value;
-            var way = MissionDriver.Facing(at).Value;
+            var start = play.Find("VincentPrefab(Clone)").Value;
 
-            // Crosses as a car comes along the character's lane, a car length behind it.
-            float Coming() => Cars(play).Where(c => MissionDriver.Lane(c) == way && Math.Abs((c.x - at.x) * way.z) + Math.Abs((c.z - at.z) * way.x) < 0.4f)
-                .Select(c => (at.x - c.x) * way.x + (at.z - c.z) * way.z).Where(d => d > 0.2f).DefaultIfEmpty(9f).Min();
-            for (int i = 0; i < 300; i++)
+            // Crosses as a car comes along the character's lane, a car length behind it; should the
+            // car miss, from the other side for the next one (three crosses), extending the time.
+            for (int cross = 0; cross < 3 && !play.Screen().Contains("[DialogScript] You Died"); cross++)
             {
-                var before = Coming();
-                play.Do("wait 0.5");
-                var now = Coming();
-                if (now < before - 0.1f && now < 1f) break;
+                var at = play.Find("VincentPrefab(Clone)").Value;
+                var way = MissionDriver.Facing(at).Value;
+                float Coming() => Cars(play).Where(c => MissionDriver.Lane(c) == way && Math.Abs((c.x - at.x) * way.z) + Math.Abs((c.z - at.z) * way.x) < 0.4f)
+                    .Select(c => (at.x - c.x) * way.x + (at.z - c.z) * way.z).Where(d => d > 0.2f).DefaultIfEmpty(9f).Min();
+                for (int i = 0; i < 900; i++)
+                {
+                    play.Extend();
+                    var before = Coming();
+                    play.Do("wait 0.5");
+                    var now = Coming();
+                    if (now < before - 0.1f && now < 1f) break;
+                }
+                play.Do("click MenuItemScript.ButtonClicked Cross Road\nwait 4");
             }
-            play.Do("click MenuItemScript.ButtonClicked Cross Road\nwait 4");
 
             Assert.Contains("[DialogScript] You Died", play.Screen());
             play.Do("click DialogScript.OkButtonClicked");
@@ -220,7 +227,7 @@ namespace Game.Tests
             Assert.DoesNotContain("[DialogScript] You Died", again);
             Assert.Equal(limit, Timer(again));
             Assert.Equal("3", Stock(again, "Cross Road"));
-            Assert.Equal(at, play.Find("VincentPrefab(Clone)").Value);
+            Assert.Equal(start, play.Find("VincentPrefab(Clone)").Value);
         }
 
         [Fact]
@@ -248,6 +255,9 @@ namespace Game.Tests
             Assert.Equal("22", Stock(play.Screen(), "Direction"));
             var driver = new MissionDriver(play, "EvePrefab(Clone)") { Boosts = false, Extensions = 3 };
             for (int i = 0; i < 600 && !play.Screen().Contains("[MenuItemScript] Get Out"); i++) driver.Play(1);
+            // A boost in her one car is an achievement event: Perfection waits for the mission's end.
+            UseOnce(play, "Boost");
+            Assert.DoesNotContain("achievement unlocked: Perfection", play.Transcript.ToString());
 
             // Overtaking, the car shows Stop Overtaking in the place of Overtake.
             for (int i = 0; i < 100 && !play.Screen().Contains("[MenuItemScript] Stop Overtaking"); i++) play.Do("click MenuItemScript.ButtonClicked Overtake\nwait 0.3");
@@ -309,14 +319,14 @@ namespace Game.Tests
             play.Do("click PauseMenuScript.LoadMainMenu");
             play.Do("click DialogScript.OkButtonClicked\nwait 1");
 
-            Assert.Equal(("1", "3"), (Saved(run, "NumberOfPurchasedTurnArounds"), Saved(run, "NumberOfUTurnsUsed")));
+            Assert.Equal(("1", "3"), (run.Saved("NumberOfPurchasedTurnArounds"), run.Saved("NumberOfUTurnsUsed")));
         }
 
         [Fact]
         public void ZoesRoadCrossesNeverRunOut()
         {
             using var run = new HostRun();
-            run.Profile(Returning());
+            run.Profile(Returning(("NumberOfPurchasedRoadCrosses", 1), ("NumberOfDefaultRetrys", 10)));
             var play = new LivePlay(run, m_Output);
             Start(play, "ZoePrefab(Clone)", 3);
 
@@ -327,6 +337,9 @@ namespace Game.Tests
                 Assert.Equal((-way.x, -way.z), MissionDriver.Facing(play.Find("ZoePrefab(Clone)").Value));
             }
             Assert.DoesNotContain("Get more Road Crosses", play.Transcript.ToString());
+            // Nor do they spend the player's stock.
+            play.Do("click PauseMenuScript.LoadMainMenu\nclick DialogScript.OkButtonClicked\nwait 1");
+            Assert.Equal("1", run.Saved("NumberOfPurchasedRoadCrosses"));
         }
     }
 }

@@ -18,8 +18,6 @@ namespace Game.Tests
 
         static string[] Commands(params string[] commands) => s_StartMission.Concat(commands).Concat(s_QuitToMainMenu).ToArray();
 
-        static int Saved(HostRun run, string key) => int.Parse(Regex.Match(run.Prefs, $"\"{key}\":\\s*(\\d+)").Groups[1].Value);
-
         /// <summary>
         /// Eve (level 35: every area open, and she never tries a driver's patience) rides a car to
         /// one of CELLS of a road running down (x) past a station or helipad on its left, and gets
@@ -53,8 +51,8 @@ namespace Game.Tests
         /// <summary>Waits until TEXT is on screen (or, not SHOWN, gone); should the mission's time run out meanwhile, extends it.</summary>
         static void Until(LivePlay play, string text, bool shown = true)
         {
-            for (int i = 0; i < 120 && play.Screen() is var screen && screen.Contains(text) != shown; i++)
-                play.Do(screen.Contains("[LevelFailedDialogScript] Mission Failed!") ? "click LevelFailedDialogScript.OkButtonClicked" : "wait 1");
+            for (int i = 0; i < 120 && play.Screen().Contains(text) != shown; i++)
+                if (!play.Extend()) play.Do("wait 1");
             Assert.True(play.Screen().Contains(text) == shown, $"{text} {(shown ? "shown" : "gone")}\n{play.Transcript}");
         }
 
@@ -79,7 +77,7 @@ namespace Game.Tests
 
             Assert.Equal((57, 16), MissionDriver.Cell(at.Value));
             Assert.Contains("[DialogScript] You have run out of Train Tickets. You can get more from the store", refused);
-            Assert.Equal((1, 1), (Saved(run, "NumberOfTrainsEntered"), Saved(run, "NumberOfTrainTicketsUsed")));
+            Assert.Equal(("1", "1"), (run.Saved("NumberOfTrainsEntered"), run.Saved("NumberOfTrainTicketsUsed")));
         }
 
         /// <summary>The park pad (4) is the only way into the park.</summary>
@@ -94,6 +92,12 @@ namespace Game.Tests
             Until(play, "[HelipadSelectionDialogScript] Select Destination");
             play.Do("set HelipadSelectionDialogScript.SetDestination 4");
             Until(play, "[MenuItemScript] Leave");
+            // The destination dialog is closed: Escape pauses the game.
+            play.Do("key Escape\nwait 0.1");
+            var paused = MissionTests.Timer(play.Screen());
+            play.Do("wait 3");
+            Assert.Equal(paused, MissionTests.Timer(play.Screen()));
+            play.Do("key Escape");
             play.Do("click MenuItemScript.ButtonClicked Leave");
             Until(play, "[MenuItemScript] Walk");
             play.Do("click MenuItemScript.ButtonClicked Walk");
@@ -101,7 +105,7 @@ namespace Game.Tests
             Until(play, "[MenuItemScript] Walk");
             play.Do(string.Join("\n", s_QuitToMainMenu));
 
-            Assert.Equal((1, 1), (Saved(run, "NumberOfHelicoptersEntered"), Saved(run, "HasWalkedAroundPark")));
+            Assert.Equal(("1", "1"), (run.Saved("NumberOfHelicoptersEntered"), run.Saved("HasWalkedAroundPark")));
         }
 
         [Fact]
@@ -115,9 +119,9 @@ namespace Game.Tests
             Assert.Matches(@"> click MenuItemScript.ButtonClicked Enter\n\+ \[MenuItemScript\] Leave", output);
             Assert.Contains("+ [-] What Do You Call A Cat That Swallows A Duck? ...A duck-filled-fatty-pus", output);
             Assert.DoesNotContain("Exception", output);
-            Assert.Equal(1, Saved(run, "HasVisitedPOI3"));
-            Assert.Equal(1, Saved(run, "NumberOfPOIVisited"));
-            Assert.True(Saved(run, "NumberOfDucksSelected") > 0);
+            Assert.Equal("1", run.Saved("HasVisitedPOI3"));
+            Assert.Equal("1", run.Saved("NumberOfPOIVisited"));
+            Assert.True(int.Parse(run.Saved("NumberOfDucksSelected")) > 0);
         }
 
         /// <summary>Trains leave station 1 for the old town ("Train3", z -26) unless the player switches the south signal to the park line ("Train2", z -25).</summary>

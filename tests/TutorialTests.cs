@@ -46,6 +46,7 @@ namespace Game.Tests
             Assert.Contains("+ [DialogScript] You made it to the destination", output);
             Assert.Contains("+ [InformationMessageScript] It wont always be the case that a single car will take you to the destination",
                 output.Split("> click DialogScript.OkButtonClicked").Last());
+            Assert.DoesNotContain("achievement unlocked: WhatTheDuck", output); // the ducks are in the city
             Assert.DoesNotContain("Exception", output);
         }
 
