@@ -50,7 +50,10 @@ namespace Host
             Add(canvas, "PauseMenu", typeof(Assets.MenuItems.NewUI.PauseMenuScript));
             Add(canvas, "ScrollingMenuPanel", typeof(Assets.ScrollingMenu.ScrollingMenuPanelScript));
             Add(canvas, "ProfileMenu", typeof(Assets.MenuItems.NewUI.ProfileMenuScript));
-            Add(canvas, "Carousel", typeof(Assets.CarouselSelector.UI.CarouselUIScript));
+            // The carousel's lock text sits on its lock image: hiding the image for an unlocked character hides both.
+            var carousel = Add(canvas, "Carousel", typeof(Assets.CarouselSelector.UI.CarouselUIScript)).GetComponent<Assets.CarouselSelector.UI.CarouselUIScript>();
+            carousel.LockedImage = Add(carousel.gameObject, "LockedImage");
+            carousel.LockedText = Add(carousel.LockedImage, "LockedText", typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>();
             Add(canvas, "WhatsNewButton", typeof(Assets.Instructions.WhatsNewButtonScript));
             Add(canvas, "DialogGameObject", typeof(Assets.MenuItems.Dialogs.DialogGameObjectScript)).GetComponent<Assets.MenuItems.Dialogs.DialogGameObjectScript>().UiCavas = canvas;
             // The shop prefab's ShopPanel is the prefab itself: closing the shop destroys it whole.
