@@ -159,29 +159,56 @@ namespace Host
         static GameObject FindWorldObject(string name) => WorldGameObjects("").FirstOrDefault(g => g.name == name || $"{g.name} {g.transform.position}" == name
             || name.Contains('*') && Regex.IsMatch(g.name, "^" + Regex.Escape(name).Replace("\\*", ".*") + "$"));
 
-        /// <summary>Every active Text with text, and every icon-only button's icon, under the game script that owns it.</summary>
+        /// <summary>
+        /// What is on screen, under the game script that owns it, each owner's lines together (owners
+        /// in the order they first show): its active Texts with text, its icon if it is an icon-only
+        /// button, the colours the game gave its images, and its controls' values.
+        /// </summary>
         public static List<string> Screen()
         {
-            var lines = new List<string>();
-            foreach (var text in Object.FindObjectsOfType<Text>())
-            {
-                if (string.IsNullOrWhiteSpace(text.text)) continue;
-                MonoBehaviour owner = null;
-                for (var t = text.transform; t != null && owner == null; t = t.parent)
-                    owner = t.GetComponents<MonoBehaviour>().FirstOrDefault(m => m.GetType().Assembly != typeof(Text).Assembly && m.GetType().Assembly.GetName().Name != "Plugins");
-                var hidden = false; // a dialog's rows are under their own script (a leaderboard's entries)
-                for (var t = text.transform; t != null; t = t.parent) hidden |= t.GetComponents<MonoBehaviour>().Any(OffScreen);
-                if (hidden) continue;
-                lines.Add($"[{owner?.GetType().Name ?? "-"}] {text.text.Replace("\n", " / ")}");
-            }
+            var lines = new List<(MonoBehaviour owner, string line)>();
+            foreach (var text in Object.FindObjectsOfType<Text>()) // a dialog's rows are under their own script (a leaderboard's entries)
+                if (!string.IsNullOrWhiteSpace(text.text) && !Hidden(text)) lines.Add((Owner(text), text.text.Replace("\n", " / ")));
             // A button that shows only an icon (a child menu item, a HUD button) shows its icon's name.
             foreach (var image in Object.FindObjectsOfType<Image>())
             {
                 var owner = Owner(image);
                 if (image.sprite != null && owner != null && !OffScreen(owner) && !owner.GetComponentsInChildren<Text>().Any(x => !string.IsNullOrWhiteSpace(x.text)))
-                    lines.Add($"[{owner.GetType().Name}] {Icon(image)}");
+                    lines.Add((owner, Icon(image)));
             }
-            return lines;
+            // "VolumeSlider: 0.4", "BackgroundImage: green": an image's colour when the game set one, a control's value.
+            var values = Object.FindObjectsOfType<Image>().Select(i => ((Component)i, Colour(i.color)))
+                .Concat(Object.FindObjectsOfType<Selectable>().Select(c => ((Component)c, Value(c))));
+            foreach (var (c, value) in values)
+                if (value != null && Owner(c) is { } owner && !Hidden(c)) lines.Add((owner, $"{c.name}: {value}"));
+            return lines.GroupBy(l => l.owner).SelectMany(g => g.Select(l => $"[{g.Key?.GetType().Name ?? "-"}] {l.line}")).ToList();
+        }
+
+        /// <summary>On a dialog or message that is off screen, up its parents.</summary>
+        static bool Hidden(Component c)
+        {
+            for (var t = c.transform; t != null; t = t.parent)
+                if (t.GetComponents<MonoBehaviour>().Any(OffScreen)) return true;
+            return false;
+        }
+
+        static string Value(Selectable c) => c switch
+        {
+            Slider slider => slider.value.ToString(CultureInfo.InvariantCulture),
+            Toggle toggle => toggle.isOn ? "on" : "off",
+            Dropdown dropdown => dropdown.options.ElementAtOrDefault(dropdown.value)?.text ?? dropdown.value.ToString(CultureInfo.InvariantCulture),
+            InputField input => input.text,
+            _ => null,
+        };
+
+        /// <summary>A colour as a word: grey, white or black when it has little saturation, else the nearest hue; null for opaque white (unset).</summary>
+        static string Colour(Color c)
+        {
+            float r = Mathf.Clamp01(c.r), g = Mathf.Clamp01(c.g), b = Mathf.Clamp01(c.b), min = Math.Min(r, Math.Min(g, b)), max = Math.Max(r, Math.Max(g, b)), d = max - min;
+            if (min == 1 && Mathf.Clamp01(c.a) == 1) return null;
+            if (d <= 0.25f * max) return max < 0.2f ? "black" : max > 0.8f ? "white" : "grey";
+            var hue = max == r ? (g - b) / d : max == g ? 2 + (b - r) / d : 4 + (r - g) / d;
+            return new[] { "red", "yellow", "green", "cyan", "blue", "magenta" }[((int)Math.Round(hue) + 6) % 6];
         }
 
         /// <summary>The game script an object on screen belongs to: the nearest one up its parents.</summary>

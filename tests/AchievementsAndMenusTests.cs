@@ -16,12 +16,15 @@ namespace Game.Tests
         {
             using var run = new HostRun();
             var output = run.Play("wait 1", "click ScrollingMenuPanelScript.ShowScrollView",
-                "click DialogScript.OkButtonClicked Credits", "click ScrollingMenuPanelScript.ShowAchievements");
+                "click DialogScript.OkButtonClicked Credits", "click ScrollingMenuPanelScript.ShowAchievements", "screen");
 
             Assert.Contains(Unlocked + "Appreciation", output);
             Assert.DoesNotContain(Unlocked + "Rookie", output);
             Assert.Equal(50, Regex.Matches(output, @"\+ \[AchievementPrefabUIScript\] .+ - \(\d+\)").Count);
             Assert.Contains("+ [AchievementPrefabUIScript] Appreciation - (20)", output);
+            // A card's lines: its title, its description, its background's colour.
+            Assert.Matches(@"\] Appreciation - \(20\)\n.*\n.*\] BackgroundImage: green\n", output);
+            Assert.Matches(@"\] Rookie - \(\d+\)\n.*\n.*\] BackgroundImage: grey\n", output);
         }
 
         [Theory]

@@ -77,7 +77,8 @@ namespace Game.Tests
             Kept();
             Assert.DoesNotContain("Bob", run.Prefs);
 
-            run.Play(PlayAndPause.Concat(new[] { "click PauseMenuScript.ShowSettings", "click SettingPanelScript.OkButtonClicked" }).ToArray());
+            var second = run.Play(PlayAndPause.Concat(new[] { "click PauseMenuScript.ShowSettings", "click SettingPanelScript.OkButtonClicked" }).ToArray());
+            Assert.Contains("+ [SettingPanelScript] VolumeSlider: 0.4\n", second);
             Kept();
         }
 
