@@ -84,7 +84,7 @@ namespace Host
         /// <summary>
         /// click TYPE.METHOD [LABEL]: calls the public method on the active instance of TYPE (the
         /// one showing LABEL in one of its Texts, or as its icon, "(IconName)", when given); set
-        /// TYPE.METHOD VALUE calls it with VALUE.
+        /// TYPE.METHOD VALUE calls it with VALUE (no VALUE: an input field's empty text).
         /// </summary>
         static void Call(bool withValue, string arg)
         {
@@ -105,7 +105,7 @@ namespace Host
             if (withValue)
             {
                 var type = method.GetParameters()[0].ParameterType;
-                values = new[] { type == typeof(string) ? rest : type.IsEnum ? Enum.Parse(type, rest) : Convert.ChangeType(rest == "on" ? "true" : rest == "off" ? "false" : rest, type, CultureInfo.InvariantCulture) };
+                values = new[] { type == typeof(string) ? rest ?? "" : type.IsEnum ? Enum.Parse(type, rest) : Convert.ChangeType(rest == "on" ? "true" : rest == "off" ? "false" : rest, type, CultureInfo.InvariantCulture) };
                 SetControl(target, methodName, values[0]);
             }
             try { method.Invoke(target, values); }
