@@ -105,6 +105,9 @@ namespace Game.Tests
             Assert.Contains("[CarouselUIScript] Eve", refused);
             Assert.Contains("[CarouselUIScript] Reach player level 35", refused);
             Assert.DoesNotContain("Get In", refused);
+            // An unlocked character shows no lock text: Adam (level 3) and Zoe (level 5), the third and fourth Next.
+            Assert.DoesNotContain("Reach player level", After(output, "click CarouselUIScript.NextButtonClicked", 3));
+            Assert.DoesNotContain("Reach player level", After(output, "click CarouselUIScript.NextButtonClicked", 4));
             var played = After(output, "screen", 2);
             Assert.StartsWith("ZoePrefab(Clone) (", After(output, "objects ZoePrefab(Clone)"));
             Assert.DoesNotContain("[CarouselUIScript]", played);
