@@ -37,8 +37,9 @@ namespace Game.Tests
                 for (int j = 0; j < next; j++) play.Do("click CarouselUIScript.NextButtonClicked");
                 play.Do("click CarouselUIScript.SelectButtonClicked");
                 if (wanted != null) play.Do("wait 1");
-                if (!corners.Contains(MissionDriver.Cell(play.Find(model).Value)) && (wanted == null || wanted(play.Screen()))) return;
-                if (wanted != null && play.Screen().Contains("[DialogScript] Challenge")) play.Do("click DialogScript.CancelButtonClicked");
+                var screen = wanted == null ? null : play.Screen();
+                if (!corners.Contains(MissionDriver.Cell(play.Find(model).Value)) && (wanted == null || wanted(screen))) return;
+                if (screen?.Contains("[DialogScript] Challenge") == true) play.Do("click DialogScript.CancelButtonClicked");
                 play.Do("click PauseMenuScript.LoadMainMenu\nclick DialogScript.OkButtonClicked\nwait 1");
             }
         }
@@ -52,7 +53,6 @@ namespace Game.Tests
 
         /// <summary>What the Nth (from 1) COMMAND in a HostRun.Play output printed.</summary>
         static string After(string output, string command, int nth = 1) => output.Replace("\r", "").Split("> " + command + "\n")[nth].Split("\n> ")[0];
-
 
         /// <summary>The stock a power-up's button shows under its name.</summary>
         static string Stock(List<string> screen, string item) => screen[screen.IndexOf("[MenuItemScript] " + item) + 1].Split("] ")[1];

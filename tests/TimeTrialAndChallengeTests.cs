@@ -12,7 +12,6 @@ namespace Game.Tests
     /// <summary>Time trials (clocks, deliveries, the grade) and the challenges of mission levels.</summary>
     public class TimeTrialAndChallengeTests
     {
-
         readonly ITestOutputHelper m_Output;
 
         public TimeTrialAndChallengeTests(ITestOutputHelper output) => m_Output = output;
