@@ -88,7 +88,7 @@ namespace Game.Tests
         int? m_Turns;
         int m_Still, m_Hailing;
         readonly HashSet<(int x, int z)> m_Roads;
-        readonly Dictionary<(int x, int z), Dictionary<(int x, int z), int>> m_Maps = new Dictionary<(int x, int z), Dictionary<(int x, int z), int>>();
+        readonly Dictionary<((int x, int z), bool), Dictionary<(int x, int z), int>> m_Maps = new Dictionary<((int x, int z), bool), Dictionary<(int x, int z), int>>();
         bool m_Called, m_InCar;
 
         /// <summary>How many times to Extend when the time runs out.</summary>
@@ -275,19 +275,20 @@ namespace Game.Tests
             // Off to a stop, a road that leads through the destination would end the mission.
             (int x, int z) d = Cell(m_Destination);
             bool Through(string a) { var t = s_Ways[Array.IndexOf(s_Names, a)]; int n = (d.x - next.Item1) * t.x + (d.z - next.Item2) * t.z; return StopCells != null && n > 0 && n <= Ahead(next, t) && (d.x - next.Item1) * t.z == (d.z - next.Item2) * t.x; }
-            var goals = StopCells ?? new[] { Cell(target) };
-            if (!m_Maps.TryGetValue(goals[0], out var map))
+            // A hailed car comes to the junction behind the character by another road than hers.
+            var goals = !inCar ? new[] { m_Behind } : StopCells ?? new[] { Cell(target) };
+            if (!m_Maps.TryGetValue((goals[0], inCar), out var map))
             {
                 // How many cells of road each road cell is from the goal (the city's streets do not all meet).
-                m_Maps[goals[0]] = map = goals.ToDictionary(s => s, s => 0);
+                m_Maps[(goals[0], inCar)] = map = goals.ToDictionary(s => s, s => 0);
                 for (var queue = new Queue<(int x, int z)>(goals); queue.Count > 0;)
                 {
                     var q = queue.Dequeue();
                     foreach (var n in s_Ways.Select(t => (q.x + t.x, q.z + t.z)))
-                        if (m_Roads.Contains(n) && map.TryAdd(n, map[q] + 1)) queue.Enqueue(n);
+                        if (m_Roads.Contains(n) && (inCar || n != (m_Behind.x + v.x, m_Behind.z + v.z)) && map.TryAdd(n, map[q] + 1)) queue.Enqueue(n);
                 }
             }
-            int ToGoal(string a) => !inCar ? 0 : map.GetValueOrDefault((next.Item1 + s_Ways[Array.IndexOf(s_Names, a)].x, next.Item2 + s_Ways[Array.IndexOf(s_Names, a)].z), 999);
+            int ToGoal(string a) => map.GetValueOrDefault((next.Item1 + s_Ways[Array.IndexOf(s_Names, a)].x, next.Item2 + s_Ways[Array.IndexOf(s_Names, a)].z), 999);
             var want = !inCar && next == m_Behind && arrows.Contains(Name(v)) ? Name(v)
                 : arrows.OrderBy(Through).ThenBy(ToGoal).ThenByDescending(a => s_Ways[Array.IndexOf(s_Names, a)].x * (target.x - next.Item1) + s_Ways[Array.IndexOf(s_Names, a)].z * (target.z - next.Item2)).First();
             Click($"({want}Arrow)");

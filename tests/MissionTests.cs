@@ -240,7 +240,8 @@ namespace Game.Tests
             // Eve (on level 35) never tries a driver's patience, so she stays in the car.
             run.Profile(Returning(("PlayerLevel", 35f), ("MissionLevel", 40), ("NumberOfPurchasedTurns", 20), ("NumberOfDefaultRetrys", 3)));
             var play = new LivePlay(run, m_Output);
-            Start(play, "EvePrefab(Clone)", 9);
+            // A destination over 30 away (5:30) leaves room in the car for a boost and an overtake.
+            Start(play, "EvePrefab(Clone)", 9, wanted: s => Timer(s) > 300);
             var screen = play.Screen();
             Assert.Equal(new[] { "3", "3", "3", "23" }, new[] { "Boost", "U Turn", "Cross Road", "Direction" }.Select(i => Stock(screen, i)));
 
