@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -27,12 +28,13 @@ namespace Game.Tests
         {
             run.Profile(("HasPlayedBefore", 1), ("PlayerLevel", 35f), ("MissionLevel", 40), ("SideOfRoad", 1), ("NumberOfPurchasedTurnArounds", 20), ("NumberOfPurchasedTurns", 200), ("NumberOfPurcasedBoosts", 900), ("NumberOfDefaultRetrys", 20));
             var play = new LivePlay(run, m_Output);
-            MissionTests.Start(play, "EvePrefab(Clone)", 9);
-            // A destination near the stop could end the mission on the way: another mission then.
+            // A destination near the character (2:30) or the stop could end the mission on the way: another mission then.
+            Func<List<string>, bool> far = s => MissionTests.Timer(s) > 150;
+            MissionTests.Start(play, "EvePrefab(Clone)", 9, wanted: far);
             for (int i = 0; i < 5 && cells.Any(c => Math.Abs(c.Item1 - Destination(play).x) + Math.Abs(c.Item2 - Destination(play).z) < 7); i++)
             {
                 play.Do("click PauseMenuScript.LoadMainMenu\nclick DialogScript.OkButtonClicked");
-                MissionTests.Start(play, "EvePrefab(Clone)", 9);
+                MissionTests.Start(play, "EvePrefab(Clone)", 9, wanted: far);
             }
             // Should no car come (or the way be lost) in ten extensions, the mission is retried once.
             var result = "";
