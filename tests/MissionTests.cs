@@ -286,11 +286,13 @@ namespace Game.Tests
             var character = LivePlay.Pos(After(output, "objects VincentPrefab(Clone)"));
             var destination = LivePlay.Pos(After(output, "objects DestinationRoadSegment(Clone)"));
             var cameras = output.Split('\n').Where(l => l.StartsWith("Main Camera (")).Select(LivePlay.Pos).ToArray();
-            Assert.Equal((destination.x, destination.z - 0.5f), cameras[0]);
+            // The camera stands 0.5 back in z, inside the city (x from 7: the edge road's outer lane and pavement are at 6.85 and 6.6).
+            (float x, float z) Over((float x, float z) p) => (Math.Max(p.x, 7f), p.z - 0.5f);
+            Assert.Equal(Over(destination), cameras[0]);
             Assert.Equal(2, Regex.Matches(After(output, "screen"), @"\(CharacterFace\)").Count);
-            Assert.Equal((character.x, character.z - 0.5f), cameras[1]);
+            Assert.Equal(Over(character), cameras[1]);
             var cars = After(output, "objects").Split('\n').Where(l => l.StartsWith("Car")).Select(LivePlay.Pos);
-            Assert.Contains(cars, c => Math.Abs(c.x - cameras[2].x) < 0.01f && Math.Abs(c.z - 0.5f - cameras[2].z) < 0.11f);
+            Assert.Contains(cars, c => Math.Abs(Over(c).x - cameras[2].x) < 0.01f && Math.Abs(Over(c).z - cameras[2].z) < 0.11f);
         }
 
         /// <summary>150 s up to a distance of 10, 60 s more for every 10 after, 390 s past 40, and the character's extra time.</summary>
