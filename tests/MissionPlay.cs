@@ -111,7 +111,6 @@ namespace Game.Tests
             var screen = play.Screen();
             var roads = screen.Any(l => l.EndsWith(" to open")) ? "StraightRoad|CrossRoads|TJunction|RoadCorner" : "StraightRoad|CrossRoads|TJunction|RoadCorner|TollBooth";
             m_Roads = world.Where(l => Regex.IsMatch(l, $@"^({roads})Prefab\(Clone\) ")).Select(l => Cell(LivePlay.Pos(l))).ToHashSet();
-            if (!screen.Any(l => l.EndsWith("Arrow)"))) play.Do("click MenuItemScript.ButtonClicked Direction");
         }
 
         /// <summary>Plays until the mission is complete or failed ("complete", "failed"), or gives up.</summary>
@@ -191,6 +190,8 @@ namespace Game.Tests
                 return null;
             }
             var arrows = s_Names.Where(n => screen.Contains($"[MenuItemScript] ({n}Arrow)")).ToList();
+            // The Direction item shows its arrows once clicked, and again after each delivery of a time trial.
+            if (!arrows.Any() && screen.Contains("[MenuItemScript] Direction")) Click("Direction");
             var i = screen.IndexOf("[MenuItemScript] Direction");
             int? turns = i >= 0 && i + 1 < screen.Count && int.TryParse(screen[i + 1].Split("] ")[1], out var left) ? left : null;
             if (turns < m_Turns && m_Pending != null)
