@@ -78,8 +78,8 @@ namespace Game.Tests
 
         /// <summary>
         /// Crosses the road (in 2.7 s) once every car near the character has passed it on its road
-        /// (a car covers 1 in that time, and is 1 long), with time left for it: the time that runs
-        /// out first is extended.
+        /// (a car covers 1 in that time, and is 1 long), or stands still 2 away (held up at a
+        /// junction), with time left for it: the time that runs out first is extended.
         /// </summary>
         static void CrossSafely(LivePlay play, string model)
         {
@@ -87,7 +87,15 @@ namespace Game.Tests
             var way = MissionDriver.Facing(at).Value;
             bool Gone((float x, float z) c) => MissionDriver.Lane(c) is { } h && Math.Abs((c.x - at.x) * way.z) + Math.Abs((c.z - at.z) * way.x) < 0.5f
                 && (at.x - c.x) * h.x + (at.z - c.z) * h.z < -0.9f;
-            for (int i = 0; i < 600 && (play.Extend() || Timer(play.Screen()) < 6 || Cars(play).Any(c => Math.Abs(c.x - at.x) + Math.Abs(c.z - at.z) < 2.5f && !Gone(c))); i++) play.Do("wait 0.2");
+            var before = new List<(float x, float z)>();
+            bool Coming()
+            {
+                var now = Cars(play);
+                var coming = now.Any(c => Math.Abs(c.x - at.x) + Math.Abs(c.z - at.z) < (before.Contains(c) ? 2f : 2.5f) && !Gone(c));
+                before = now;
+                return coming;
+            }
+            for (int i = 0; i < 600 && (play.Extend() || Timer(play.Screen()) < 6 || Coming()); i++) play.Do("wait 0.2");
             play.Do("click MenuItemScript.ButtonClicked Cross Road\nwait 3");
         }
 
