@@ -170,14 +170,15 @@ namespace Host
             foreach (var text in Object.FindObjectsOfType<Text>()) // a dialog's rows are under their own script (a leaderboard's entries)
                 if (!string.IsNullOrWhiteSpace(text.text) && !Hidden(text)) lines.Add((Owner(text), text.text.Replace("\n", " / ")));
             // A button that shows only an icon (a child menu item, a HUD button) shows its icon's name.
-            foreach (var image in Object.FindObjectsOfType<Image>())
+            var images = Object.FindObjectsOfType<Image>();
+            foreach (var image in images)
             {
                 var owner = Owner(image);
                 if (image.sprite != null && owner != null && !OffScreen(owner) && !owner.GetComponentsInChildren<Text>().Any(x => !string.IsNullOrWhiteSpace(x.text)))
                     lines.Add((owner, Icon(image)));
             }
             // "VolumeSlider: 0.4", "BackgroundImage: green": an image's colour when the game set one, a control's value.
-            var values = Object.FindObjectsOfType<Image>().Select(i => ((Component)i, Colour(i.color)))
+            var values = images.Select(i => ((Component)i, Colour(i.color)))
                 .Concat(Object.FindObjectsOfType<Selectable>().Select(c => ((Component)c, Value(c))));
             foreach (var (c, value) in values)
                 if (value != null && Owner(c) is { } owner && !Hidden(c)) lines.Add((owner, $"{c.name}: {value}"));
