@@ -190,9 +190,9 @@ namespace Game.Tests
                 return null;
             }
             var arrows = s_Names.Where(n => screen.Contains($"[MenuItemScript] ({n}Arrow)")).ToList();
-            // The Direction item shows its arrows once clicked, and again after each delivery of a time trial.
-            if (!arrows.Any() && screen.Contains("[MenuItemScript] Direction")) Click("Direction");
             var i = screen.IndexOf("[MenuItemScript] Direction");
+            // The Direction item shows its arrows once clicked, and again after each delivery of a time trial.
+            if (!arrows.Any() && i >= 0) Click("Direction");
             int? turns = i >= 0 && i + 1 < screen.Count && int.TryParse(screen[i + 1].Split("] ")[1], out var left) ? left : null;
             if (turns < m_Turns && m_Pending != null)
             {

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -29,13 +28,8 @@ namespace Game.Tests
             run.Profile(("HasPlayedBefore", 1), ("PlayerLevel", 35f), ("MissionLevel", 40), ("SideOfRoad", 1), ("NumberOfPurchasedTurnArounds", 20), ("NumberOfPurchasedTurns", 200), ("NumberOfPurcasedBoosts", 900), ("NumberOfDefaultRetrys", 20));
             var play = new LivePlay(run, m_Output);
             // A destination near the character (2:30) or the stop could end the mission on the way: another mission then.
-            Func<List<string>, bool> far = s => MissionTests.Timer(s) > 150;
-            MissionTests.Start(play, "EvePrefab(Clone)", 9, wanted: far);
-            for (int i = 0; i < 5 && cells.Any(c => Math.Abs(c.Item1 - Destination(play).x) + Math.Abs(c.Item2 - Destination(play).z) < 7); i++)
-            {
-                play.Do("click PauseMenuScript.LoadMainMenu\nclick DialogScript.OkButtonClicked");
-                MissionTests.Start(play, "EvePrefab(Clone)", 9, wanted: far);
-            }
+            MissionTests.Start(play, "EvePrefab(Clone)", 9, wanted: s => MissionTests.Timer(s) > 150
+                && Destination(play) is var d && !cells.Any(c => Math.Abs(c.Item1 - d.x) + Math.Abs(c.Item2 - d.z) < 7));
             // Should no car come (or the way be lost) in ten extensions, the mission is retried once.
             var result = "";
             for (int attempt = 0; attempt < 2 && result != "out"; attempt++)
