@@ -120,6 +120,18 @@ namespace Game.Tests
             Assert.True(int.Parse(run.Saved("NumberOfDucksSelected")) > 0);
         }
 
+        /// <summary>A duck counts once when found, however long its quote shows or often it is tapped.</summary>
+        [Fact]
+        public void TwoDucksTappedAgainAndAgainCountAsTwo()
+        {
+            using var run = new HostRun();
+            run.Profile(("HasPlayedBefore", 1));
+            var output = run.Play(Commands("tap PipDuck", "wait 1", "tap BramDuck", "wait 1", "tap PipDuck", "wait 1"));
+
+            Assert.Contains("+ [-] What Did The Duck Say When He Dropped The Dishes? ...I hope I didn't quack any", output);
+            Assert.Equal("2", run.Saved("NumberOfDucksSelected"));
+        }
+
         /// <summary>Trains leave station 1 for the old town ("Train3", z -26) unless the player switches the south signal to the park line ("Train2", z -25).</summary>
         [Fact]
         public void SwitchingTheSouthSignalSendsTheTrainThroughThePark()

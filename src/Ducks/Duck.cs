@@ -10,6 +10,7 @@ namespace Assets.Ducks
     public class Duck
     {
         private GameObject m_Model;
+        private bool m_HasBeenFound;
 
         public bool IsSelected { get; private set; }
 
@@ -27,17 +28,22 @@ namespace Assets.Ducks
 
         public void Update(GameObject selectedGameObject)
         {
-            // Every call with this model counts again, so the player's duck total rises once per
-            // tap, not once per duck. A duck whose model is gone (another scene) matches nothing.
+            // Only the first selection of this duck counts, so the player's duck total rises once
+            // per duck found, not per tap or frame. A duck whose model is gone (another scene)
+            // matches nothing.
             if (m_Model != null && selectedGameObject == m_Model)
             {
                 IsSelected = true;
-                Player.Current.NumberOfDucksSelected++;
-                var listOfPara = new Dictionary<string, object>()
+                if (!m_HasBeenFound)
                 {
-                    { "NumberOfDucksSelected", Player.Current.NumberOfDucksSelected}
-                };
-                AchievementManager.Current.RaiseAchievementEvent("Duck", listOfPara);
+                    m_HasBeenFound = true;
+                    Player.Current.NumberOfDucksSelected++;
+                    var listOfPara = new Dictionary<string, object>()
+                    {
+                        { "NumberOfDucksSelected", Player.Current.NumberOfDucksSelected}
+                    };
+                    AchievementManager.Current.RaiseAchievementEvent("Duck", listOfPara);
+                }
             }
             else
             {
