@@ -37,8 +37,12 @@ namespace Assets.Helicopter
 
         public void SpawnHelicopter()
         {
-            // Returns null when every pooled helicopter is active, which Spawn would then fail on.
+            // Returns null when every pooled helicopter is active; the pad then stays without one.
             HelicoptetAtPad = HelipadManager.Current.GetAvaialbleHelicopter();
+            if (HelicoptetAtPad == null)
+            {
+                return;
+            }
 
             HelicoptetAtPad.Spawn(m_HelicopterSpawnLocation);
             // A spawned helicopter flies the landing path and only counts as at the pad once it

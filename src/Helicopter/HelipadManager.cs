@@ -48,8 +48,11 @@ namespace Assets.Helicopter
                 m_Helicopters = new List<global::Assets.Helicopter.Helicopter>();
             }
 
-            // The pad's starting helicopter joins the pool; a pad without one adds a null entry.
-            m_Helicopters.Add(helipad.HelicoptetAtPad);
+            // The pad's starting helicopter joins the pool; a pad without one adds nothing.
+            if (helipad.HelicoptetAtPad != null)
+            {
+                m_Helicopters.Add(helipad.HelicoptetAtPad);
+            }
         }
 
 
