@@ -128,8 +128,8 @@ namespace Assets.Helicopter
       {
          if (m_AudioSource != null)
          {
-            // 0.01 per second means a full pitch blend takes 100 seconds; m_Time is never reset,
-            // so later blends start further along and cap at the target.
+            // 0.01 per second means a full pitch blend takes 100 seconds; each new pitch starts
+            // its blend from 0.
             m_Time += 0.01f * Time.deltaTime;
             this.m_AudioSource.pitch = Mathf.Lerp(m_StartingPitch, m_TargetPitch, m_Time);
          }
@@ -170,6 +170,7 @@ namespace Assets.Helicopter
       {
          m_StartingPitch = m_AudioSource.pitch;
          m_TargetPitch = pitch;
+         m_Time = 0f;
          m_AudioSource.volume = 0.15f;
          m_AudioSource.Play();
       }
