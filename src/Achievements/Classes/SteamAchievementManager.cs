@@ -84,9 +84,8 @@ namespace Assets.Achievements.Classes
 
         public void UnlockAllAchievements()
         {
-            // This reads the field directly, so the list must already be built through
-            // Achievements or InitiliseAchievmentList.
-            foreach (Achievement achievement in m_Achievements)
+            // Reading through Achievements builds the list first when nothing has read it yet.
+            foreach (Achievement achievement in Achievements)
             {
                 achievement.Unlock();
             }
