@@ -84,6 +84,7 @@ namespace Assets.Achievements.UIScripts
 
         private void M_Timer_Elapsed(object sender, EventArgs e)
         {
+            Destroy(m_Timer);
             Destroy(gameObject);
         }
     }
