@@ -45,14 +45,14 @@ namespace Assets.PlatformFeatures.EditorPhoneFeatures
         public void SendMesageToTwitter(string message)
         {
             string twitterUrl = "https://twitter.com/intent/tweet?text=";
-            Application.OpenURL(string.Format("{0}{1}", twitterUrl, message));
+            Application.OpenURL(string.Format("{0}{1}", twitterUrl, WWW.EscapeURL(message)));
         }
 
         public void SendMessageToFacebook(string message)
         {
             string facebookUrl = "https://www.facebook.com/dialog/feed?app_id=YOUR_FACEBOOK_APP_ID&display=popup&caption=";
             string facebookUrlTwo = "&link=https://www.microsoft.com/store/apps/9NBLGGH2KDHL&redirect_uri=https://www.selrolin.example/";
-            Application.OpenURL(string.Format("{0}{1}{2}", facebookUrl, message, facebookUrlTwo));
+            Application.OpenURL(string.Format("{0}{1}{2}", facebookUrl, WWW.EscapeURL(message), facebookUrlTwo));
         }
 
         public void ShowOtherApplications()

@@ -47,9 +47,8 @@ namespace Assets.PlatformFeatures.WindowsPhoneFeatures
             try
             {
                 string twitterUrl = "https://twitter.com/intent/tweet?text=";
-                // The message is appended without URL encoding, so spaces or & in it change the
-                // query.
-                Application.OpenURL(string.Format("{0}{1}", twitterUrl, message));
+                // The message is URL-encoded, so spaces or & in it stay part of the text.
+                Application.OpenURL(string.Format("{0}{1}", twitterUrl, WWW.EscapeURL(message)));
             }
             catch
             {
@@ -65,7 +64,7 @@ namespace Assets.PlatformFeatures.WindowsPhoneFeatures
                 // follow it.
                 string facebookUrl = "https://www.facebook.com/dialog/feed?app_id=YOUR_FACEBOOK_APP_ID&display=popup&caption=";
                 string facebookUrlTwo = "&link=https://www.microsoft.com/en-us/store/games/hitchhiker/9nblggh2kdhl&redirect_uri=https://www.microsoft.com/store/apps/9NBLGGH2KDHL/";
-                Application.OpenURL(string.Format("{0}{1}{2}", facebookUrl, message, facebookUrlTwo));
+                Application.OpenURL(string.Format("{0}{1}{2}", facebookUrl, WWW.EscapeURL(message), facebookUrlTwo));
             }
             catch
             {
