@@ -1035,6 +1035,7 @@ namespace Assets
             dataToSave.Add("HasWaitedAtTrainCrossing", HasWaitedAtTrainCrossing);
             dataToSave.Add("HasUsedAllTransportTypes", HasUsedAllTransportTypes);
             dataToSave.Add("HasAchievedAGradeWithTimeTrial", HasAchievedAGradeWithTimeTrial);
+            dataToSave.Add("NumberOfTimeTrialsCompleted", NumberOfTimeTrialsCompleted);
             dataToSave.Add("HasWalkedAroundPark", HasWalkedAroundPark);
 
             dataToSave.Add("NumberOfMissionsCompletedInDay", NumberOfMissionsCompletedInDay);
