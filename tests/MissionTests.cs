@@ -151,8 +151,8 @@ namespace Game.Tests
             Assert.Contains("[LevelCompleteDialogScript] +100", dialog);
             Assert.Contains("[LevelCompleteDialogScript] 16", dialog);
             var shared = string.Join("\n", play.Do("click LevelCompleteDialogScript.TwitterButtonClicked\nclick LevelCompleteDialogScript.FacebookButtonClicked"));
-            Assert.Contains($"log: OpenURL: https://twitter.com/intent/tweet?text=I just scored {score} points in ", shared);
-            Assert.Contains($"log: OpenURL: https://www.facebook.com/dialog/feed?app_id=YOUR_FACEBOOK_APP_ID&display=popup&caption=I just scored {score} points in ", shared);
+            Assert.Contains($"log: OpenURL: https://twitter.com/intent/tweet?text=I+just+scored+{score}+points+in+", shared);
+            Assert.Contains($"log: OpenURL: https://www.facebook.com/dialog/feed?app_id=YOUR_FACEBOOK_APP_ID&display=popup&caption=I+just+scored+{score}+points+in+", shared);
             play.Do("click LevelCompleteDialogScript.OkButtonClicked");
             Assert.Contains("[DialogScript] A new area of the city is now open", play.Screen());
             play.Do("click DialogScript.OkButtonClicked\nwait 1");
