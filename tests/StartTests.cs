@@ -26,6 +26,19 @@ namespace Game.Tests
             Assert.Contains("Statue5", listings[0]);
         }
 
+        /// <summary>The park's trees (its "J" cells) stand in the park, z -24 to 0, not among the main city's houses.</summary>
+        [Fact]
+        public void TheParksTreesStandInThePark()
+        {
+            using var run = new HostRun();
+            var output = run.Play("wait 1", "objects");
+
+            var trees = Regex.Matches(output, @"\n(Alder|Sycamore|ScotsPineA)Prefab\(Clone\) \([-\d.]+, [-\d.]+, ([-\d.]+)\)")
+                .Select(m => float.Parse(m.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+            Assert.NotEmpty(trees);
+            Assert.All(trees, z => Assert.InRange(z, -24f, 0f));
+        }
+
         static string[] Cars(string listing) =>
             listing.Split('\n').Where(l => Regex.IsMatch(l, @"^Car(Ambulence|Police)Prefab\(Clone\) ")).ToArray();
 

@@ -220,7 +220,7 @@ namespace Assets.RoadSegments
 					}
 					if (character == Ground)
 					{
-						AddFloorSection(new Vector3(l, 0, h));
+						AddFloorSection(new Vector3(m_StartingPosition.x + l, 0, m_StartingPosition.y + h));
 						continue;
 					}
 
@@ -291,8 +291,8 @@ namespace Assets.RoadSegments
 						var left = GetSectionToLeft(h, l);
 						var above = GetSectionAbove(h, l); 
 						var right = GetSectionToRight(h, l);
-						float x = l;
-						float z = h; // z axis in unity is identical to h
+						float x = m_StartingPosition.x + l;
+						float z = m_StartingPosition.y + h; // z axis in unity is identical to h
 
 						AddFloorSection(new Vector3(x, 0, z));
 
@@ -577,7 +577,7 @@ namespace Assets.RoadSegments
 			var prefabNames = GetPlantPrefabNames();
 			var length = prefabNames.Count();
 			var gameObject = ObjectPool.GetObject(prefabNames.ElementAt(RoadManager.Random.Next(length)));
-			gameObject.transform.position = new Vector3(l, 0, h);
+			gameObject.transform.position = new Vector3(m_StartingPosition.x + l, 0, m_StartingPosition.y + h);
 			SceneryObjects.Add(gameObject);
 		}
 
@@ -719,8 +719,8 @@ namespace Assets.RoadSegments
 			var above = GetSectionAbove(h, l);
 			var right = GetSectionToRight(h, l);
 			var below = GetSectionBelow(h, l);
-			float x = l;
-			float z = h;// z axis in unity is identical to h
+			float x = m_StartingPosition.x + l;
+			float z = m_StartingPosition.y + h;// z axis in unity is identical to h
 			if(prefabName != "CarParkPrefab")
 			{
 				AddFloorSection(new Vector3(x, 0, z));
@@ -790,8 +790,8 @@ namespace Assets.RoadSegments
 			var above = GetSectionAbove(h, l);
 			var right = GetSectionToRight(h, l);
 			var below = GetSectionBelow(h, l);
-			float x = l;
-			float z = h;// z axis in unity is identical to h
+			float x = m_StartingPosition.x + l;
+			float z = m_StartingPosition.y + h;// z axis in unity is identical to h
 
 			// Car parks get no grass under them. Their y of 0.005 sits them just above ground
 			// level.
@@ -861,8 +861,8 @@ namespace Assets.RoadSegments
 		{
 			var above = GetSectionAbove(h, l);
 			var left = GetSectionToLeft(h, l);
-			float x = l;
-			float z = h;// z axis in unity is identical to h
+			float x = m_StartingPosition.x + l;
+			float z = m_StartingPosition.y + h;// z axis in unity is identical to h
 
 			AddFloorSection(new Vector3(x, 0, z));
 
