@@ -401,7 +401,7 @@ namespace Assets.RoadSegments
 
 		/// <summary>
 		/// Builds a replacement segment at each joining segment's position, using neighbours from
-		/// RoadManager.RoadSegments. The old segment is then removed from the list it was tracked
+		/// RoadManager.RoadSegments. The old segment is then removed from the lists it was tracked
 		/// in and cleaned up. Null entries are skipped.
 		/// </summary>
 		public void RecalcuateJoiningRoadSegments(IEnumerable<RoadSegment> joiningSegments)
@@ -415,6 +415,7 @@ namespace Assets.RoadSegments
 					if (segment.HasTrafficFlow)
 					{
 						RoadManager.RoadSegmentsWithTrafficFlow.Remove(segment);
+						RoadManager.RoadSegments.Remove(segment);
 						segment.CleanUp();
 					}
 					else
