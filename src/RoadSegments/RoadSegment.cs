@@ -959,7 +959,7 @@ namespace Assets.RoadSegments
         /// </summary>
         public override IEnumerable<Direction> GetTrafficFlowDirections()
         {
-            yield return Direction.Up;
+            yield return Direction.Down;
             yield return Direction.Left;
             yield return Direction.Right;
         }

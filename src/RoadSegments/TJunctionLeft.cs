@@ -29,13 +29,13 @@ namespace Assets.RoadSegments
         }
 
         /// <summary>
-        /// Traffic leaves in the opposite direction to each opening, so Left becomes Right here.
+        /// Exits a car may turn toward: traffic leaves through each opening.
         /// </summary>
         public override IEnumerable<Direction> GetTrafficFlowDirections()
         {
             yield return Direction.Down;
             yield return Direction.Up;
-            yield return Direction.Right;
+            yield return Direction.Left;
         }
 
         public override bool HasTrafficFlow

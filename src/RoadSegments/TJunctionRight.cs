@@ -26,14 +26,13 @@ namespace Assets.RoadSegments
         }
 
         /// <summary>
-        /// Each entry is the opposite of a starting direction, in the order Up, Down, then the side
-        /// branch.
+        /// Exits a car may turn toward, in the order Up, Down, then the side branch.
         /// </summary>
         public override IEnumerable<Direction> GetTrafficFlowDirections()
         {
             yield return Direction.Up;
             yield return Direction.Down;
-            yield return Direction.Left;
+            yield return Direction.Right;
         }
 
         public override bool HasTrafficFlow

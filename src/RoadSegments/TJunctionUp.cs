@@ -27,13 +27,13 @@ namespace Assets.RoadSegments
         }
 
         /// <summary>
-        /// Up becomes Down because traffic flows against the opening.
+        /// Exits a car may turn toward: traffic leaves through each opening.
         /// </summary>
         public override IEnumerable<Direction> GetTrafficFlowDirections()
         {
             yield return Direction.Left;
             yield return Direction.Right;
-            yield return Direction.Down;
+            yield return Direction.Up;
         }
 
         public override bool HasTrafficFlow
