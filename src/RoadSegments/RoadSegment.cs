@@ -85,6 +85,7 @@ namespace Assets.RoadSegments
                 // index 0 is the first phase.
                 m_PossibleFlowDirections = GetTrafficFlowDirections();
                 m_TrafficDirectionIndex = 0;
+                TrafficFlowDirection = m_PossibleFlowDirections.ElementAt(m_TrafficDirectionIndex);
                 this.m_TrafficFlowTimer = ScriptableObject.CreateInstance<UnityTimer>();
                 // A phase runs for 5 seconds of flowing traffic and then 3 seconds paused.
                 // AutoReset is off on both timers because each one starts the other when it
