@@ -86,7 +86,7 @@ namespace Assets.Trains
         public void GetInTrain()
         {
 
-            if (HasTrainInStation)
+            if (TrainsInStation.Any(t => t.SideOfStation == RoadManager.Character.SideOfStation))
             {
                 //at this point if there are more then two trains  could be a bug
                 RoadManager.Character.GetInTrain(TrainsInStation.First(t => t.SideOfStation == RoadManager.Character.SideOfStation).Carriage, StationNumber);
