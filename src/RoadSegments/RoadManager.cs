@@ -419,13 +419,16 @@ namespace Assets.RoadSegments
 
         /// <summary>
         /// Throws away the old timer after pausing it, so it cannot fire again. The new timer fires
-        /// only once, because AutoReset is false. The old timer's Elapsed handler is not removed.
+        /// only once, because AutoReset is false. The old timer's Elapsed handler is removed and
+        /// the timer destroyed.
         /// </summary>
         private static void SetupTimer(int numberOfSeconds)
         {
             if (GameTimer != null)
             {
                 PauseTimer();
+                GameTimer.Elapsed -= m_GameTimer_Elapsed;
+                UnityEngine.Object.Destroy(GameTimer);
                 GameTimer = null;
             }
 
@@ -1057,22 +1060,22 @@ namespace Assets.RoadSegments
         }
 
         /// <summary>
-        /// This restores the state saved by PauseGame. Motion, sound and the timer restart only
-        /// when that state is PlayingGame, so a tutorial or a menu state comes back with its tweens
-        /// still stopped.
+        /// This restores the state saved by PauseGame. Motion and sound restart when that state is
+        /// PlayingGame or PlayingTutorial, and the timer only in PlayingGame (a tutorial never
+        /// starts it), so a menu state comes back with its tweens still stopped.
         /// </summary>
         public static void ResumeGame()
         {
             m_CurrentGameState = m_PreviousGameState;
 
-            if (m_CurrentGameState == GameState.PlayingGame)
+            if (IsPlayingGame)
             {
                 DOTween.PlayAll();
                 ResumeAnimations();
                 ResumeSounds();
                 // The clock restarts only while the character is at the roadside or in a car. In
                 // any other situation the timer stays paused after resuming.
-                if (Character.IsPlayerAtRoadSide || Character.IsPlayerInCar)
+                if (m_CurrentGameState == GameState.PlayingGame && (Character.IsPlayerAtRoadSide || Character.IsPlayerInCar))
                 {
                     
                     ResumeTimer();
