@@ -392,6 +392,9 @@ namespace Assets.Trains
             {
                 Destroy(Model);
             }
+
+            Destroy(m_GetInTrainTimer);
+            Destroy(m_TrainLeavingStationTimer);
         }
 
         void PlayDoorOpeningSound()

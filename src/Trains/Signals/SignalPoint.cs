@@ -100,7 +100,7 @@ namespace Assets.Trains.Signals
         void SetCanvas(bool isSelected)
         {
             IsSelected = isSelected;
-            SignalPointCanvas.gameObject.SetActive(true);
+            SignalPointCanvas.gameObject.SetActive(isSelected);
             SetImage();
         }
 
