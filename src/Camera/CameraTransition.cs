@@ -106,7 +106,7 @@ namespace Assets.Camera
             m_RotationTranslation = new Vector3();
             if (CameraStartRotation.x < m_CameraEndRotation.x)
             {
-                m_RotationTranslation.x = (CameraStartRotation.x - m_CameraEndRotation.x)/SecondsToTransition ;
+                m_RotationTranslation.x = (m_CameraEndRotation.x - CameraStartRotation.x)/SecondsToTransition ;
             }
             else
             {
@@ -114,7 +114,7 @@ namespace Assets.Camera
             }
             if (CameraStartRotation.y < m_CameraEndRotation.y)
             {
-                m_RotationTranslation.y = (CameraStartRotation.y - m_CameraEndRotation.y) / SecondsToTransition;
+                m_RotationTranslation.y = (m_CameraEndRotation.y - CameraStartRotation.y) / SecondsToTransition;
             }
             else
             {
@@ -122,7 +122,7 @@ namespace Assets.Camera
             }
             if (CameraStartRotation.z < m_CameraEndRotation.z)
             {
-                m_RotationTranslation.z = (CameraStartRotation.z - m_CameraEndRotation.z) /SecondsToTransition ;
+                m_RotationTranslation.z = (m_CameraEndRotation.z - CameraStartRotation.z) /SecondsToTransition ;
             }
             else
             {
