@@ -315,14 +315,15 @@ namespace Assets.Camera
                 }
                 else
                 {
-                    // The completion action is cleared after it runs, so it fires only once per
-                    // glide.
+                    // The completion action is cleared before it runs, so it fires only once per
+                    // glide and a glide it starts keeps its own completion action.
                     m_IsTranslating = false;
 
                     if (m_ActionToExecute != null)
                     {
-                        m_ActionToExecute();
+                        var actionToExecute = m_ActionToExecute;
                         m_ActionToExecute = null;
+                        actionToExecute();
                     }
                 }
             }
