@@ -140,9 +140,8 @@ namespace Assets.MenuItems
             }
             else
             {
-                // The Color constructor takes 0 to 1 floats, so these values clamp to opaque
-                // white.
-                MenuButton.image.color = new Color(71,71,71, 168);
+                // A translucent grey, given in 0 to 255 channel values.
+                MenuButton.image.color = new Color32(71,71,71, 168);
             }
         }
 
