@@ -47,7 +47,8 @@ namespace Host
             hud.ChallengebackupText = Add(hud.ChallengeGameObject, "ChallengeText", typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>();
             hud.TimeTrialGameObject = Add(menu, "TimeTrialPanel");
             hud.TimeTrialBackupText = Add(hud.TimeTrialGameObject, "TimeTrialText", typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>();
-            Add(canvas, "PauseMenu", typeof(Assets.MenuItems.NewUI.PauseMenuScript));
+            var pause = Add(canvas, "PauseMenu", typeof(Assets.MenuItems.NewUI.PauseMenuScript)); // the pause menu names its own object as the one it shows
+            pause.GetComponent<Assets.MenuItems.NewUI.PauseMenuScript>().PauseMenuGameObject = pause;
             Add(canvas, "ScrollingMenuPanel", typeof(Assets.ScrollingMenu.ScrollingMenuPanelScript));
             Add(canvas, "ProfileMenu", typeof(Assets.MenuItems.NewUI.ProfileMenuScript));
             // The carousel's lock text sits on its lock image: hiding the image for an unlocked character hides both.

@@ -53,12 +53,10 @@ namespace Assets.MenuItems.NewUI
 
       m_IsShowing = false;
 
-      // Any object assigned in the inspector is destroyed and this object takes its place, so only
-      // one pause menu remains.
-      if (PauseMenuGameObject != null)
-        Destroy(PauseMenuGameObject);
+      // The object assigned in the inspector is the pause menu; without one, this object is.
+      if (PauseMenuGameObject == null)
+        PauseMenuGameObject = gameObject;
 
-      PauseMenuGameObject = gameObject;
       PauseMenuGameObject.SetActive(false);
 
       m_PauseIconSprite = ObjectPool.GetSprite("PauseMenuIcon");
