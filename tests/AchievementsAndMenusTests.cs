@@ -101,6 +101,35 @@ namespace Game.Tests
             Assert.NotEqual(timers[1], timers[2]);
         }
 
+        /// <summary>
+        /// A controller unplugged at the start menu pauses the game under its dialog (the shop's items are
+        /// where the menu first reads the controller); closing the dialog returns to the start menu, whose
+        /// what's new button and side panel work again.
+        /// </summary>
+        [Fact]
+        public void TheStartMenuButtonsComeBackAfterTheControllerDialog()
+        {
+            using var run = new HostRun();
+            run.Profile(("HasPlayedBefore", 1));
+            var output = run.Play("wait 1", "gamepad on", "click ScrollingMenuPanelScript.ShowStore", "wait 1", "click ShopItemScript.ItemButtonClicked",
+                "click ShopScript.CloseShopWindow", "wait 1", "gamepad off", "wait 1", "click DialogScript.OkButtonClicked Controller disconnected", "wait 1",
+                "click WhatsNewButtonScript.ShowWhatsNew", "click ScrollingMenuPanelScript.ShowScrollView");
+
+            Assert.Contains("+ [DialogScript] Controller disconnected", output);
+            Assert.Contains("+ [WhatsNewMessageScript] Day/Night Cycle", output);
+            Assert.Contains("+ [DialogScript] Credits", output);
+        }
+
+        /// <summary>A menu button that is not highlighted is grey, not white like the screen behind it.</summary>
+        [Fact]
+        public void MenuButtonsThatAreNotHighlightedAreGrey()
+        {
+            using var run = new HostRun();
+            var output = run.Play("wait 1", "screen");
+
+            Assert.Contains("  [MenuItemScript] Button: grey", output);
+        }
+
         [Fact]
         public void TheWeatherCyclesThroughThePresets()
         {

@@ -27,7 +27,9 @@ namespace Assets.Instructions
       private void Update()
       {
          // Runs every frame, so the button shows or hides as soon as the start menu state changes.
-         this.gameObject.SetActive(RoadManager.IsAtStartMenu);
+         // Its children are toggled, not this object, so Update keeps running to show them again.
+         foreach (Transform child in this.transform)
+            child.gameObject.SetActive(RoadManager.IsAtStartMenu);
       }
    }
 }

@@ -59,9 +59,13 @@ namespace Assets.ScrollingMenu
         // Update is called once per frame
         void Update()
         {
-            // The whole panel object is deactivated whenever the game is not at the start menu.
-            // The title and sign-up button are toggled alongside it.
-            gameObject.SetActive(RoadManager.IsAtStartMenu);
+            // The panel's contents are hidden whenever the game is not at the start menu; the panel
+            // object itself stays active so this check runs on and shows them again. The title and
+            // sign-up button are toggled alongside them.
+            foreach (Transform child in transform)
+            {
+                child.gameObject.SetActive(RoadManager.IsAtStartMenu);
+            }
             if (TitleTextGameObject != null)
             {
                 TitleTextGameObject.SetActive(RoadManager.IsAtStartMenu);
@@ -76,9 +80,8 @@ namespace Assets.ScrollingMenu
                 // hide settings if not on main menu
                 if (m_SettingsDialog != null)
                 {
-                    // This destroys the settings dialog component. The m_SettingsDialog field is
-                    // not reset here.
-                    Destroy(m_SettingsDialog);
+                    m_SettingsDialog.DestroyDialog();
+                    m_SettingsDialog = null;
                 }
             }
         }
