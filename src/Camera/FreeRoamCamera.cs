@@ -121,7 +121,9 @@ namespace Assets.Camera
         public void SetCamera()
         {
             this.m_Transform = MobileCamera.Current.MainCamera.transform;
-           
+            // Heading and pitch start from the camera's own, so the first turn does not snap it.
+            this.m_MHdg = this.m_Transform.localEulerAngles.y;
+            this.m_MPitch = this.m_Transform.localEulerAngles.x;
         }
         #endregion
     }

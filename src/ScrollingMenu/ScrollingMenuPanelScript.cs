@@ -104,7 +104,7 @@ namespace Assets.ScrollingMenu
 
         /// <summary>
         /// When the panel is shown, pressing up from the toggle button moves focus to the first
-        /// menu entry. When it is hidden, both up and down links are removed so focus cannot move
+        /// menu entry, and down to the last. When it is hidden, both up and down links are removed so focus cannot move
         /// into hidden buttons.
         /// </summary>
         private void SetMenuNavigation()
@@ -120,9 +120,10 @@ namespace Assets.ScrollingMenu
                 }
                 else
                 {
-                    // Only selectOnUp is set here. selectOnDown stays as it was last left.
+                    // Opening links up to the first menu entry and down to the last.
                     var toggleButtonNavigation = ToggleButton.navigation;
                     toggleButtonNavigation.selectOnUp = FirstNavigationButton;
+                    toggleButtonNavigation.selectOnDown = LastNavigationButton;
                     ToggleButton.navigation = toggleButtonNavigation;
                 }
             }

@@ -54,8 +54,9 @@ namespace Assets.MenuItems.NewUI
         else
         {
           newNavigation = ToggleButton.navigation;
-          // Only up is set when opening; down keeps its earlier target.
+          // Opening links up to the first panel button and down to the last.
           newNavigation.selectOnUp = FirstNavigationButton;
+          newNavigation.selectOnDown = LastNavigationButton;
           ToggleButton.navigation = newNavigation;
         }
       }

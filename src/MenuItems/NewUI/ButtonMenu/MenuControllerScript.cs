@@ -524,6 +524,8 @@ namespace Assets.MenuItems.NewUI.ButtonMenu
 
             if (!this.m_ChallengeTextPulse.IsPulsing)
             {
+                // The finished pulse is removed, so pulses do not pile up on the text.
+                Destroy(this.m_ChallengeTextPulse);
                 this.m_ChallengeTextPulse = this.ChallengebackupText.gameObject.AddComponent<TextPulse>();
                 this.m_ChallengeTextPulse.Pulse(numberOfTimes);
             }
