@@ -59,9 +59,13 @@ namespace Assets.ScrollingMenu
         // Update is called once per frame
         void Update()
         {
-            // The whole panel object is deactivated whenever the game is not at the start menu.
-            // The title and sign-up button are toggled alongside it.
-            gameObject.SetActive(RoadManager.IsAtStartMenu);
+            // The panel's contents are hidden whenever the game is not at the start menu; the panel
+            // object itself stays active so this check runs on and shows them again. The title and
+            // sign-up button are toggled alongside them.
+            foreach (Transform child in transform)
+            {
+                child.gameObject.SetActive(RoadManager.IsAtStartMenu);
+            }
             if (TitleTextGameObject != null)
             {
                 TitleTextGameObject.SetActive(RoadManager.IsAtStartMenu);
@@ -76,9 +80,8 @@ namespace Assets.ScrollingMenu
                 // hide settings if not on main menu
                 if (m_SettingsDialog != null)
                 {
-                    // This destroys the settings dialog component. The m_SettingsDialog field is
-                    // not reset here.
-                    Destroy(m_SettingsDialog);
+                    m_SettingsDialog.DestroyDialog();
+                    m_SettingsDialog = null;
                 }
             }
         }
@@ -101,7 +104,7 @@ namespace Assets.ScrollingMenu
 
         /// <summary>
         /// When the panel is shown, pressing up from the toggle button moves focus to the first
-        /// menu entry. When it is hidden, both up and down links are removed so focus cannot move
+        /// menu entry, and down to the last. When it is hidden, both up and down links are removed so focus cannot move
         /// into hidden buttons.
         /// </summary>
         private void SetMenuNavigation()
@@ -117,9 +120,10 @@ namespace Assets.ScrollingMenu
                 }
                 else
                 {
-                    // Only selectOnUp is set here. selectOnDown stays as it was last left.
+                    // Opening links up to the first menu entry and down to the last.
                     var toggleButtonNavigation = ToggleButton.navigation;
                     toggleButtonNavigation.selectOnUp = FirstNavigationButton;
+                    toggleButtonNavigation.selectOnDown = LastNavigationButton;
                     ToggleButton.navigation = toggleButtonNavigation;
                 }
             }
