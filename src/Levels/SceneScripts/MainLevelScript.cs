@@ -364,22 +364,20 @@ namespace Assets.Levels.SceneScripts
         /// </summary>
         private void SetWeather()
         {
-            // The flag stops the preset list from being rebuilt, because the steps below change
-            // Enviro's own preset list.
+            // The flag stops the preset list from being built again on later frames.
             if (!m_WeatherSet && EnviroSky.instance != null && EnviroSky.instance.Weather.weatherPresets.Count > 0)
             {
-                var presets = EnviroSky.instance.Weather.weatherPresets;
+                // A copy: Reverse and RemoveAt below must leave EnviroSky's own list as it is.
+                var presets = EnviroSky.instance.Weather.weatherPresets.ToList();
 
                 m_WeatherPresets.AddRange(presets);
-                // Reverse and RemoveAt change EnviroSky's list itself, not a copy. This only
-                // happens once because of m_WeatherSet.
                 presets.Reverse();
                 presets.RemoveAt(0);
                 // Dropping both ends makes a back-and-forth cycle. For example, presets A,B,C,D
                 // become A,B,C,D,C,B, and wrapping then returns to A with no repeats. With a
-                // single preset the list is empty after the first removal, and RemoveAt(-1)
-                // throws.
-                presets.RemoveAt(presets.Count - 1);
+                // single preset the list is empty after the first removal, and the cycle is A.
+                if (presets.Count > 0)
+                    presets.RemoveAt(presets.Count - 1);
                 m_WeatherPresets.AddRange(presets);
 
                 // The upper bound of Random.Next is exclusive, so the pick ranges from 0 to
