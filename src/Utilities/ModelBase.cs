@@ -33,8 +33,10 @@ namespace Assets.Utilities
                 m_Renderers = new List<Renderer>();
 
             m_GameObjects.Add(model);
-            // A model without a Renderer adds a null entry, which breaks DoesModelContainPosition.
-            m_Renderers.Add(model.GetComponent<Renderer>());
+            // A model without a Renderer adds no entry, so DoesModelContainPosition skips it.
+            var renderer = model.GetComponent<Renderer>();
+            if (renderer != null)
+                m_Renderers.Add(renderer);
         }
 
         public void CleanUp()
