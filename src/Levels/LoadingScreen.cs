@@ -54,9 +54,9 @@ namespace Assets.Levels
             if (IsLoading)
             {
                 // A new index is drawn on every call, so the chosen image can change between GUI
-                // passes. With an empty list the upper bound is -1, below the lower bound, and
-                // Random.Next throws.
-                var index = RoadManager.Random.Next(0, LoadingScreenImages.Count - 1);
+                // passes. The upper bound is exclusive, so any image can be drawn; with an empty
+                // list ElementAt throws.
+                var index = RoadManager.Random.Next(0, LoadingScreenImages.Count);
 
                 GUI.DrawTexture(LoadingScreenPosition, LoadingScreenImages.ElementAt(index).Image);
             }
