@@ -170,6 +170,7 @@ namespace Assets.Levels.SceneLogic
             }
              if(action == NotificationAction.PlayerGotIntoCar && !m_HasUserGotInCar)
             {
+                m_HasUserGotInCar = true;
                 InformationMessageManager.HideCurrentMessage();
             }
         }
