@@ -43,8 +43,8 @@ namespace Assets.MenuItems.Dialogs {
 			}
 			
 			// The count moves about 1/100 of the total per frame, so it takes about 100 frames. A
-			// score under 50 rounds to 0 and would never advance.
-			m_ScoreIncrease = Convert.ToInt32(m_ScoreFromLevel/100);
+			// score under 50 still moves by 1, so it advances.
+			m_ScoreIncrease = Math.Max(1, Convert.ToInt32(m_ScoreFromLevel/100));
 			// XP gains the full score plus any score-type challenge reward.
 			m_PlayerXpAtEnd = Player.Current.PlayerXP + (m_ScoreFromLevel);
 			m_CoinIncrease = m_NumberOfCoinsToAward/100;
