@@ -37,13 +37,10 @@ namespace Assets.Utilities
             m_PreviousState = 0;
             m_NumberOfPulsesComplete = 0;
 
-            // A pulse is counted at the top of the next pass after a grow and a shrink, so a count
+            // A pulse is counted at the end of each pass, after a grow and a shrink, so a count
             // of 0 or less never ends and keeps the text pulsing.
             while (m_NumberOfPulsesComplete != numberOfTimes)
             {
-                if ((m_CurrentState == 0) && (m_PreviousState == 1))
-                    m_NumberOfPulsesComplete++;
-
                 // Stops within 0.1 of each bound; at 0.1 per frame it grows 0.5 to 1.4, then
                 // shrinks towards 1.0 and stops there.
                 while (Math.Abs(m_CurrentRatio - GrowthBound) > .1f)
@@ -64,6 +61,9 @@ namespace Assets.Utilities
                     m_Text.transform.localScale = Vector3.one * m_CurrentRatio;
                     yield return new WaitForEndOfFrame();
                 }
+
+                if ((m_CurrentState == 0) && (m_PreviousState == 1))
+                    m_NumberOfPulsesComplete++;
             }
 
             m_Text.transform.localScale = m_OriginalScale;
