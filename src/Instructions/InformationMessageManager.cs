@@ -93,9 +93,8 @@ namespace Assets.Instructions
         {
             get
             {
-                // Greater than one because the message on screen is still counted in the list;
-                // with one entry nothing is waiting.
-                return (m_MessagesToShow != null && m_MessagesToShow.Count > 1);
+                // The message on screen is still counted in the list, so only the others wait.
+                return (m_MessagesToShow != null && m_MessagesToShow.Any(m => m != m_CurrentMessage));
             }
         }
 
