@@ -349,14 +349,15 @@ namespace Assets.Levels.SceneScripts
         {
             LevelManager.HandleInput();
 
+            // UpdateTimeOfDay also advances the weather, so without the material list the weather
+            // never cycles after the first pick. It runs first, so the first weather icon below
+            // already knows whether it is dark.
+            if (m_MaterialsToChange != null)
+                this.UpdateTimeOfDay();
+
             // SetWeather runs every frame but does its work only once, after EnviroSky is
             // available and has presets.
             this.SetWeather();
-
-            // UpdateTimeOfDay also advances the weather, so without the material list the weather
-            // never cycles after the first pick.
-            if (m_MaterialsToChange != null)
-                this.UpdateTimeOfDay();
         }
 
         /// <summary>
@@ -390,8 +391,8 @@ namespace Assets.Levels.SceneScripts
                 // through ChangeWeather instead.
                 EnviroSky.instance.SetWeatherOverwrite(preset);
 
-                // m_IsDark still holds its default false on the first frame, so the first icon
-                // picks the day variant.
+                // m_IsDark was set by UpdateTimeOfDay earlier in this frame, so the first icon
+                // picks the day or night variant.
                 this.UpdateCurrentWeatherIcon(preset.name);
                 m_WeatherSet = true;
                 // Storing the current minute stops UpdateWeather from advancing on this same
