@@ -227,6 +227,8 @@ namespace Assets.MenuItems.Dialogs {
 
 		public void CloseDialog() {
 			DialogController.DestroyCurrentDialog(gameObject);
+			// The timer made by ShowDialog goes with the dialog.
+			Destroy(m_Timer);
 			Destroy(gameObject);
 		}
 
