@@ -26,11 +26,13 @@ namespace Assets.MenuItems.Dialogs {
 			}
 
 			// Dialogs that leave the others open, such as the leaderboard opened from a results
-			// screen, stack on top instead.
+			// screen, stack on top instead. Hidden dialogs leave the open list, as in
+			// HideAllDialogs.
 			if (dialog.ShouldCloseCurrentDialog) {
 				for (int i = 0; i < m_Dialogs.Count; i++) {
 					m_Dialogs[i].HideDialog();
 				}
+				m_Dialogs = new List<Dialog>();
 			}
 			
 			// Reading DialogGameObject here loads the prefab, so PrefabLoaded has run before
