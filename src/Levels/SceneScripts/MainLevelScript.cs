@@ -391,7 +391,7 @@ namespace Assets.Levels.SceneScripts
                 // through ChangeWeather instead.
                 EnviroSky.instance.SetWeatherOverwrite(preset);
 
-                // m_IsDark was set by UpdateTimeOfDay earlier in this frame, so the first icon
+                // UpdateTimeOfDay runs before this in Update and sets m_IsDark, so the first icon
                 // picks the day or night variant.
                 this.UpdateCurrentWeatherIcon(preset.name);
                 m_WeatherSet = true;
