@@ -349,14 +349,15 @@ namespace Assets.Levels.SceneScripts
         {
             LevelManager.HandleInput();
 
+            // UpdateTimeOfDay also advances the weather, so without the material list the weather
+            // never cycles after the first pick. It runs first, so the first weather icon below
+            // already knows whether it is dark.
+            if (m_MaterialsToChange != null)
+                this.UpdateTimeOfDay();
+
             // SetWeather runs every frame but does its work only once, after EnviroSky is
             // available and has presets.
             this.SetWeather();
-
-            // UpdateTimeOfDay also advances the weather, so without the material list the weather
-            // never cycles after the first pick.
-            if (m_MaterialsToChange != null)
-                this.UpdateTimeOfDay();
         }
 
         /// <summary>
@@ -364,22 +365,20 @@ namespace Assets.Levels.SceneScripts
         /// </summary>
         private void SetWeather()
         {
-            // The flag stops the preset list from being rebuilt, because the steps below change
-            // Enviro's own preset list.
+            // The flag stops the preset list from being built again on later frames.
             if (!m_WeatherSet && EnviroSky.instance != null && EnviroSky.instance.Weather.weatherPresets.Count > 0)
             {
-                var presets = EnviroSky.instance.Weather.weatherPresets;
+                // A copy: Reverse and RemoveAt below must leave EnviroSky's own list as it is.
+                var presets = EnviroSky.instance.Weather.weatherPresets.ToList();
 
                 m_WeatherPresets.AddRange(presets);
-                // Reverse and RemoveAt change EnviroSky's list itself, not a copy. This only
-                // happens once because of m_WeatherSet.
                 presets.Reverse();
                 presets.RemoveAt(0);
                 // Dropping both ends makes a back-and-forth cycle. For example, presets A,B,C,D
                 // become A,B,C,D,C,B, and wrapping then returns to A with no repeats. With a
-                // single preset the list is empty after the first removal, and RemoveAt(-1)
-                // throws.
-                presets.RemoveAt(presets.Count - 1);
+                // single preset the list is empty after the first removal, and the cycle is A.
+                if (presets.Count > 0)
+                    presets.RemoveAt(presets.Count - 1);
                 m_WeatherPresets.AddRange(presets);
 
                 // The upper bound of Random.Next is exclusive, so the pick ranges from 0 to
@@ -392,8 +391,8 @@ namespace Assets.Levels.SceneScripts
                 // through ChangeWeather instead.
                 EnviroSky.instance.SetWeatherOverwrite(preset);
 
-                // m_IsDark still holds its default false on the first frame, so the first icon
-                // picks the day variant.
+                // UpdateTimeOfDay runs before this in Update and sets m_IsDark, so the first icon
+                // picks the day or night variant.
                 this.UpdateCurrentWeatherIcon(preset.name);
                 m_WeatherSet = true;
                 // Storing the current minute stops UpdateWeather from advancing on this same
