@@ -95,11 +95,11 @@ namespace Assets.MenuItems.Dialogs {
 		}
 
 		/// <summary>
-		/// Destroys open dialogs first, then the hiding list. Both lists are replaced afterwards,
-		/// so destroying while iterating never skips an item.
+		/// Destroys open dialogs first, then the hiding list. Closing an open dialog takes it out of
+		/// the open list, so that list is walked from its end; both lists are replaced afterwards.
 		/// </summary>
 		public static void DestroyAllDialogs() {
-			for(int i=0;i<Dialogs.Count;i++ ) {
+			for(int i=Dialogs.Count-1;i>=0;i-- ) {
 				Dialogs[i].DestroyDialog();
 			}
 			m_Dialogs = new List<Dialog>();
