@@ -29,20 +29,21 @@ namespace Assets
             else
             {
                 // get the random locations of each car
-                for (var i = 0; i <= numberOfCars; i++)
+                for (var i = 0; i <= numberOfCars - 1; i++)
                 {
                     var shouldRun = true;
                     while (shouldRun)
                     {
                         var availableRoadSegments = roadSegmentsToUse.Where(x => x.HasTrafficFlow == false && x.IsNextToJunction() == false);
 
-                        // Here the index is counted in the filtered free pieces, yet the spawn
-                        // loop applies it to the full sequence; the loop retries until the index
-                        // is new, so it needs at least as many free pieces as indices wanted.
+                        // The index is drawn among the free pieces and stored as the position in
+                        // the full sequence, which the spawn loop reads; the loop retries until the
+                        // piece is new, so it needs at least as many free pieces as cars.
                         var randomIndex = Assets.RoadSegments.RoadManager.Random.Next(0, availableRoadSegments.Count());
-                        if (!m_RandomNumbers.Contains(randomIndex))
+                        var accutalIndex = roadSegmentsToUse.ToList().IndexOf(availableRoadSegments.ElementAt(randomIndex));
+                        if (!m_RandomNumbers.Contains(accutalIndex))
                         {
-                            m_RandomNumbers.Add(randomIndex);
+                            m_RandomNumbers.Add(accutalIndex);
 
                             shouldRun = false;
                         }

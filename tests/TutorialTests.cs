@@ -71,5 +71,31 @@ namespace Game.Tests
             Assert.All(hailings, h => Assert.Contains("- [InformationMessageScript] Now your character and the car are on the same side of the road you can 'Get In'", h));
             Assert.DoesNotContain("Exception", output);
         }
+
+        /// <summary>
+        /// The road-intersection level's three cars start on plain road, never on one of its four
+        /// T-junctions or on a piece beside one, each time the level is restarted (it then moves one or
+        /// two of them beside the character; the others keep their random pieces). A car starts at the far
+        /// edge of its piece, in the left lane (0.15 off the middle).
+        /// </summary>
+        [Fact]
+        public void TheRoadIntersectionLevelsCarsStartAwayFromItsJunctions()
+        {
+            var restart = new[] { "key Escape", "click PauseMenuScript.ResetGame", "click DialogScript.OkButtonClicked",
+                "objects CarPolicePrefab(Clone)", "objects CarAmbulencePrefab(Clone)" };
+            using var run = new HostRun();
+            run.Profile(("HasPlayedBefore", 1));
+            var output = run.Play(PickTutorial("LoadRoadIntersectionTutorialLevel", Enumerable.Repeat(restart, 24).SelectMany(c => c).ToArray()));
+
+            var junctions = new[] { (8, 3), (13, 3), (8, 9), (13, 9) };
+            var starts = System.Text.RegularExpressions.Regex.Matches(output, @"^Car\w+Prefab\(Clone\) \(([\d.]+), 0\.0, ([\d.]+)\)", System.Text.RegularExpressions.RegexOptions.Multiline)
+                .Select(m => (x: double.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), z: double.Parse(m.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture)))
+                .Select(p => System.Math.Abs(p.x - System.Math.Round(p.x)) < 0.3
+                    ? (x: (int)System.Math.Round(p.x), z: (int)System.Math.Round(p.z - (p.x < System.Math.Round(p.x) ? 0.5 : -0.5)))
+                    : (x: (int)System.Math.Round(p.x - (p.z > System.Math.Round(p.z) ? 0.5 : -0.5)), z: (int)System.Math.Round(p.z))).ToList();
+            Assert.Equal(72, starts.Count);
+            Assert.All(starts, s => Assert.DoesNotContain(junctions, j => System.Math.Abs(j.Item1 - s.x) + System.Math.Abs(j.Item2 - s.z) <= 1));
+            Assert.DoesNotContain("Exception", output);
+        }
     }
 }
