@@ -329,11 +329,13 @@ namespace Assets
             PlayStationarySound();
 
             m_StartingRoadSegment = startingSegment;
-            // The backing field is set before the property so the CurrentRoadSegment setter has a
-            // segment to remove this car from. That setter dereferences the old value, which is
-            // still null on the first call from Initilize. On a reset, this also leaves the car
-            // listed on the starting segment rather than on the one it was last on.
-            m_CurrentRoadSegment = startingSegment;
+            // The backing field is set first only on the first call from Initilize, so the
+            // CurrentRoadSegment setter, which dereferences the old value, has a segment to remove
+            // this car from. On a reset the car is taken off the segment it was last on.
+            if (m_CurrentRoadSegment == null)
+            {
+                m_CurrentRoadSegment = startingSegment;
+            }
             
             CurrentRoadSegment = startingSegment;
 
