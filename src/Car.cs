@@ -969,12 +969,12 @@ namespace Assets
                 // exactly one carriageway width (0.3). Cars in this car's own lane never match.
                 // The gap along the road must lie between minDistance and distance, both
                 // exclusive.
-                carsOnWrongSide = cars.Any(c => c != this && Math.Round(Math.Abs(c.Position.x - Position.x), MovePrecision) == WidthOfCarrigeWay && Math.Round(Math.Abs(Position.z - c.Position.z), MovePrecision) < (distance) && Math.Round(Math.Abs(Position.z - c.Position.z), MovePrecision) > minDistance);
+                carsOnWrongSide = cars.Any(c => c != this && Math.Round(Math.Abs(c.Position.x - Position.x), MovePrecision) == Math.Round(WidthOfCarrigeWay, MovePrecision) && Math.Round(Math.Abs(Position.z - c.Position.z), MovePrecision) < (distance) && Math.Round(Math.Abs(Position.z - c.Position.z), MovePrecision) > minDistance);
             }
 
             if (Direction == RoadSegments.Direction.Left || Direction == RoadSegments.Direction.Right)
             {
-                carsOnWrongSide = cars.Any(c => c != this && Math.Round(Math.Abs(c.Position.z - Position.z), MovePrecision) == WidthOfCarrigeWay && Math.Round(Math.Abs(c.Position.x - Position.x), MovePrecision) < (distance) && Math.Round(Math.Abs(c.Position.x - Position.x), MovePrecision) > minDistance);
+                carsOnWrongSide = cars.Any(c => c != this && Math.Round(Math.Abs(c.Position.z - Position.z), MovePrecision) == Math.Round(WidthOfCarrigeWay, MovePrecision) && Math.Round(Math.Abs(c.Position.x - Position.x), MovePrecision) < (distance) && Math.Round(Math.Abs(c.Position.x - Position.x), MovePrecision) > minDistance);
             }
 
             return carsOnWrongSide;
