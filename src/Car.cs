@@ -357,7 +357,7 @@ namespace Assets
                 throw new InvalidOperationException("No directions were found for this road section");
             }
 
-            RoadSegments.CourseInformation course = possibleCourses[RoadSegments.RoadManager.Random.Next(0, possibleCourses.Count - 1)];
+            RoadSegments.CourseInformation course = possibleCourses[RoadSegments.RoadManager.Random.Next(0, possibleCourses.Count)];
 
             m_Model.transform.position = course.WayPoints.FirstOrDefault();
 
