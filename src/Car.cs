@@ -841,9 +841,7 @@ namespace Assets
 
             if (possibleTrafficFlowDirections.Any())
             {
-                // This uses a fresh System.Random rather than the shared RoadManager.Random, so
-                // these picks do not advance the shared sequence.
-                m_CarsChosenDirection = possibleTrafficFlowDirections.ElementAt(new System.Random().Next(0, possibleTrafficFlowDirections.Count()));
+                m_CarsChosenDirection = possibleTrafficFlowDirections.ElementAt(RoadSegments.RoadManager.Random.Next(0, possibleTrafficFlowDirections.Count()));
             }
         }
 
