@@ -1081,7 +1081,7 @@ namespace Assets
 
                     if (isPointInFront == true)
                     {
-                        if (IsBoosting == true || currentCar.CarMovement == CarMovement.Stationary)
+                        if (IsBoosting == true || IsOvertaking == true || currentCar.CarMovement == CarMovement.Stationary)
                         {
                        
                             closestCar = currentCar;
