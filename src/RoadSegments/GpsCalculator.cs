@@ -178,10 +178,10 @@ namespace Assets.RoadSegments
                     // It's not found so far.             
                     if (m_Routes.Any() == false)
                     {
-                        // When every route has died out this waits a frame and loops again with
-                        // nothing to process, so an unreachable destination keeps the coroutine
-                        // running until it is stopped.
-                        yield return 1;
+                        // Every route has died out, so the destination cannot be reached from
+                        // here; the search ends and a later one may start.
+                        m_IsCalculating = false;
+                        yield break;
                     }
 
                     // Get all routes available.
@@ -197,9 +197,9 @@ namespace Assets.RoadSegments
                         // If no more road segments than remvoe this route.
                         if (nextRoadSegment == null)
                         {
-                            // Removing the entry while the index still moves forward skips the
-                            // route that followed it in this pass.
+                            // The index steps back so the route that followed it is not skipped.
                             m_Routes.Remove(route);
+                            i--;
                         }
                         else
                         {
@@ -222,18 +222,16 @@ namespace Assets.RoadSegments
                                 m_FoundDestination = true;
                                 m_IsCalculating = false;
 
-                                // The loop condition is checked only after the for loop ends, so
-                                // this pass goes on extending routes after a match. A later match
-                                // in the same pass replaces PreferedRoute.
-                                yield return 1;
+                                // The search ends at the first match, so the chosen route is kept
+                                // as found.
+                                yield break;
                             }
 
                             // Get the new road segment. Add a new route to the list.
                             if (nextRoadSegment.HasTrafficFlow)
                             {
                                 // Each exit from a junction becomes a separate copied route; the
-                                // parent route stays in the list and is extended again on the next
-                                // pass.
+                                // parent route is then dropped, as its copies carry it on.
                                 var directions = nextRoadSegment.GetPossibleDirections(lastSegment.Direction, false);
 
                                 foreach (var direction in directions)
@@ -249,11 +247,15 @@ namespace Assets.RoadSegments
 
                                     m_Routes.Add(newRoute);
                                 }
+
+                                m_Routes.Remove(route);
+                                i--;
                             }
                             // If the road segment already exists in a route then remove this route - it's not effecient.
                             else if (m_Routes.Any(r => r.Any(c => c.RoadSegment.Position == nextRoadSegment.Position)))
                             {
                                 m_Routes.Remove(route);
+                                i--;
                             }
                             else
                             {
@@ -284,8 +286,8 @@ namespace Assets.RoadSegments
         }
 
         /// <summary>
-        /// Synchronous version of CalculateRoute with no frame yields. The loop ends only once a
-        /// destination is found.
+        /// Synchronous version of CalculateRoute with no frame yields. The loop ends once a
+        /// destination is found or every route has died out.
         /// </summary>
         private void CalculateRouteNew()
         {
@@ -328,8 +330,13 @@ namespace Assets.RoadSegments
                 // Keep going until the destination is found.
                 while (!m_FoundDestination)
                 {
-                    // This value is not used, so an empty route list does not end the loop.
+                    // Every route has died out, so the destination cannot be reached from here.
                     var breaker = m_Routes.Any();
+                    if (breaker == false)
+                    {
+                        m_IsCalculating = false;
+                        return;
+                    }
 
                     // Get all routes available.
                     for (int i = 0; i <= m_Routes.Count - 1; i++)
@@ -343,6 +350,7 @@ namespace Assets.RoadSegments
                         if (nextRoadSegment == null)
                         {
                             m_Routes.Remove(route);
+                            i--;
                             continue;
                         }
 
@@ -362,6 +370,7 @@ namespace Assets.RoadSegments
 
                             m_FoundDestination = true;
                             m_IsCalculating = false;
+                            return;
                         }
 
                         // Get the new road segment. Add a new route to the list.
@@ -382,6 +391,9 @@ namespace Assets.RoadSegments
 
                                 m_Routes.Add(newRoute);
                             }
+
+                            m_Routes.Remove(route);
+                            i--;
                         }
                         else
                         {
@@ -389,6 +401,7 @@ namespace Assets.RoadSegments
                             if (m_Routes.Any(r => r.Any(c => c.RoadSegment.Position == nextRoadSegment.Position)))
                             {
                                 m_Routes.Remove(route);
+                                i--;
                                 continue;
                             }
 
