@@ -329,11 +329,13 @@ namespace Assets
             PlayStationarySound();
 
             m_StartingRoadSegment = startingSegment;
-            // The backing field is set before the property so the CurrentRoadSegment setter has a
-            // segment to remove this car from. That setter dereferences the old value, which is
-            // still null on the first call from Initilize. On a reset, this also leaves the car
-            // listed on the starting segment rather than on the one it was last on.
-            m_CurrentRoadSegment = startingSegment;
+            // The backing field is set first only on the first call from Initilize, so the
+            // CurrentRoadSegment setter, which dereferences the old value, has a segment to remove
+            // this car from. On a reset the car is taken off the segment it was last on.
+            if (m_CurrentRoadSegment == null)
+            {
+                m_CurrentRoadSegment = startingSegment;
+            }
             
             CurrentRoadSegment = startingSegment;
 
@@ -355,7 +357,7 @@ namespace Assets
                 throw new InvalidOperationException("No directions were found for this road section");
             }
 
-            RoadSegments.CourseInformation course = possibleCourses[RoadSegments.RoadManager.Random.Next(0, possibleCourses.Count - 1)];
+            RoadSegments.CourseInformation course = possibleCourses[RoadSegments.RoadManager.Random.Next(0, possibleCourses.Count)];
 
             m_Model.transform.position = course.WayPoints.FirstOrDefault();
 
@@ -839,9 +841,7 @@ namespace Assets
 
             if (possibleTrafficFlowDirections.Any())
             {
-                // This uses a fresh System.Random rather than the shared RoadManager.Random, so
-                // these picks do not advance the shared sequence.
-                m_CarsChosenDirection = possibleTrafficFlowDirections.ElementAt(new System.Random().Next(0, possibleTrafficFlowDirections.Count()));
+                m_CarsChosenDirection = possibleTrafficFlowDirections.ElementAt(RoadSegments.RoadManager.Random.Next(0, possibleTrafficFlowDirections.Count()));
             }
         }
 
@@ -967,12 +967,12 @@ namespace Assets
                 // exactly one carriageway width (0.3). Cars in this car's own lane never match.
                 // The gap along the road must lie between minDistance and distance, both
                 // exclusive.
-                carsOnWrongSide = cars.Any(c => c != this && Math.Round(Math.Abs(c.Position.x - Position.x), MovePrecision) == WidthOfCarrigeWay && Math.Round(Math.Abs(Position.z - c.Position.z), MovePrecision) < (distance) && Math.Round(Math.Abs(Position.z - c.Position.z), MovePrecision) > minDistance);
+                carsOnWrongSide = cars.Any(c => c != this && Math.Round(Math.Abs(c.Position.x - Position.x), MovePrecision) == Math.Round(WidthOfCarrigeWay, MovePrecision) && Math.Round(Math.Abs(Position.z - c.Position.z), MovePrecision) < (distance) && Math.Round(Math.Abs(Position.z - c.Position.z), MovePrecision) > minDistance);
             }
 
             if (Direction == RoadSegments.Direction.Left || Direction == RoadSegments.Direction.Right)
             {
-                carsOnWrongSide = cars.Any(c => c != this && Math.Round(Math.Abs(c.Position.z - Position.z), MovePrecision) == WidthOfCarrigeWay && Math.Round(Math.Abs(c.Position.x - Position.x), MovePrecision) < (distance) && Math.Round(Math.Abs(c.Position.x - Position.x), MovePrecision) > minDistance);
+                carsOnWrongSide = cars.Any(c => c != this && Math.Round(Math.Abs(c.Position.z - Position.z), MovePrecision) == Math.Round(WidthOfCarrigeWay, MovePrecision) && Math.Round(Math.Abs(c.Position.x - Position.x), MovePrecision) < (distance) && Math.Round(Math.Abs(c.Position.x - Position.x), MovePrecision) > minDistance);
             }
 
             return carsOnWrongSide;
@@ -1081,7 +1081,7 @@ namespace Assets
 
                     if (isPointInFront == true)
                     {
-                        if (IsBoosting == true || currentCar.CarMovement == CarMovement.Stationary)
+                        if (IsBoosting == true || IsOvertaking == true || currentCar.CarMovement == CarMovement.Stationary)
                         {
                        
                             closestCar = currentCar;
