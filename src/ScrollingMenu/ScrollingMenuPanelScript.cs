@@ -104,8 +104,8 @@ namespace Assets.ScrollingMenu
 
         /// <summary>
         /// When the panel is shown, pressing up from the toggle button moves focus to the first
-        /// menu entry, and down to the last. When it is hidden, both up and down links are removed so focus cannot move
-        /// into hidden buttons.
+        /// menu entry, and down to the last. When it is hidden, both up and down links are removed
+        /// so focus cannot move into hidden buttons.
         /// </summary>
         private void SetMenuNavigation()
         {
