@@ -983,7 +983,7 @@ namespace Assets
             dataToSave.Add("MissionLevel", MissionLevel);
             dataToSave.Add("CoinCount", CoinCount);
             dataToSave.Add("SideOfRoad", (int)SideOfRoad);
-            dataToSave.Add("GameVolume", GameVolume);
+            dataToSave.Add("GameVolume", m_GameVoulme);
             dataToSave.Add("QualityLevel", QualityLevel);
             dataToSave.Add("HasPlayedBefore", HasPlayedBefore ? 1 : 0);
 
@@ -1364,7 +1364,8 @@ namespace Assets
         public void SaveSettings()
         {
             SetInt("SideOfRoad", (int)SideOfRoad, true);
-            SetFloat("GameVolume", GameVolume, true);
+            // The stored level, not the 0 the getter gives while sound is off.
+            SetFloat("GameVolume", m_GameVoulme, true);
             SetInt("QualityLevel", QualityLevel, true);
 
             m_PlayerNameProvider.Save();

@@ -83,7 +83,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void MusicOffLocksTheVolumeAndSavesSilence()
+        public void MusicOffLocksTheVolumeAndKeepsItsLevelForWhenSoundIsOnAgain()
         {
             using var run = new HostRun();
             run.Profile(("HasPlayedBefore", 1), ("GameVolume", 0.5f));
@@ -91,7 +91,11 @@ namespace Game.Tests
                 "set SettingPanelScript.VolumeChanged 0.8", "click SettingPanelScript.OkButtonClicked");
 
             Assert.Contains("error: VolumeSlider cannot be changed now", output);
-            Saved(run, "GameVolume", 0);
+            Saved(run, "GameVolume", 0.5);
+            // A new run starts with sound on, at the level kept.
+            var next = run.Play("wait 1", "click ScrollingMenuPanelScript.ShowSettings");
+            Assert.Contains("+ [SettingPanelScript] MusicToggle: on\n", next);
+            Assert.Contains("+ [SettingPanelScript] VolumeSlider: 0.5\n", next);
         }
     }
 }
