@@ -27,7 +27,10 @@ namespace Assets.Instructions
       private void Update()
       {
          // Runs every frame, so the button shows or hides as soon as the start menu state changes.
-         // Its children are toggled, not this object, so Update keeps running to show them again.
+         // Its other components and its children are toggled, not this object, so Update keeps
+         // running to show them again.
+         foreach (Behaviour behaviour in this.GetComponents<Behaviour>())
+            if (behaviour != this) behaviour.enabled = RoadManager.IsAtStartMenu;
          foreach (Transform child in this.transform)
             child.gameObject.SetActive(RoadManager.IsAtStartMenu);
       }

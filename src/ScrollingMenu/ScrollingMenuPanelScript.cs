@@ -59,9 +59,14 @@ namespace Assets.ScrollingMenu
         // Update is called once per frame
         void Update()
         {
-            // The panel's contents are hidden whenever the game is not at the start menu; the panel
-            // object itself stays active so this check runs on and shows them again. The title and
-            // sign-up button are toggled alongside them.
+            // The panel's other components and its contents are hidden whenever the game is not at
+            // the start menu; the panel object itself stays active so this check runs on and shows
+            // them again. The title and sign-up button are toggled alongside them.
+            foreach (Behaviour behaviour in GetComponents<Behaviour>())
+            {
+                if (behaviour != this)
+                    behaviour.enabled = RoadManager.IsAtStartMenu;
+            }
             foreach (Transform child in transform)
             {
                 child.gameObject.SetActive(RoadManager.IsAtStartMenu);
