@@ -1,4 +1,7 @@
+using System;
+using System.Globalization;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Game.Tests
@@ -88,13 +91,13 @@ namespace Game.Tests
             var output = run.Play(PickTutorial("LoadRoadIntersectionTutorialLevel", Enumerable.Repeat(restart, 24).SelectMany(c => c).ToArray()));
 
             var junctions = new[] { (8, 3), (13, 3), (8, 9), (13, 9) };
-            var starts = System.Text.RegularExpressions.Regex.Matches(output, @"^Car\w+Prefab\(Clone\) \(([\d.]+), 0\.0, ([\d.]+)\)", System.Text.RegularExpressions.RegexOptions.Multiline)
-                .Select(m => (x: double.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), z: double.Parse(m.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture)))
-                .Select(p => System.Math.Abs(p.x - System.Math.Round(p.x)) < 0.3
-                    ? (x: (int)System.Math.Round(p.x), z: (int)System.Math.Round(p.z - (p.x < System.Math.Round(p.x) ? 0.5 : -0.5)))
-                    : (x: (int)System.Math.Round(p.x - (p.z > System.Math.Round(p.z) ? 0.5 : -0.5)), z: (int)System.Math.Round(p.z))).ToList();
+            var starts = Regex.Matches(output, @"^Car\w+Prefab\(Clone\) \(([\d.]+), 0\.0, ([\d.]+)\)", RegexOptions.Multiline)
+                .Select(m => (x: double.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture), z: double.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture)))
+                .Select(p => Math.Abs(p.x - Math.Round(p.x)) < 0.3
+                    ? (x: (int)Math.Round(p.x), z: (int)Math.Round(p.z - (p.x < Math.Round(p.x) ? 0.5 : -0.5)))
+                    : (x: (int)Math.Round(p.x - (p.z > Math.Round(p.z) ? 0.5 : -0.5)), z: (int)Math.Round(p.z))).ToList();
             Assert.Equal(72, starts.Count);
-            Assert.All(starts, s => Assert.DoesNotContain(junctions, j => System.Math.Abs(j.Item1 - s.x) + System.Math.Abs(j.Item2 - s.z) <= 1));
+            Assert.All(starts, s => Assert.DoesNotContain(junctions, j => Math.Abs(j.Item1 - s.x) + Math.Abs(j.Item2 - s.z) <= 1));
             Assert.DoesNotContain("Exception", output);
         }
     }
