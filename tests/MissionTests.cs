@@ -25,13 +25,14 @@ namespace Game.Tests
         /// Plays Game (or MENU) with the character NEXT clicks on from the first; again from the main
         /// menu while the character starts on a corner, where it stands across two roads (the players
         /// here hail cars on a straight road), or while the screen a second on is not one WANTED (a
-        /// challenge of a difficulty, declined).
+        /// challenge of a difficulty, declined), up to 60 times: at mission 3 most destinations are
+        /// near, and only a farther one can be offered a Medium challenge.
         /// </summary>
         internal static void Start(LivePlay play, string model = "VincentPrefab(Clone)", int next = 0, string menu = "Play Game", Func<List<string>, bool> wanted = null)
         {
             play.Do("wait 1");
             var corners = play.Do("objects RoadCornerPrefab(Clone)").Where(l => l.StartsWith("RoadCorner")).Select(l => MissionDriver.Cell(LivePlay.Pos(l))).ToList();
-            for (int i = 0; i < 30; i++)
+            for (int i = 0; i < 60; i++)
             {
                 play.Do("click MenuItemScript.ButtonClicked " + menu);
                 for (int j = 0; j < next; j++) play.Do("click CarouselUIScript.NextButtonClicked");

@@ -125,7 +125,11 @@ namespace Game.Tests
             var reward = Regex.Match(complete, @"You have been awarded (\d+) (coins|xp)");
             Assert.Contains("[LevelCompleteDialogScript] Medium Challenge Completed", complete);
             Assert.Equal(reward.Groups[2].Value == "coins" ? 6000 : 30000, int.Parse(reward.Groups[1].Value));
-            Assert.True(reward.Groups[2].Value == "coins" ? int.Parse(run.Saved("CoinCount")) > 7000 : float.Parse(run.Saved("PlayerXP"), CultureInfo.InvariantCulture) > 30000, run.Prefs);
+            // The coins: the 1000 held, the reward, a coin per 20 points of the score shown (a delivery
+            // in the last second scores under 20) and 100 a level gained from level 1.
+            var score = int.Parse(Regex.Match(complete, @"\] Mission \d+ Complete\n.*\] (\d+)\n").Groups[1].Value);
+            var levels = (int)float.Parse(run.Saved("PlayerLevel"), CultureInfo.InvariantCulture) - 1;
+            Assert.True(reward.Groups[2].Value == "coins" ? int.Parse(run.Saved("CoinCount")) == 7000 + Convert.ToInt32(score / 20f) + 100 * levels : float.Parse(run.Saved("PlayerXP"), CultureInfo.InvariantCulture) > 30000, run.Prefs);
             Assert.Equal("1", run.Saved("NumberOfChallengesCompleted"));
             Assert.Equal("4", run.Saved("MissionLevel"));
         }
