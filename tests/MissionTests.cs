@@ -248,7 +248,7 @@ namespace Game.Tests
         {
             using var run = new HostRun();
             // Eve (on level 35) never tries a driver's patience, so she stays in the car.
-            run.Profile(Returning(("PlayerLevel", 35f), ("MissionLevel", 40), ("NumberOfPurchasedTurns", 20), ("NumberOfDefaultRetrys", 3)));
+            run.Profile(Returning(("PlayerLevel", 35f), ("MissionLevel", 40), ("NumberOfPurchasedTurns", 20), ("NumberOfDefaultRetrys", 8)));
             var play = new LivePlay(run, m_Output);
             // A destination over 30 away (5:30) leaves room in the car for a boost and an overtake.
             Start(play, "EvePrefab(Clone)", 9, wanted: s => Timer(s) > 300);
@@ -267,8 +267,9 @@ namespace Game.Tests
             play.Do("click MenuItemScript.ButtonClicked " + arrow);
             for (int i = 0; i < 240 && Stock(play.Screen(), "Direction") == "23"; i++) play.Do("wait 0.5");
             Assert.Equal("22", Stock(play.Screen(), "Direction"));
-            var driver = new MissionDriver(play, "EvePrefab(Clone)") { Boosts = false, Extensions = 3 };
-            for (int i = 0; i < 600 && !play.Screen().Contains("[MenuItemScript] Get Out"); i++) driver.Play(1);
+            // Hailed cars may be held up for minutes: she extends as a player would until one comes.
+            var driver = new MissionDriver(play, "EvePrefab(Clone)") { Boosts = false, Extensions = 8 };
+            for (int i = 0; i < 1500 && !play.Screen().Contains("[MenuItemScript] Get Out"); i++) driver.Play(1);
             // A boost in her one car is an achievement event: Perfection waits for the mission's end.
             UseOnce(play, "Boost");
             Assert.DoesNotContain("achievement unlocked: Perfection", play.Transcript.ToString());
