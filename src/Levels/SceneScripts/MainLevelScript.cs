@@ -406,10 +406,9 @@ namespace Assets.Levels.SceneScripts
         /// </summary>
         public void UpdateTimeOfDay()
         {
-            // The names are used as they stand. "morning" is 17 and starts the evening ramp, and
-            // "night" is 8, where full daylight begins.
-            var morning = 17;
-            var night = 8;
+            // The evening ramp starts at 17, and full daylight begins at 8.
+            var evening = 17;
+            var morning = 8;
 
             // define emission light on new buildings.
             var emLight = 0f;
@@ -422,39 +421,39 @@ namespace Assets.Levels.SceneScripts
             }
 
             // is it evening?
-            if (hours >= morning && hours < (morning + 1))
+            if (hours >= evening && hours < (evening + 1))
             {
                 // This ramps from 0 to about 0.49 across hour 17. For example, 17:30 gives 30/120
                 // = 0.25.
                 emLight = skytime.Minutes / 120f;
             }
 
-            if (hours >= morning + 1)
+            if (hours >= evening + 1)
             {
                 // This continues from 0.5. For example, 18:30 gives 0.5 + 30/120 = 0.75.
                 emLight = 0.5f + (skytime.Minutes / 120f);
             }
 
-            if (hours >= morning + 2)
+            if (hours >= evening + 2)
             {
                 emLight = 1f;
             }
 
             // From 00:00 to 06:59 the emission is full, matching the value from 19:00 onward.
-            if (hours >= 0 && hours <= night - 2)
+            if (hours >= 0 && hours <= morning - 2)
             {
                 //it is night
                 emLight = 1f;
             }
 
             // With whole-number hours, only hour 7 matches, which gives 0.5.
-            if (hours > night - 2 && hours < night)
+            if (hours > morning - 2 && hours < morning)
             {
                 // just before morning
                 emLight = 0.5f;
             }
 
-            if (hours > night - 1 && hours < night)
+            if (hours > morning - 1 && hours < morning)
             {
                 emLight = 0.1f;
             }
@@ -472,7 +471,7 @@ namespace Assets.Levels.SceneScripts
             m_IsDark = false;
 
             // Dark covers hours 17 to 23 and 0 to 7. In daylight, min and max stay 0.
-            if (hours >= morning && hours <= 24)
+            if (hours >= evening && hours <= 24)
             {
                 m_IsDark = true;
 
@@ -480,7 +479,7 @@ namespace Assets.Levels.SceneScripts
                 max = 10;
             }
 
-            if (hours >= 0 && hours <= night - 1)
+            if (hours >= 0 && hours <= morning - 1)
             {
                 m_IsDark = true;
 
