@@ -34,7 +34,7 @@ namespace Assets.Camera
             style.fontSize = 20;
             style.normal.textColor = Color.white;
             float fps = 1.0f / m_DeltaTime;
-            var text = string.Format(" ({0} fps)", System.Math.Round((double)fps, 0));
+            var text = string.Format(" ({0} fps)", System.Math.Round(fps, 0));
             GUI.Label(rect, text, style);
         }
     }

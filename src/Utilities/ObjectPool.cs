@@ -26,7 +26,7 @@ namespace Assets.Utilities
                 m_GameObjectPool.Add(name, gameObject);
             }
 
-            return Instantiate(m_GameObjectPool[name]) as GameObject;
+            return Instantiate(m_GameObjectPool[name]);
         }
 
         public static Sprite GetSprite(string name)
@@ -40,7 +40,7 @@ namespace Assets.Utilities
                 m_SpritePool.Add(name, sprite);
             }
 
-            return Instantiate(m_SpritePool[name]) as Sprite;
+            return Instantiate(m_SpritePool[name]);
         }
 
         public static Texture2D GetTexture(string name)
@@ -54,7 +54,7 @@ namespace Assets.Utilities
                 m_TexturePool.Add(name, texture);
             }
 
-            return Instantiate(m_TexturePool[name]) as Texture2D;
+            return Instantiate(m_TexturePool[name]);
         }
     }
 }

@@ -34,13 +34,13 @@ namespace Assets.MenuItems.PersonalityUI
       // elsewhere; nothing happens until SetPersonality is called.
       if (m_Personality != null)
       {
-        if (CharismaSlider != null) CharismaSlider.value = (float) m_Personality.CharismaLevel;
+        if (CharismaSlider != null) CharismaSlider.value = m_Personality.CharismaLevel;
 
-        if (CommunicationSlider != null) CommunicationSlider.value = (float) m_Personality.CommunicationLevel;
+        if (CommunicationSlider != null) CommunicationSlider.value = m_Personality.CommunicationLevel;
 
-        if (HygieneSlider != null) HygieneSlider.value = (float) m_Personality.PersonalHygieneLevel;
+        if (HygieneSlider != null) HygieneSlider.value = m_Personality.PersonalHygieneLevel;
 
-        if (SponteneitySlider != null) SponteneitySlider.value = (float) m_Personality.SpontaneityLevel;
+        if (SponteneitySlider != null) SponteneitySlider.value = m_Personality.SpontaneityLevel;
       }
     }
 
