@@ -130,15 +130,15 @@ namespace Assets.MenuItems.NewUI
     }
 
     /// <summary>
-    /// The parameter is passed straight to the "IsShowing" bool, so true means shown. The icon
-    /// changes only when an animator is present.
+    /// The parameter is passed straight to the "IsShowing" bool. The icon changes only when an
+    /// animator is present.
     /// </summary>
-    private void SetMenuVisibility(bool isMenuHidden)
+    private void SetMenuVisibility(bool isShowing)
     {
       if (SettingsMenuAnimator != null)
       {
         SettingsMenuAnimator.enabled = true;
-        SettingsMenuAnimator.SetBool("IsShowing", isMenuHidden);
+        SettingsMenuAnimator.SetBool("IsShowing", isShowing);
         SetMenuIcon();
       }
     }
