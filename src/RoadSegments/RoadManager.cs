@@ -1093,7 +1093,7 @@ namespace Assets.RoadSegments
 
         public static void SetTimerTo1()
         {
-            GameTimer.SetIntervalTo0();
+            GameTimer.SetIntervalTo1();
         }
 
         /// <summary>

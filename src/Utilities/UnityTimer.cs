@@ -39,9 +39,8 @@ namespace Assets.Utilities
             m_IntervalInSeconds-=secondsToReduce;
         }
 
-        public void SetIntervalTo0()
+        public void SetIntervalTo1()
         {
-            // Sets the interval to 1 second, not 0.
             m_IntervalInSeconds = 1;
         }
 
