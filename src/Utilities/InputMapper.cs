@@ -129,8 +129,8 @@ namespace Assets.Utilities
                 {
                     // Viewport units make the drag independent of screen size: a drag across half
                     // the screen width gives 0.5, times 2 gives 1, which is negated.
-                    var t = MobileCamera.Current.MainCamera.ScreenToViewportPoint(Input.mousePosition - m_DragOrigin);
-                    var move = new Vector3(t.x * TouchSensitivty, 0, t.y * TouchSensitivty);
+                    var dragDelta = MobileCamera.Current.MainCamera.ScreenToViewportPoint(Input.mousePosition - m_DragOrigin);
+                    var move = new Vector3(dragDelta.x * TouchSensitivty, 0, dragDelta.y * TouchSensitivty);
                     horizontal = -move.x;
                     vertical = -move.z;
                 }

@@ -55,11 +55,11 @@ namespace Assets.CarouselSelector.Implentations
             // visited.
             for (int i = m_Pool.Count-1; i >= 0; i--)
             {
-                var pool = m_Pool.ElementAt(i);
+                var entry = m_Pool.ElementAt(i);
                 // Destroys every cached instance rather than returning it to ObjectPool, so a
                 // later load fetches fresh objects.
-                UnityEngine.Object.Destroy(pool.Value);
-                m_Pool.Remove(pool.Key);
+                UnityEngine.Object.Destroy(entry.Value);
+                m_Pool.Remove(entry.Key);
             }
         }
     }
