@@ -132,8 +132,7 @@ namespace Assets.Utilities
                 {
                     minutes = string.Format("{0}:", timeRemaining.Minutes);
                 }
-                var timeString = string.Format("{0}{1}", minutes, seconds);
-                return timeString;
+                return string.Format("{0}{1}", minutes, seconds);
             }
         }
     }
