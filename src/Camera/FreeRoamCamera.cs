@@ -8,8 +8,8 @@ namespace Assets.Camera
     /// </summary>
     public class FreeRoamCamera : MonoBehaviour, IControlCamera
     {
-        float m_MHdg;
-        float m_MPitch;
+        float m_Heading;
+        float m_Pitch;
         float SensitivityX = 0.5f;
         float SensitivityY = 0.5f;
         private Transform m_Transform;
@@ -63,39 +63,39 @@ namespace Assets.Camera
                 ChangePitch(-aY);
             }
         }
-        private void MoveForwards(float aVal)
+        private void MoveForwards(float amount)
         {
             // Flattens forward so moving forward never changes height, even when pitched.
-            Vector3 lTmp = m_Transform.forward;
-            lTmp.y = 0.0f;
-            lTmp.Normalize();
-            m_Transform.position += aVal * lTmp;
+            Vector3 flatForward = m_Transform.forward;
+            flatForward.y = 0.0f;
+            flatForward.Normalize();
+            m_Transform.position += amount * flatForward;
         }
 
-        private void Strafe(float aVal)
+        private void Strafe(float amount)
         {
-            m_Transform.position += aVal * m_Transform.right;
+            m_Transform.position += amount * m_Transform.right;
         }
 
-        private void ChangeHeight(float aVal)
+        private void ChangeHeight(float amount)
         {
-            m_Transform.position += aVal * Vector3.up;
+            m_Transform.position += amount * Vector3.up;
         }
 
-        private void ChangeHeading(float aVal)
+        private void ChangeHeading(float amount)
         {
-            m_MHdg += aVal;
-            WrapAngle(ref m_MHdg);
+            m_Heading += amount;
+            WrapAngle(ref m_Heading);
             // Heading and pitch are tracked separately and rewritten together, so any roll on the
             // transform is cleared.
-            m_Transform.localEulerAngles = new Vector3(m_MPitch, m_MHdg, 0);
+            m_Transform.localEulerAngles = new Vector3(m_Pitch, m_Heading, 0);
         }
 
-        private void ChangePitch(float aVal)
+        private void ChangePitch(float amount)
         {
-            m_MPitch += aVal;
-            WrapAngle(ref m_MPitch);
-            m_Transform.localEulerAngles = new Vector3(m_MPitch, m_MHdg, 0);
+            m_Pitch += amount;
+            WrapAngle(ref m_Pitch);
+            m_Transform.localEulerAngles = new Vector3(m_Pitch, m_Heading, 0);
         }
         /// <summary>
         /// Keeps the angle roughly within -360 to 360 by a single correction; a jump larger than
@@ -122,8 +122,8 @@ namespace Assets.Camera
         {
             this.m_Transform = MobileCamera.Current.MainCamera.transform;
             // Heading and pitch start from the camera's own, so the first turn does not snap it.
-            this.m_MHdg = this.m_Transform.localEulerAngles.y;
-            this.m_MPitch = this.m_Transform.localEulerAngles.x;
+            this.m_Heading = this.m_Transform.localEulerAngles.y;
+            this.m_Pitch = this.m_Transform.localEulerAngles.x;
         }
         #endregion
     }
