@@ -165,16 +165,16 @@ namespace Assets.MenuItems.Dialogs {
 	            MusicManager.PlayButtonClickedSound();
 	            // The score shown in SubjectText goes into the share message, so this only makes
 	            // sense once the count has finished.
-	            var mesage = string.Format("I just scored {0} points in Hitchhiker", SubjectText.text);
-                PlatformFeatures.PlatformFeatureManager.Current.SendMesageToTwitter(mesage);
+	            var message = string.Format("I just scored {0} points in Hitchhiker", SubjectText.text);
+                PlatformFeatures.PlatformFeatureManager.Current.SendMesageToTwitter(message);
 	        }
 	    }
 
 	    public void FacebookButtonClicked() {
 	        if (SubjectText != null) {
 	            MusicManager.PlayButtonClickedSound();
-	            var mesage = string.Format("I just scored {0} points in Hitchhiker", SubjectText.text);
-	            PlatformFeatures.PlatformFeatureManager.Current.SendMessageToFacebook(mesage);
+	            var message = string.Format("I just scored {0} points in Hitchhiker", SubjectText.text);
+	            PlatformFeatures.PlatformFeatureManager.Current.SendMessageToFacebook(message);
 	        }
 	    }
 

@@ -65,16 +65,16 @@ namespace Assets.MenuItems.Dialogs {
 
         public override void PrefabLoaded() {
 			SetSliderBoundaries();
-			var scirpt = DialogScript as LevelCompleteDialogScript;
-			if (scirpt != null) {
+			var script = DialogScript as LevelCompleteDialogScript;
+			if (script != null) {
 				if (RoadManager.ChallengeManager.HasActiveChallenge) {
-					scirpt.ChallengeTitle.text = string.Format("{0} Challenge Completed", RoadManager.ChallengeManager.CurrentChallengeDifficulty);
-					scirpt.ChallengeImage.sprite = ObjectPool.GetSprite(RoadManager.ChallengeManager.CurrentChallengeImage);
-					scirpt.ChallengeDescription.text = string.Format("You have been awarded {0}", RoadManager.ChallengeManager.CurrentChallengeDescription);
+					script.ChallengeTitle.text = string.Format("{0} Challenge Completed", RoadManager.ChallengeManager.CurrentChallengeDifficulty);
+					script.ChallengeImage.sprite = ObjectPool.GetSprite(RoadManager.ChallengeManager.CurrentChallengeImage);
+					script.ChallengeDescription.text = string.Format("You have been awarded {0}", RoadManager.ChallengeManager.CurrentChallengeDescription);
 				} else {
-					scirpt.ChallengeQuote.SetActive(false);
+					script.ChallengeQuote.SetActive(false);
 				}
-				scirpt.SetXpAtEndOfLevel(m_PlayerXpAtEnd);
+				script.SetXpAtEndOfLevel(m_PlayerXpAtEnd);
 			}
 		}
 		

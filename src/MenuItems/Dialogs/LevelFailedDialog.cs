@@ -21,14 +21,14 @@ namespace Assets.MenuItems.Dialogs {
 		}
 
 		public override void PrefabLoaded() {
-			var scirpt = (DialogScript) as LevelFailedDialogScript;
-			if (scirpt != null) {
+			var script = DialogScript as LevelFailedDialogScript;
+			if (script != null) {
 				if (RoadManager.ChallengeManager.HasActiveChallenge) {
-					scirpt.ChallengeTitle.text = string.Format("{0} Challenge Incompelted", RoadManager.ChallengeManager.CurrentChallengeDifficulty);
-					scirpt.ChallengeImage.sprite = ObjectPool.GetSprite(RoadManager.ChallengeManager.CurrentChallengeImage);
-					scirpt.ChallengeDescription.text = string.Format("You will lose out on {0}", RoadManager.ChallengeManager.CurrentChallengeDescription);
+					script.ChallengeTitle.text = string.Format("{0} Challenge Incompelted", RoadManager.ChallengeManager.CurrentChallengeDifficulty);
+					script.ChallengeImage.sprite = ObjectPool.GetSprite(RoadManager.ChallengeManager.CurrentChallengeImage);
+					script.ChallengeDescription.text = string.Format("You will lose out on {0}", RoadManager.ChallengeManager.CurrentChallengeDescription);
 				} else {
-					scirpt.ChallengeQuote.SetActive(false);
+					script.ChallengeQuote.SetActive(false);
 				}
 			}
 		}

@@ -29,17 +29,17 @@ namespace Assets.MenuItems.Dialogs
         {
             // The `as` cast gives null when the loaded prefab's script is another DialogScript
             // type.
-            var scrip = this.DialogScript as TimeTrialCompleteDialogScript;
+            var script = this.DialogScript as TimeTrialCompleteDialogScript;
 
             // When the cast fails, the result texts stay unset and the "ShowText" animation is
             // never started.
-            if (scrip != null)
+            if (script != null)
             {
                 // The three values are shown through their default ToString, with no formatting or
                 // units added.
-                scrip.CharactersCollectedText.text = RoadManager.TimeTrialManager.NumberOfCharatersDelivered.ToString();
-                scrip.TimeTakenText.text = RoadManager.TimeTrialManager.TotalTimeTaken.ToString();
-                scrip.GradeText.text = RoadManager.TimeTrialManager.TimeTrialGrade.ToString();
+                script.CharactersCollectedText.text = RoadManager.TimeTrialManager.NumberOfCharatersDelivered.ToString();
+                script.TimeTakenText.text = RoadManager.TimeTrialManager.TotalTimeTaken.ToString();
+                script.GradeText.text = RoadManager.TimeTrialManager.TimeTrialGrade.ToString();
                 // Text is revealed only after all three fields are filled, so the animation never
                 // shows stale values.
                 this.DialogScript.DialogAnimator.SetBool("ShowText", true);
