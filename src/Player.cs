@@ -1114,7 +1114,7 @@ namespace Assets
                     case "SideOfRoad":
                         // Any stored value other than 0 maps to the enum value 1, so an unexpected
                         // number still yields a valid side.
-                        SideOfRoad = intValue == 0 ? 0 : (SideOfRoad)1;
+                        SideOfRoad = intValue == 0 ? SideOfRoad.Left : SideOfRoad.Right;
                         continue;
 
                     case "NumberOfCarsEntered":
@@ -1499,7 +1499,7 @@ namespace Assets
             PlayerXP = GetFloat("PlayerXP");
 
             int sideoofRoad = GetInt("SideOfRoad");
-            SideOfRoad = sideoofRoad == 0 ? 0 : (SideOfRoad)1;
+            SideOfRoad = sideoofRoad == 0 ? SideOfRoad.Left : SideOfRoad.Right;
             m_SideOfRoad = SideOfRoad;
         }
 
