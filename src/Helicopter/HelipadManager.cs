@@ -12,7 +12,7 @@ namespace Assets.Helicopter
     {
         private static HelipadManager m_Current;
         private List<Helipad> m_Helipads;
-        private List<global::Assets.Helicopter.Helicopter> m_Helicopters;
+        private List<Helicopter> m_Helicopters;
 
         public static HelipadManager Current
         {
@@ -45,7 +45,7 @@ namespace Assets.Helicopter
 
             if (m_Helicopters == null || m_Helicopters.Any(h => h == null))
             {
-                m_Helicopters = new List<global::Assets.Helicopter.Helicopter>();
+                m_Helicopters = new List<Helicopter>();
             }
 
             // The pad's starting helicopter joins the pool; a pad without one adds nothing.
@@ -81,7 +81,7 @@ namespace Assets.Helicopter
             return m_Helipads.Any(s => s.PlayerCanEnter && s.HelipadNumber == 4);
         }
 
-        public global::Assets.Helicopter.Helicopter GetAvaialbleHelicopter()
+        public Helicopter GetAvaialbleHelicopter()
         {
             // Inactive helicopters are the free ones, because Hide deactivates them.
             return m_Helicopters.FirstOrDefault(x => !x.gameObject.activeSelf);
@@ -107,7 +107,7 @@ namespace Assets.Helicopter
 
             if (m_Helicopters == null)
             {
-                m_Helicopters = new List<global::Assets.Helicopter.Helicopter>();
+                m_Helicopters = new List<Helicopter>();
             }
 
             // All helicopters are hidden first so each pad can take a free one when respawning.
