@@ -38,11 +38,11 @@ namespace Assets.Ducks
                 {
                     m_HasBeenFound = true;
                     Player.Current.NumberOfDucksSelected++;
-                    var listOfPara = new Dictionary<string, object>()
+                    var achievementProperties = new Dictionary<string, object>()
                     {
                         { "NumberOfDucksSelected", Player.Current.NumberOfDucksSelected}
                     };
-                    AchievementManager.Current.RaiseAchievementEvent("Duck", listOfPara);
+                    AchievementManager.Current.RaiseAchievementEvent("Duck", achievementProperties);
                 }
             }
             else
