@@ -1070,11 +1070,11 @@ namespace Assets.Characters
 
             foreach (var characterName in CharacterNames)
             {
-                var characters = ObjectPool.GetObject(characterName);
+                var characterModel = ObjectPool.GetObject(characterName);
 
-                if(characters != null)
+                if(characterModel != null)
                 {
-                    m_CharacterModels.Add(characters);
+                    m_CharacterModels.Add(characterModel);
                 }
             }
         }
