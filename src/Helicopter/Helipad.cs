@@ -125,7 +125,7 @@ namespace Assets.Helicopter
         {
             // Events are sized from the take-off path even when the landing path is used, so both
             // paths need the same waypoint count.
-            var waypoints = TakeOffFlightPath.GetWaypointCount();
+            var waypointCount = TakeOffFlightPath.GetWaypointCount();
             var move = helicopter.SplineMove;
 
             // Old listeners are removed so a reused helicopter does not run the previous flight's
@@ -143,7 +143,7 @@ namespace Assets.Helicopter
             }
 
             // setup and unity event for each waypoint
-            move.events = new List<UnityEvent>(waypoints - 1);
+            move.events = new List<UnityEvent>(waypointCount - 1);
             // add event to first waypoint
             var firstEvent = new UnityEvent();
             // The first waypoint levels the helicopter's rotation.
@@ -151,15 +151,15 @@ namespace Assets.Helicopter
             move.events.Add(firstEvent);
 
             // add empty eventlistener to other waypoints
-            for (int i = 1; i < waypoints; i++)
+            for (int i = 1; i < waypointCount; i++)
             {
-                var otherEvents = new UnityEvent();
-                otherEvents.AddListener(() => { });
-                move.events.Add(otherEvents);
+                var otherEvent = new UnityEvent();
+                otherEvent.AddListener(() => { });
+                move.events.Add(otherEvent);
             }
 
             // action to run when path ends
-            UnityEvent lastEvent = move.events.ElementAt(waypoints - 1);
+            UnityEvent lastEvent = move.events.ElementAt(waypointCount - 1);
             // The final waypoint runs only the end action; with a single waypoint this replaces
             // the rotate listener.
             lastEvent.RemoveAllListeners();
