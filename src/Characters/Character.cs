@@ -411,8 +411,8 @@ namespace Assets.Characters
                     var min = car.CarRenderer.bounds.min;
                     var max = car.CarRenderer.bounds.max;
 
-                    var r = new Rect(min.x, min.z, max.x - min.x, max.z - min.z);
-                    if (r.Contains(position))
+                    var carArea = new Rect(min.x, min.z, max.x - min.x, max.z - min.z);
+                    if (carArea.Contains(position))
                     {
                         PointCharacterAtCar(car);
 
