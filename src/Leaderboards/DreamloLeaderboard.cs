@@ -138,20 +138,20 @@ namespace Assets.Leaderboards
         }
         private void SetScoreList()
         {
-            var toStrings = ToStringArray();
+            var scoreLines = ToStringArray();
 
-            if (toStrings == null || toStrings.Length == 0)
+            if (scoreLines == null || scoreLines.Length == 0)
             {
                 m_ScoreList = null;
                 return;
             }
 
-            Score[] scoresArray = new Score[toStrings.Length];
+            Score[] scoresArray = new Score[scoreLines.Length];
 
             // Formatting your scores into a dreamlow.Score array
-            for (int i = 0; i < toStrings.Length; i++)
+            for (int i = 0; i < scoreLines.Length; i++)
             {
-                var info = toStrings[i].Split(new char[] { '|' });
+                var info = scoreLines[i].Split(new char[] { '|' });
 
                 var score = new Score();
 
