@@ -9,9 +9,8 @@ namespace Assets.Store.PowerUps
     public class TrainTicketThreePack : IInAppPurchase
     {
         /// <summary>
-        /// Price text, the affordability check, shortfall and deduction use this constant.
-        /// PurchasePercent still divides by a literal 3000, so changing only the constant would
-        /// make progress disagree with the price.
+        /// Price text, the affordability check, progress, shortfall and deduction all use this
+        /// constant.
         /// </summary>
         private const int CoinCost = 3000;
 
@@ -41,11 +40,11 @@ namespace Assets.Store.PowerUps
         }
 
         /// <summary>
-        /// This is the fraction of 3000 held. For example, 900 coins gives 0.3.
+        /// This is the fraction of CoinCost held. For example, 900 coins gives 0.3.
         /// </summary>
         public float PurchasePercent
         {
-            get { return (float)Player.Current.CoinCount / 3000; }
+            get { return (float)Player.Current.CoinCount / CoinCost; }
         }
 
         public int SortOrder
