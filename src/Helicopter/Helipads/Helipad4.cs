@@ -34,8 +34,8 @@ namespace Assets.Helicopter.Helipads
         public override void WalkPlayerToRoad()
         {
             // Throws if the path has no waypoints, because Last() needs at least one.
-            var lastIndex = PathFromPlatform.waypoints.Last().position;
-            RoadManager.Character.SetPosition(lastIndex);
+            var lastWaypointPosition = PathFromPlatform.waypoints.Last().position;
+            RoadManager.Character.SetPosition(lastWaypointPosition);
             RoadManager.Character.MakeCharacterWalkToLocation(new Vector3(56.191f, 0, -17.220f), () => RoadManager.Character.SetAsInPark());
         }
 
