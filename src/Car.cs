@@ -1145,21 +1145,21 @@ namespace Assets
         {
             m_CurrentInformation.SetWayPoints(IsOvertaking);
 
-            Vector3 pointFromDesintation;
+            Vector3 laneChangePoint;
 
             if (Player.Current.SideOfRoad == SideOfRoad.Left)
             {
-                pointFromDesintation = IsOvertaking == true ? (GetPositionToRightOfCar(WidthOfCarrigeWay)) : (GetPositionToLeftOfCar(WidthOfCarrigeWay));
+                laneChangePoint = IsOvertaking == true ? (GetPositionToRightOfCar(WidthOfCarrigeWay)) : (GetPositionToLeftOfCar(WidthOfCarrigeWay));
             }
             else
             {
-                pointFromDesintation = IsOvertaking == true ? (GetPositionToLeftOfCar(WidthOfCarrigeWay)) : (GetPositionToRightOfCar(WidthOfCarrigeWay));
+                laneChangePoint = IsOvertaking == true ? (GetPositionToLeftOfCar(WidthOfCarrigeWay)) : (GetPositionToRightOfCar(WidthOfCarrigeWay));
             }
             // Puts a point one carriageway width (0.3) to the side at the front of the list, so
             // the car first shifts lanes before following the segment's waypoints. Which side
             // depends on the player's road side and on whether the car is pulling out or pulling
             // back in.
-            m_CurrentInformation.WayPoints.Insert(0, pointFromDesintation);
+            m_CurrentInformation.WayPoints.Insert(0, laneChangePoint);
 
             // Once the car has passed its first waypoint, the entry that now sits behind the new
             // lane-change point is dropped. Index is then reset to 0 because the list has been
