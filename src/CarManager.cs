@@ -58,16 +58,16 @@ namespace Assets
                 // from zero with no gaps.
                 var type = (CarType)Assets.RoadSegments.RoadManager.Random.Next(0, Enum.GetNames(typeof(CarType)).Length);
 
-                var car = Assets.Utilities.ObjectPool.GetObject(type.ToString());
+                var model = Assets.Utilities.ObjectPool.GetObject(type.ToString());
                 var roadSegment = roadSegmentsToUse.ElementAt(m_RandomNumbers[i]);
                 var booster = Assets.Utilities.ObjectPool.GetObject("CarBooster");
                 var flame1 = Assets.Utilities.ObjectPool.GetObject("CarFlameTrail");
                 var flame2 = Assets.Utilities.ObjectPool.GetObject("CarFlameTrail");
 
-                var carClass = UnityEngine.ScriptableObject.CreateInstance<Car>();
-                carClass.Initilize(car, roadSegment, booster, type, flame1, flame2);
+                var car = UnityEngine.ScriptableObject.CreateInstance<Car>();
+                car.Initilize(model, roadSegment, booster, type, flame1, flame2);
 
-                cars.Add(carClass);
+                cars.Add(car);
             }
 
             return cars;
