@@ -282,16 +282,16 @@ namespace Assets.RoadSegments
         public static void InitlaizeExpansions()
         {
             m_Expansions = new List<MazeExpansion>();
-            var missions = new List<MazeExpansion>();
-            missions.Add(new CentralParkExpansion());
+            var expansions = new List<MazeExpansion>();
+            expansions.Add(new CentralParkExpansion());
 
             if (Version3FeaturesEnabled)
             {
-                missions.Add(new OldTownExpansion());
+                expansions.Add(new OldTownExpansion());
             }
 
 
-            foreach (var expansion in missions)
+            foreach (var expansion in expansions)
             {
                 expansion.RoadSegments = m_MazeManager.InitilaizeMaze(expansion.Maze, expansion.RoadArea, expansion.LayoutStartingPoint).ToArray();
 
