@@ -881,19 +881,19 @@ namespace Assets.RoadSegments
 
             AchievementManager.Current.RaiseAchievementEvent("LevelCompleted", dataObject);
 
-            var dataTwo = new Dictionary<string, object>() 
+            var hitByAmbulanceData = new Dictionary<string, object>() 
                                 { 
                                     {"TimesHitByambulance",Player.Current.NumberOfTimesHitByAmbulence},
                                 };
-            AchievementManager.Current.RaiseAchievementEvent("PlayerHitByambulance", dataTwo);
+            AchievementManager.Current.RaiseAchievementEvent("PlayerHitByambulance", hitByAmbulanceData);
 
-            var dataThree = new Dictionary<string, object>() 
+            var closeToFinishData = new Dictionary<string, object>() 
                                 { 
                                     {"WasPlayerCloseToTheFinish",Player.Current.WasPlayerCloseToFinishOnFail},
                                 };
             // This fires the LevelFailed event on a successful delivery as well, carrying the
             // close-to-finish flag from an earlier failure.
-            AchievementManager.Current.RaiseAchievementEvent("LevelFailed", dataThree);
+            AchievementManager.Current.RaiseAchievementEvent("LevelFailed", closeToFinishData);
 
             FireTitleUpdate3Achievements();
            
