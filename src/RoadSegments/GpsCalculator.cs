@@ -331,8 +331,7 @@ namespace Assets.RoadSegments
                 while (!m_FoundDestination)
                 {
                     // Every route has died out, so the destination cannot be reached from here.
-                    var breaker = m_Routes.Any();
-                    if (breaker == false)
+                    if (m_Routes.Any() == false)
                     {
                         m_IsCalculating = false;
                         return;
