@@ -450,9 +450,9 @@ namespace Assets.RoadSegments
 
                             for (int i = passedSteps.Length - 1; i >= 0; i--)
                             {
-                                var roadSegment = passedSteps.ElementAt(i);
-                                roadSegment.RoadSegment.ResetColour();
-                                PreferedRoute.Remove(roadSegment);
+                                var passedStep = passedSteps.ElementAt(i);
+                                passedStep.RoadSegment.ResetColour();
+                                PreferedRoute.Remove(passedStep);
                             }
                         }
 
