@@ -191,8 +191,8 @@ namespace Assets.RoadSegments
                         var route = m_Routes.ElementAt(i);
                         // The last step's Direction is changed in place by GetNextSegment, and
                         // newRoute copies below share the same step object.
-                        var lastSegment = route.Last();
-                        var nextRoadSegment = lastSegment.GetNextSegment();
+                        var lastStep = route.Last();
+                        var nextRoadSegment = lastStep.GetNextSegment();
 
                         // If no more road segments than remvoe this route.
                         if (nextRoadSegment == null)
@@ -232,7 +232,7 @@ namespace Assets.RoadSegments
                             {
                                 // Each exit from a junction becomes a separate copied route; the
                                 // parent route is then dropped, as its copies carry it on.
-                                var directions = nextRoadSegment.GetPossibleDirections(lastSegment.Direction, false);
+                                var directions = nextRoadSegment.GetPossibleDirections(lastStep.Direction, false);
 
                                 foreach (var direction in directions)
                                 {
@@ -263,7 +263,7 @@ namespace Assets.RoadSegments
                                 var newStep = new GpsStep
                                 {
                                     RoadSegment = nextRoadSegment,
-                                    Direction = lastSegment.Direction
+                                    Direction = lastStep.Direction
 							    };
 
                                 route.Add(newStep);
@@ -342,8 +342,8 @@ namespace Assets.RoadSegments
                     {
                         // Get the route to we need to process.
                         var route = m_Routes.ElementAt(i);
-                        var lastSegment = route.Last();
-                        var nextRoadSegment = lastSegment.GetNextSegment();
+                        var lastStep = route.Last();
+                        var nextRoadSegment = lastStep.GetNextSegment();
 
                         // If no more road segments than remvoe this route.
                         if (nextRoadSegment == null)
@@ -375,7 +375,7 @@ namespace Assets.RoadSegments
                         // Get the new road segment. Add a new route to the list.
                         if (nextRoadSegment.HasTrafficFlow)
                         {
-                            var directions = nextRoadSegment.GetPossibleDirections(lastSegment.Direction, false);
+                            var directions = nextRoadSegment.GetPossibleDirections(lastStep.Direction, false);
 
                             foreach (var direction in directions)
                             {
@@ -408,7 +408,7 @@ namespace Assets.RoadSegments
                             var newStep = new GpsStep
 							{
 								RoadSegment = nextRoadSegment,
-								Direction = lastSegment.Direction
+								Direction = lastStep.Direction
 							};
 
                             route.Add(newStep);
