@@ -551,9 +551,9 @@ namespace Assets.RoadSegments
 				return roadSegment;
 			}
 
-			var roadSegmentt = CreateRoadSegment<StraightRoadAcross>(x, z, roadArea);
-			roadSegments.Add(roadSegmentt);
-			return roadSegmentt;
+			var straightRoadAcross = CreateRoadSegment<StraightRoadAcross>(x, z, roadArea);
+			roadSegments.Add(straightRoadAcross);
+			return straightRoadAcross;
 		}
 
 		/// <summary>
