@@ -561,12 +561,12 @@ namespace Assets.RoadSegments
 		/// </summary>
 		private RoadSegment CreateRoadSegment<T>(float xPosition, float zPosition, RoadArea roadArea) where T : RoadSegment
 		{
-			var item = CreateInstance<T>();
-			item.IsOpen = true;
-			item.RoadArea = roadArea;
-			item.Initilize(xPosition, zPosition);
+			var roadSegment = CreateInstance<T>();
+			roadSegment.IsOpen = true;
+			roadSegment.RoadArea = roadArea;
+			roadSegment.Initilize(xPosition, zPosition);
 
-			return item;
+			return roadSegment;
 		}
 
 		/// <summary>
