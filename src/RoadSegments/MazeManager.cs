@@ -303,8 +303,7 @@ namespace Assets.RoadSegments
 							x -= 0.4f;
 							z += 0.5f;
 							gameObject.transform.Rotate(0f, 180, 0f);
-							var position = new Vector3(x, yAxis, z);
-							gameObject.transform.position = position;
+							gameObject.transform.position = new Vector3(x, yAxis, z);
 							var model = CreateInstance<ModelBase>();
 							model.SetModel(gameObject);
 							Buildings.Add(model);
@@ -315,8 +314,7 @@ namespace Assets.RoadSegments
 							var yAxis = gameObject.GetComponent<Renderer>().bounds.size.y / 2;
 							x += 0.4f;
 							z -= 0.5f;
-							var position = new Vector3(x, yAxis, z);
-							gameObject.transform.position = position;
+							gameObject.transform.position = new Vector3(x, yAxis, z);
 							var model = CreateInstance<ModelBase>();
 							model.SetModel(gameObject);
 							Buildings.Add(model);
@@ -328,8 +326,7 @@ namespace Assets.RoadSegments
 							gameObject.transform.Rotate(0, 90, 0);
 							x -= 0.5f;
 							z -= 0.4f;
-							var position = new Vector3(x, yAxis, z);
-							gameObject.transform.position = position;
+							gameObject.transform.position = new Vector3(x, yAxis, z);
 							var model = CreateInstance<ModelBase>();
 							model.SetModel(gameObject);
 							Buildings.Add(model);
@@ -341,8 +338,7 @@ namespace Assets.RoadSegments
 							gameObject.transform.Rotate(0, 270, 0);
 							x += 0.5f;
 							z += 0.4f;
-							var position = new Vector3(x, yAxis, z);
-							gameObject.transform.position = position;
+							gameObject.transform.position = new Vector3(x, yAxis, z);
 							var model = CreateInstance<ModelBase>();
 							model.SetModel(gameObject);
 							Buildings.Add(model);
@@ -682,8 +678,7 @@ namespace Assets.RoadSegments
 				AddFloorSection(new Vector3(x, 0, z));
 			}
 
-			var position = new Vector3(x, yAxis, z);
-			gameObject.transform.position = position;
+			gameObject.transform.position = new Vector3(x, yAxis, z);
 
 			var model = CreateInstance<ModelBase>();
 			model.SetModel(gameObject);
@@ -770,8 +765,7 @@ namespace Assets.RoadSegments
 			}
 
 
-			var position = new Vector3(x, yAxis, z);
-			gameObject.transform.position = position;
+			gameObject.transform.position = new Vector3(x, yAxis, z);
 
 			var model = CreateInstance<ModelBase>();
 			model.SetModel(gameObject);
@@ -846,8 +840,7 @@ namespace Assets.RoadSegments
 				yAxis = 0.005f;
 			}
 
-			var position = new Vector3(x, yAxis, z);
-			gameObject.transform.position = position;
+			gameObject.transform.position = new Vector3(x, yAxis, z);
 
 			var model = CreateInstance<ModelBase>();
 			model.SetModel(gameObject);
@@ -885,8 +878,7 @@ namespace Assets.RoadSegments
 			x += .5f;
 			z += .5f;
 
-			var position = new Vector3(x, yAxis, z);
-			gameObject.transform.position = position;
+			gameObject.transform.position = new Vector3(x, yAxis, z);
 			var model = CreateInstance<ModelBase>();
 			model.SetModel(gameObject);
 			model.CouldCollideWithCamera = true;
