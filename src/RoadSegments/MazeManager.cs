@@ -572,8 +572,7 @@ namespace Assets.RoadSegments
 		private void SetUpVegitation(int h, int l)
 		{
 			var prefabNames = GetPlantPrefabNames();
-			var length = prefabNames.Count();
-			var gameObject = ObjectPool.GetObject(prefabNames.ElementAt(RoadManager.Random.Next(length)));
+			var gameObject = ObjectPool.GetObject(prefabNames.ElementAt(RoadManager.Random.Next(prefabNames.Count())));
 			gameObject.transform.position = new Vector3(m_StartingPosition.x + l, 0, m_StartingPosition.y + h);
 			SceneryObjects.Add(gameObject);
 		}
