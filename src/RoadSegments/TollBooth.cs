@@ -38,7 +38,7 @@ namespace Assets.RoadSegments
         {
             GameObject gameObject = ObjectPool.GetObject("TollBoothPrefab");
             gameObject.transform.position = position;
-            gameObject.transform.transform.Rotate(0, 0, rotationAngle);
+            gameObject.transform.Rotate(0, 0, rotationAngle);
             // Created with CreateInstance because NotifierBase is a ScriptableObject, and those
             // must not be constructed with new.
             TollBooth newBooth = CreateInstance<TollBooth>();
