@@ -36,12 +36,12 @@ namespace Assets.Trains
             SetCrossingState(false);
         }
 
-        void SetCrossingState(bool IsOpen)
+        void SetCrossingState(bool isOpen)
         {
-            GetRoadSegment().IsOpen = IsOpen;
+            GetRoadSegment().IsOpen = isOpen;
             // The warning sound plays only when the barrier closes, and only if an AudioSource is
             // assigned.
-            if (!IsOpen && AudioSource != null)
+            if (!isOpen && AudioSource != null)
             {
                 AudioSource.minDistance = 1.0f;
                 AudioSource.maxDistance = 10f;
@@ -52,7 +52,7 @@ namespace Assets.Trains
                 AudioSource.loop = false;
                 AudioSource.Play();
             }
-            CrossingAnimatior.SetBool("OpenBarrier", IsOpen);
+            CrossingAnimatior.SetBool("OpenBarrier", isOpen);
         }
 
         RoadSegment GetRoadSegment()
