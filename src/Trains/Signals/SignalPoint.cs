@@ -17,7 +17,7 @@ namespace Assets.Trains.Signals
         public string StartingTrackName;
        
 
-        int m_SelectedDirectionKey;
+        int m_SelectedDirectionIndex;
         KeyValuePair<string,float> m_DirectionToFollow;
 
         public abstract Dictionary<string, float> PossibleDirections();
@@ -30,10 +30,10 @@ namespace Assets.Trains.Signals
         private void Start()
         {
             TrainStationManager.Current.AddSignalpoint(this);
-            m_SelectedDirectionKey = 0;
+            m_SelectedDirectionIndex = 0;
             // PossibleDirections builds a new dictionary on each call, so the index relies on the
             // enumeration order staying the same each time; there must be at least one entry.
-            m_DirectionToFollow = PossibleDirections().ElementAt(m_SelectedDirectionKey);
+            m_DirectionToFollow = PossibleDirections().ElementAt(m_SelectedDirectionIndex);
 
         }
 
@@ -58,16 +58,16 @@ namespace Assets.Trains.Signals
         {
             if (CanToggleDirection())
             {
-                m_SelectedDirectionKey++;
+                m_SelectedDirectionIndex++;
 
                 // Moves to the next entry and wraps back to the first, so with two directions it
                 // toggles between them.
-                if (m_SelectedDirectionKey > (PossibleDirections().Count() - 1))
+                if (m_SelectedDirectionIndex > (PossibleDirections().Count() - 1))
                 {
-                    m_SelectedDirectionKey = 0;
+                    m_SelectedDirectionIndex = 0;
                 }
 
-                m_DirectionToFollow = PossibleDirections().ElementAt(m_SelectedDirectionKey);
+                m_DirectionToFollow = PossibleDirections().ElementAt(m_SelectedDirectionIndex);
                 SetImage();
             }
 
