@@ -10,7 +10,7 @@ namespace Assets.Trains.Signals
             // against 0 for Train2.
             return new Dictionary<string, float>()
             {
-                {"Train3", 16}, {"Train2", 00 }
+                {"Train3", 16}, {"Train2", 0 }
             };
         }
 
