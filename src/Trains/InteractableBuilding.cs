@@ -106,10 +106,10 @@ namespace Assets.Trains
             RoadManager.ResumeTimer();
             var destination = PathFromPlatform.waypoints.Last().position;
             RoadManager.Character.SetPosition(destination);
-            var directionIfPlayerWasLeftOfRoad = PlayersStartingRoadSegment.GetStartingDirectionBasedOnSideOfRoad(BuildingAccessSideOfRoad);
-            RoadManager.Character.MakeCharacterWalkToLocation(PlayersStartingRoadSegment.GetPlayerPositionBaseOnDirection(directionIfPlayerWasLeftOfRoad), () =>
+            var startingDirection = PlayersStartingRoadSegment.GetStartingDirectionBasedOnSideOfRoad(BuildingAccessSideOfRoad);
+            RoadManager.Character.MakeCharacterWalkToLocation(PlayersStartingRoadSegment.GetPlayerPositionBaseOnDirection(startingDirection), () =>
             {
-                RoadManager.Character.SetCharacterDirection(directionIfPlayerWasLeftOfRoad);
+                RoadManager.Character.SetCharacterDirection(startingDirection);
                 RoadManager.Character.SetStartingRoadSegment(PlayersStartingRoadSegment, false);
                 RoadManager.Character.SetAsAtRoadSide();
             });
