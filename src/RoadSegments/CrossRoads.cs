@@ -11,9 +11,9 @@ namespace Assets.RoadSegments
     {
         public override void Initilize(float xPosition, float zPosition)
         {
-            var roadSegment = ObjectPool.GetObject("CrossRoadsPrefab");
+            var road = ObjectPool.GetObject("CrossRoadsPrefab");
 
-            InitilizeRoadSegment(roadSegment, xPosition, zPosition);
+            InitilizeRoadSegment(road, xPosition, zPosition);
 
             // One traffic light for each approach, turned a quarter circle apart.
             AddTrafficLight(0);

@@ -17,10 +17,10 @@ namespace Assets.RoadSegments
         {
             // Shares the corner prefab with other corners; the rotation about z chooses which two
             // sides this corner joins.
-            var roadSegment = ObjectPool.GetObject("RoadCornerPrefab");
-            roadSegment.transform.Rotate(0f, 0f, 90f);
+            var road = ObjectPool.GetObject("RoadCornerPrefab");
+            road.transform.Rotate(0f, 0f, 90f);
 
-            InitilizeRoadSegment(roadSegment, xPosition, zPosition);
+            InitilizeRoadSegment(road, xPosition, zPosition);
         }
 
         /// <summary>

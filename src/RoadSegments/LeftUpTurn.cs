@@ -15,11 +15,11 @@ namespace Assets.RoadSegments
         /// </summary>
         public override void Initilize(float xPosition, float zPosition)
         {
-            var roadSegment = ObjectPool.GetObject("RoadCornerPrefab");
+            var road = ObjectPool.GetObject("RoadCornerPrefab");
             // A 180-degree turn of the same corner prefab gives the up-left orientation.
-            roadSegment.transform.Rotate(0.0f, 0.0f, 180f);
+            road.transform.Rotate(0.0f, 0.0f, 180f);
             
-            InitilizeRoadSegment(roadSegment, xPosition, zPosition);
+            InitilizeRoadSegment(road, xPosition, zPosition);
         }
 
         /// <summary>

@@ -9,8 +9,8 @@ namespace Assets.RoadSegments
     {
         public override void Initilize(float xPosition, float zPosition)
         {
-            var prefab = ObjectPool.GetObject("RoadCornerPrefab");
-            InitilizeRoadSegment(prefab, xPosition, zPosition);
+            var road = ObjectPool.GetObject("RoadCornerPrefab");
+            InitilizeRoadSegment(road, xPosition, zPosition);
         }
 
         public override IEnumerable<Direction> GetStartingDirections()

@@ -9,11 +9,11 @@ namespace Assets.RoadSegments
     {
         public override void Initilize(float xPosition, float zPosition)
         {
-            var prefab = ObjectPool.GetObject("RoadCornerPrefab");
+            var road = ObjectPool.GetObject("RoadCornerPrefab");
             // Rotates the shared corner prefab 270 degrees about Z; the unrotated prefab is used
             // as the right-down corner.
-            prefab.transform.Rotate(0, 0, 270);
-            InitilizeRoadSegment(prefab, xPosition, zPosition);
+            road.transform.Rotate(0, 0, 270);
+            InitilizeRoadSegment(road, xPosition, zPosition);
         }
 
         public override IEnumerable<Direction> GetStartingDirections()
