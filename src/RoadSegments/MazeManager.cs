@@ -303,8 +303,7 @@ namespace Assets.RoadSegments
 							x -= 0.4f;
 							z += 0.5f;
 							gameObject.transform.Rotate(0f, 180, 0f);
-							var position = new Vector3(x, yAxis, z);
-							gameObject.transform.position = position;
+							gameObject.transform.position = new Vector3(x, yAxis, z);
 							var model = CreateInstance<ModelBase>();
 							model.SetModel(gameObject);
 							Buildings.Add(model);
@@ -315,8 +314,7 @@ namespace Assets.RoadSegments
 							var yAxis = gameObject.GetComponent<Renderer>().bounds.size.y / 2;
 							x += 0.4f;
 							z -= 0.5f;
-							var position = new Vector3(x, yAxis, z);
-							gameObject.transform.position = position;
+							gameObject.transform.position = new Vector3(x, yAxis, z);
 							var model = CreateInstance<ModelBase>();
 							model.SetModel(gameObject);
 							Buildings.Add(model);
@@ -328,8 +326,7 @@ namespace Assets.RoadSegments
 							gameObject.transform.Rotate(0, 90, 0);
 							x -= 0.5f;
 							z -= 0.4f;
-							var position = new Vector3(x, yAxis, z);
-							gameObject.transform.position = position;
+							gameObject.transform.position = new Vector3(x, yAxis, z);
 							var model = CreateInstance<ModelBase>();
 							model.SetModel(gameObject);
 							Buildings.Add(model);
@@ -341,8 +338,7 @@ namespace Assets.RoadSegments
 							gameObject.transform.Rotate(0, 270, 0);
 							x += 0.5f;
 							z += 0.4f;
-							var position = new Vector3(x, yAxis, z);
-							gameObject.transform.position = position;
+							gameObject.transform.position = new Vector3(x, yAxis, z);
 							var model = CreateInstance<ModelBase>();
 							model.SetModel(gameObject);
 							Buildings.Add(model);
@@ -551,9 +547,9 @@ namespace Assets.RoadSegments
 				return roadSegment;
 			}
 
-			var roadSegmentt = CreateRoadSegment<StraightRoadAcross>(x, z, roadArea);
-			roadSegments.Add(roadSegmentt);
-			return roadSegmentt;
+			var straightRoadAcross = CreateRoadSegment<StraightRoadAcross>(x, z, roadArea);
+			roadSegments.Add(straightRoadAcross);
+			return straightRoadAcross;
 		}
 
 		/// <summary>
@@ -561,12 +557,12 @@ namespace Assets.RoadSegments
 		/// </summary>
 		private RoadSegment CreateRoadSegment<T>(float xPosition, float zPosition, RoadArea roadArea) where T : RoadSegment
 		{
-			var item = CreateInstance<T>();
-			item.IsOpen = true;
-			item.RoadArea = roadArea;
-			item.Initilize(xPosition, zPosition);
+			var roadSegment = CreateInstance<T>();
+			roadSegment.IsOpen = true;
+			roadSegment.RoadArea = roadArea;
+			roadSegment.Initilize(xPosition, zPosition);
 
-			return item;
+			return roadSegment;
 		}
 
 		/// <summary>
@@ -576,8 +572,7 @@ namespace Assets.RoadSegments
 		private void SetUpVegitation(int h, int l)
 		{
 			var prefabNames = GetPlantPrefabNames();
-			var length = prefabNames.Count();
-			var gameObject = ObjectPool.GetObject(prefabNames.ElementAt(RoadManager.Random.Next(length)));
+			var gameObject = ObjectPool.GetObject(prefabNames.ElementAt(RoadManager.Random.Next(prefabNames.Count())));
 			gameObject.transform.position = new Vector3(m_StartingPosition.x + l, 0, m_StartingPosition.y + h);
 			SceneryObjects.Add(gameObject);
 		}
@@ -682,8 +677,7 @@ namespace Assets.RoadSegments
 				AddFloorSection(new Vector3(x, 0, z));
 			}
 
-			var position = new Vector3(x, yAxis, z);
-			gameObject.transform.position = position;
+			gameObject.transform.position = new Vector3(x, yAxis, z);
 
 			var model = CreateInstance<ModelBase>();
 			model.SetModel(gameObject);
@@ -770,8 +764,7 @@ namespace Assets.RoadSegments
 			}
 
 
-			var position = new Vector3(x, yAxis, z);
-			gameObject.transform.position = position;
+			gameObject.transform.position = new Vector3(x, yAxis, z);
 
 			var model = CreateInstance<ModelBase>();
 			model.SetModel(gameObject);
@@ -846,8 +839,7 @@ namespace Assets.RoadSegments
 				yAxis = 0.005f;
 			}
 
-			var position = new Vector3(x, yAxis, z);
-			gameObject.transform.position = position;
+			gameObject.transform.position = new Vector3(x, yAxis, z);
 
 			var model = CreateInstance<ModelBase>();
 			model.SetModel(gameObject);
@@ -885,8 +877,7 @@ namespace Assets.RoadSegments
 			x += .5f;
 			z += .5f;
 
-			var position = new Vector3(x, yAxis, z);
-			gameObject.transform.position = position;
+			gameObject.transform.position = new Vector3(x, yAxis, z);
 			var model = CreateInstance<ModelBase>();
 			model.SetModel(gameObject);
 			model.CouldCollideWithCamera = true;
