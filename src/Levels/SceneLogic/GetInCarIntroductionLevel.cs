@@ -118,7 +118,7 @@ namespace Assets.Levels.SceneLogic
                 {
                     // With a gamepad the menu must be opened by holding a shoulder button, so the
                     // 'Get In' prompt waits for the CarSelectorHidden notification.
-                    InformationMessageManager.AddMessageUserCantOverride("Hold LB or RB to show the menu"); ;
+                    InformationMessageManager.AddMessageUserCantOverride("Hold LB or RB to show the menu");
                 }
                 else
                 {

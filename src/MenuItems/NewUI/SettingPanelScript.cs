@@ -114,7 +114,7 @@ namespace Assets.MenuItems.NewUI
       if (amount > 0)
         Player.Current.SetSideOfRoad(SideOfRoad.Right);
       else
-        Player.Current.SetSideOfRoad(SideOfRoad.Left); ;
+        Player.Current.SetSideOfRoad(SideOfRoad.Left);
     }
 
     public void SetQualityLevel(int level)
