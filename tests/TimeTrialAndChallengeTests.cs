@@ -18,10 +18,10 @@ namespace Game.Tests
 
         /// <summary>
         /// A time trial driven to its first destination (MissionDriver, traffic on the right; Eve,
-        /// whom no driver puts out for want of patience; a new trial when the car does not come):
-        /// the delivery adds 30 s to the running clock and sets the next destination; when the time
-        /// is up the trial shows the delivery, its time (500 s, 30 a delivery, 10 a clock: the car
-        /// passes one on its way) and grade.
+        /// whom no driver puts out for want of patience; a new trial when the car does not come, or
+        /// reaches no clock): the delivery adds 30 s to the running clock and sets the next
+        /// destination; when the time is up the trial shows the delivery, its time (500 s, 30 a
+        /// delivery, 10 a clock: the car passes one on its way) and grade.
         /// </summary>
         [Fact]
         public void ATimeTrialPlayedToItsEndCountsItsDeliveryAndClocks()
@@ -34,9 +34,13 @@ namespace Game.Tests
             List<(float x, float z)> Clocks() => play.NearestFirst("ClockPickupPrefab(Clone)");
             // The car passes the nearest clock (after the delivery, should the destination lie on its way).
             (float x, float z)? Clock() => Clocks() is var left && left.Count < clocks ? null : left[0];
-            for (int trial = 0; trial < 4 && after == 0; trial++)
+            for (int trial = 0; trial < 4 && (after == 0 || Clocks().Count == clocks); trial++)
             {
-                if (trial > 0) play.Do("click PauseMenuScript.LoadMainMenu\nclick DialogScript.OkButtonClicked");
+                if (trial > 0)
+                {
+                    play.Do("click PauseMenuScript.LoadMainMenu\nclick DialogScript.OkButtonClicked");
+                    after = 0;
+                }
                 MissionTests.Start(play, "EvePrefab(Clone)", 9, "Time Trial");
                 clocks = Clocks().Count;
                 destination = play.Find("DestinationRoadSegment(Clone)");
