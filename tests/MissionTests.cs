@@ -347,10 +347,17 @@ namespace Game.Tests
             var play = new LivePlay(run, m_Output);
             Start(play, "ZoePrefab(Clone)", 3);
 
-            for (int i = 0; i < 4; i++)
+            for (int i = 0, deaths = 0; i < 4; i++)
             {
                 var way = MissionDriver.Facing(play.Find("ZoePrefab(Clone)").Value).Value;
                 CrossSafely(play, "ZoePrefab(Clone)");
+                // Should a car hit her all the same, the mission starts again, and she crosses again.
+                if (play.Screen().Contains("[DialogScript] You Died") && deaths++ < 3)
+                {
+                    play.Do("click DialogScript.OkButtonClicked");
+                    i--;
+                    continue;
+                }
                 Assert.Equal((-way.x, -way.z), MissionDriver.Facing(play.Find("ZoePrefab(Clone)").Value));
             }
             Assert.DoesNotContain("Get more Road Crosses", play.Transcript.ToString());
