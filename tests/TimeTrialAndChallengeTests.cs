@@ -34,7 +34,9 @@ namespace Game.Tests
             List<(float x, float z)> Clocks() => play.NearestFirst("ClockPickupPrefab(Clone)");
             // The car passes the nearest clock (after the delivery, should the destination lie on its way).
             (float x, float z)? Clock() => Clocks() is var left && left.Count < clocks ? null : left[0];
-            for (int trial = 0; trial < 4 && (after == 0 || Clocks().Count == clocks); trial++)
+            // Driving goes on until the delivery and a clock are both behind the car.
+            bool Driving() => after == 0 || Clocks().Count == clocks;
+            for (int trial = 0; trial < 4 && Driving(); trial++)
             {
                 if (trial > 0)
                 {
@@ -45,7 +47,7 @@ namespace Game.Tests
                 clocks = Clocks().Count;
                 destination = play.Find("DestinationRoadSegment(Clone)");
                 var driver = new MissionDriver(play, "EvePrefab(Clone)") { Via = Clock };
-                for (int i = 0; i < 700 && (after == 0 || Clocks().Count == clocks); i++)
+                for (int i = 0; i < 700 && Driving(); i++)
                 {
                     if (after == 0) before = MissionTests.Timer(play.Screen());
                     driver.Play(1);
